@@ -1,0 +1,20 @@
+namespace Sage.Business.ELNETIA.ElectronicFundsTransfer
+{
+    /// <summary>
+    /// Encapsulation of the AssemblerMap class that clients will use to access the data inside an EFT File
+    /// </summary>
+    public class FileFooterMap : AssemblerMap    
+    {
+        /// <summary>
+        /// Set valud in the AssemblerMap from an eFileFooter enum
+        /// </summary>
+        /// <param name="fieldName">eFileFooter field from which to take the field name</param>
+        /// <param name="value">Value to set into the map as a string</param>
+        public void SetData(eFileFooter fieldName, string value)
+        {
+            // The enum member name is used as the map key, so member names must match the strings
+            // in the record definition.
+            this.SetData(fieldName.ToString(), value);
+        }
+    }
+}

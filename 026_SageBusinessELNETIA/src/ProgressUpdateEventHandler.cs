@@ -1,0 +1,8 @@
+using System;
+
+namespace Sage.Business.ELNETIA
+{
+	// Delegate declaration
+
+	public delegate void ProgressUpdateEventHandler(Object sender, ProgressUpdateEventArgs e);
+}

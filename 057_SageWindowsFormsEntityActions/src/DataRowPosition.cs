@@ -1,0 +1,26 @@
+#region Using directives
+
+using System;
+
+#endregion
+
+namespace Sage.Windows.Forms.EntityActions
+{
+	#region DataRowPosition
+	/// <summary>
+	/// Enum used to invoke the [Up] and [Down] action in grid editing context.
+	/// The actions's context will call into the IActionDataEvents interface and determine this
+	/// </summary>
+	public enum DataRowPosition
+	{
+		None,
+		First,
+		InBetween,
+		Last,
+		/// <summary>
+		/// Used when a row is both first and last, i.e. the only row in the view.
+		/// </summary>
+		FirstAndLast
+	}
+	#endregion
+}

@@ -1,0 +1,11 @@
+namespace Sage.LinkedSourceCodeFiles
+{
+	enum CryptoAlgorithm
+	{
+		None,
+		DES,
+		RC2,
+		Rijndael,
+		TripleDES,
+	}
+}

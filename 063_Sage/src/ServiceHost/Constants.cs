@@ -1,0 +1,7 @@
+namespace Sage.ServiceHost
+{
+    static class Constants
+	{
+		public const string lanmanserverServicesSubKey = @"SYSTEM\CurrentControlSet\Services\lanmanserver\parameters";
+	}
+}

@@ -1,0 +1,7 @@
+namespace Sage.ServiceHost
+{
+    public interface IPingService
+    {
+        string Ping(string senderMachineName);
+    }
+}
