@@ -1,0 +1,25 @@
+using System;
+using System.Linq;
+using System.ServiceProcess;
+
+namespace Sage.SystemWrapper.ServiceProcess
+{
+    /// <summary>
+    /// Finds the Windows services of this machine by service name.
+    /// </summary>
+    public class ServiceControllerFactory
+    {
+        public virtual bool Exists(string serviceName)
+        {
+            return ServiceController.GetServices().Any(s => s.ServiceName.Equals(serviceName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Null when no service has the name.
+        /// </summary>
+        public virtual IServiceController Get(string serviceName)
+        {
+            return Exists(serviceName) ? new ServiceControllerWrapper(new ServiceController(serviceName)) : null;
+        }
+    }
+}

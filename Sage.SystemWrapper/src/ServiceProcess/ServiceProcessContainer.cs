@@ -1,0 +1,7 @@
+namespace Sage.SystemWrapper.ServiceProcess
+{
+    public class ServiceProcessContainer
+    {
+        public ServiceControllerFactory ServiceControllerFactory { get; } = new ServiceControllerFactory();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sage.SystemWrapper.Windows
+{
+    public class WindowsContainer
+    {
+        public IMessageBox MessageBox { get; } = new MessageBoxWrapper();
+    }
+}
