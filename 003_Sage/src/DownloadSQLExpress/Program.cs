@@ -24,6 +24,11 @@ namespace DownloadSQLExpress
         private static string reserveFile = "";
 
         private static DateTime downloadStart;
+        /// <summary>
+        /// The error a download ended with; DownloadFile throws it on the main thread, where Main
+        /// catches it.
+        /// </summary>
+        private static Exception downloadError;
 
         private static int progressPosition = 0;
         private static char[] progress = { '|', '/', '-', '\\' };
@@ -348,6 +353,7 @@ namespace DownloadSQLExpress
                 client.DownloadFileAsync(new Uri(installer.Uri), destinationFile);
 
                 finished.WaitOne();  //wait for the download to complete
+                if (downloadError != null) { DeleteReserveFile(); throw downloadError; }
 
                 //finished...
                 ShowStatus(installer.FileSize, installer.FileSize, downloadStart);
@@ -407,7 +413,7 @@ namespace DownloadSQLExpress
         {
             // Measured here, before the error check, so it covers the whole transfer.
             totalSeconds = (DateTime.UtcNow - downloadStart).TotalSeconds;
-            if (e.Error != null) { throw e.Error; }
+            downloadError = e.Error;
             finished.Release();
         }
 

@@ -1,0 +1,7 @@
+namespace Sage.Diagnostics
+{
+  public interface IEventLogger
+  {
+    void WriteMessage(string source, string message, MessageType messageType);
+  }
+}
