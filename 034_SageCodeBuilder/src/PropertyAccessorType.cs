@@ -9,7 +9,8 @@ namespace Sage.CodeBuilder
         /// Values 1 and 2 are distinct bits, so Get | Set means both accessors.
         /// </summary>
         Get = 1,
-        Set
+        Set,
+        Get_Set = Get | Set
     }
 
 }

@@ -149,8 +149,8 @@ namespace Sage.Instrumenting
                 FieldElement field = new FieldElement(CreateFieldName(pd), AccessModifier.Private, new DataType(strType));
                 wmiClass.Fields.Add(field);
                 PropertyElement property = new PropertyElement(pd.Name, AccessModifier.Public, field, PropertyAccessorType.Get_Set);
-                // The generated properties get this attribute, not the [ParseValue] that
-                // FindWmiParseableDefs looks for.
+                // ParseableContentAttribute is a ParseValueAttribute, so FindWmiParseableDefs
+                // finds the generated properties under their own names.
                 property.Attributes.Add("ParseableContentAttribute");
                 wmiClass.Properties.Add(property);
             }
