@@ -1,0 +1,4 @@
+namespace Sage.AOF
+{
+	public delegate void AgentActivatedEventHandler(object sender, AgentActivatedEventArgs e);
+}

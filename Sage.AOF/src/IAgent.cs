@@ -1,0 +1,10 @@
+namespace Sage.AOF
+{
+	/// <summary>
+	/// A unit of logic that runs on a working set.
+	/// </summary>
+	public interface IAgent
+	{
+		void Activate(WorkingSet workingSet);
+	}
+}

@@ -1,0 +1,4 @@
+namespace Sage.AOF
+{
+	public delegate void OnActivateErrorEventHandler(object sender, OnAgentErrorEventArgs e);
+}

@@ -1,0 +1,5 @@
+// Stand-in for Pervasive.Data.SqlClient.PsqlRowUpdatingEventHandler.
+namespace Pervasive.Data.SqlClient
+{
+	public delegate void PsqlRowUpdatingEventHandler(object sender, PsqlRowUpdatingEventArgs e);
+}
