@@ -72,9 +72,9 @@ namespace Sage.Business.AOF
         {
             if (_columnNames.Contains(e.Column.ColumnName))
             {
-                if (e.Column.ExtendedProperties.Contains(typeof(IReadOnlyColumnCheck).Name))
+                if (e.Column.ExtendedProperties.Contains(typeof(IValidValueColumnCheck).Name))
                 {
-                    if ((e.Column.ExtendedProperties[typeof(IValidValueColumnCheck).Name] as IValidValueColumnCheck).ValidValue((TaskSession)workingSet, e.Row, e.Column, e.ProposedValue))
+                    if (!(e.Column.ExtendedProperties[typeof(IValidValueColumnCheck).Name] as IValidValueColumnCheck).ValidValue((TaskSession)workingSet, e.Row, e.Column, e.ProposedValue))
                     {
                         RowColumnException exception = new RowColumnException(e.Row, e.Column.ColumnName, String.Format(CultureInfo.CurrentCulture, Strings.InvalidValueForColumn, e.ProposedValue), DataRowAction.Change, RowColumnException.MessageType.Abort);
                         // Make sure the task is aborted since the data is corrupt
