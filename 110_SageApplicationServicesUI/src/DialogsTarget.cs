@@ -220,6 +220,13 @@ namespace Sage.ApplicationServices.UI
             return  returnVal;
         }
 
+        public string ShowCreateDatafolderDlg(string xmlTypeDescriptor, object argument)
+        {
+            // The dialog that creates a data folder is not in this build; the sender is told so.
+            Sage.Messaging.ErrorResponse er = new Sage.Messaging.ErrorResponse(TargetID, "Creating a data folder is not available.");
+            return er.Xml;
+        }
+
         public void Initialize(IMessageTargetDispatcher dispatcher)
         {
             dispatcher.RegisterMessageTargetWithReturnDelegate(EnterpriseMessageIds.CREDENTIALS_DLG,         this, "ShowCredentialsDlg");

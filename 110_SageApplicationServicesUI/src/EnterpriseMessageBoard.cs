@@ -92,6 +92,11 @@ namespace Sage.ApplicationServices.UI
             LocalMessageBoard.PostMessage(typeDescriptor.Xml, argument, retObj);
         }
 
+        public string Id
+        {
+            get { return LocalMessageBoard.Id; }
+        }
+
         public IRemoteServerInfo RemoteServerInfo
         {
             get { return LocalMessageBoard.RemoteServerInfo; }

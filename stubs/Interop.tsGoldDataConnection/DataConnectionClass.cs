@@ -1,0 +1,42 @@
+// Stand-in for the product's data connection COM server (ProgID Solvinor.GoldDataConnection.DataConnection,
+// interop assembly Interop.tsGoldDataConnection), which is not available here. It opens on a company
+// data folder, a folder holding the control file TS.CTL (see Interop.tsDataFolder), and refuses others.
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Interop.tsDataConnection;
+
+namespace Interop.tsGoldDataConnection
+{
+	[ProgId("Solvinor.GoldDataConnection.DataConnection")]
+	[ClassInterface(ClassInterfaceType.None)]
+	public class DataConnectionClass : IDataConnection
+	{
+		private string _dataFolder;
+
+		public bool Connected
+		{
+			get { return _dataFolder != null; }
+		}
+
+		public string ConnectionString
+		{
+			get { return _dataFolder ?? string.Empty; }
+		}
+
+		public void Connect(string dataFolder)
+		{
+			if (string.IsNullOrEmpty(dataFolder) || !File.Exists(Path.Combine(dataFolder, "TS.CTL")))
+			{
+				throw new DirectoryNotFoundException(string.Format("'{0}' is not a data folder.", dataFolder));
+			}
+
+			_dataFolder = dataFolder;
+		}
+
+		public void Disconnect()
+		{
+			_dataFolder = null;
+		}
+	}
+}

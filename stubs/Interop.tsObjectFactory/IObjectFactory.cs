@@ -1,0 +1,13 @@
+// Stand-in for the product's tsObjectFactory COM server (interop assembly Interop.tsObjectFactory),
+// which is not available here: the object factory interface, with the members its callers use.
+namespace Interop.tsObjectFactory
+{
+	public interface IObjectFactory
+	{
+		/// <summary>The ID of the developer whose program asks for objects; required before CreateObject.</summary>
+		string DeveloperID { get; set; }
+
+		/// <summary>Creates the component that the ProgID names.</summary>
+		object CreateObject(string progId);
+	}
+}
