@@ -1,0 +1,84 @@
+using System.Data;
+using NUnit.Framework;
+
+namespace Sage.Data.ELNETIA.Tests
+{
+	[TestFixture]
+	public class DataLayerTests
+	{
+		private const string FileIsNamed = "call tspath://shared/Sage.Data.ELNETIA.Shared.DataStoredProcedures.dll;Sage.Data.ELNETIA.Shared.StoredProcedures;spFileIsNamed [!String:fileAbbreviation:Default:@fileAbbreviation]";
+
+		[Test]
+		public void SessionOpensOnCompanyDataFolder()
+		{
+			tsDbConnection data = CompanyData.Open(
+				"CREATE TABLE CTL_TS_COMPANY_INFORMATION (CMPNAME TEXT, DATAFID TEXT)",
+				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme Builders', 'F42')");
+			ELNETIASession session = new ELNETIASession(data.Database, "ann", "pw");
+
+			ConnectionProvider.EstablishCompanyConnections(session);
+
+			Assert.AreEqual(ELNETIASession.ConnectedState.Connected, session.ConnectionState);
+			Assert.AreEqual("Acme Builders", session.Company);
+			Assert.AreEqual("F42", session.CompanyDataFolderId);
+			AccountingConnectionInfo info = session.CompanyDataFolderConnection;
+			Assert.IsInstanceOf<ELNETIAPervasiveConnectionInfo>(info);
+			Assert.AreEqual(data.Database, info.Database);
+			Assert.AreEqual("ann", info.UserName);
+			StringAssert.Contains("dbq=" + data.Database, info.ConnectionString);
+		}
+
+		[Test]
+		public void SessionOnMissingFolderFails()
+		{
+			ELNETIASession session = new ELNETIASession("/nonexistent/company", "ann", "pw");
+
+			ConnectionProvider.EstablishCompanyConnections(session);
+
+			Assert.AreEqual(ELNETIASession.ConnectedState.Failed, session.ConnectionState);
+		}
+
+		[Test]
+		public void BadCallStringsFail()
+		{
+			tsDbConnection data = CompanyData.Open();
+
+			Assert.Throws<StoredProcedureException>(() => CompanyData.Call(data, "call tspath://shared/Sage.Data.ELNETIA.Shared.DataStoredProcedures.dll;spFileIsNamed"));
+			Assert.Throws<StoredProcedureException>(() => CompanyData.Call(data, "call tspath://shared/NoSuch.dll;Sage.Data.ELNETIA.Shared.StoredProcedures;spFileIsNamed [!String:@x]"));
+			Assert.Throws<StoredProcedureException>(() => CompanyData.Call(data, FileIsNamed.Replace("spFileIsNamed", "spNoSuch")));
+		}
+
+		[Test]
+		public void ProcedureWithoutBridgeFails()
+		{
+			tsDbConnection closed = new tsDbConnection("dbq=/tmp");
+			tsDbCommand command = (tsDbCommand)closed.CreateCommand();
+			command.CommandText = FileIsNamed;
+			int recordsAffected;
+
+			StoredProcedureException e = Assert.Throws<StoredProcedureException>(() => command.Execute(out recordsAffected));
+			Assert.AreEqual("Bad Connection", e.Message);
+		}
+
+		[Test]
+		public void ScanSendsFilterNamesAsParameters()
+		{
+			tsDbConnection data = CompanyData.Open(
+				"CREATE TABLE T (A TEXT, AB TEXT)",
+				"INSERT INTO T VALUES ('x', 'y')",
+				"INSERT INTO T VALUES ('x'' OR 1=1 --', 'z')");
+			System.Collections.Hashtable parameters = new System.Collections.Hashtable();
+			parameters.Add("__paramA", "x");
+			parameters.Add("__paramAB", "y");
+			System.Collections.Specialized.StringCollection fields = new System.Collections.Specialized.StringCollection();
+			fields.Add("A");
+			System.Collections.Hashtable aliases = new System.Collections.Hashtable();
+			aliases.Add("A", "Alias");
+
+			DataTable table = data.Transactional.ExecuteScan("T", " A = __paramA AND AB = __paramAB ", parameters, new System.Collections.Hashtable(), fields, aliases, LockAction.None, "");
+
+			Assert.AreEqual(1, table.Rows.Count);
+			Assert.AreEqual("x", table.Rows[0]["Alias"]);
+		}
+	}
+}
