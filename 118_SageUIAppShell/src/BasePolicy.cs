@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 
 using Sage.Activation;
-using Sage.Managers.Windows.Forms.Menus;
 using Sage.Messaging;
 using Sage.Configuration;
 

@@ -25,6 +25,11 @@ namespace Sage.UI.AppShell
 			this.WebBrowserForm.Refresh();
 		}
 
+		public void Initialize(IAppShell iAppShell)
+		{
+			InitializeWithArguments(iAppShell, null);
+		}
+
 		public void InitializeWithArguments(IAppShell iAppShell, string strArguments)
 		{
 			this.AppShell = iAppShell;

@@ -5,6 +5,9 @@ namespace Sage.Messaging
 	/// </summary>
 	public interface IMessageTypeDescriptor
 	{
+		/// <summary>The id that routes the message.</summary>
+		string MessageId { get; set; }
+
 		/// <summary>The whole message as XML.</summary>
 		string Xml { get; set; }
 
