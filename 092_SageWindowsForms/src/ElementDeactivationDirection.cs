@@ -8,6 +8,10 @@ namespace Sage.Windows.Forms
 	{
 		Next=0,
 		Back=1,
-		Closing=2
+		Closing=2,
+		// The names the wizard and its pages use for the same three directions.
+		Forward=Next,
+		Backward=Back,
+		FinalDeactivation=Closing
 	}
 }
