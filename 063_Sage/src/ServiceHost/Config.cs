@@ -6,8 +6,6 @@ using System.ServiceProcess;
 #endif
 using Sage.Activation;
 using Sage.Diagnostics;
-using Sage.Diagnostics.Interfaces;
-using Sage.ServiceHosting;
 
 
 using Sage.LinkedSourceCodeFiles.LS1.ServiceHost;

@@ -6,7 +6,6 @@ using System.Configuration;
 #endif
 using Sage.Configuration;
 using Sage.Diagnostics;
-using Sage.Diagnostics.Interfaces;
 using Sage.LinkedSourceCodeFiles.LS1.ServiceHost;
 
 
