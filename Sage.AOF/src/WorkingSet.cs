@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Sage.Messaging;
 
 namespace Sage.AOF
 {
@@ -12,7 +13,10 @@ namespace Sage.AOF
 	public class WorkingSet : WorkingSetV1
 	{
 		private static readonly Hashtable _shared = Hashtable.Synchronized(new Hashtable());
+		private static MessageBoardV1 _sharedMessageBoard;
 		private readonly Hashtable _values = new Hashtable();
+		[NonSerialized]
+		private MessageBoardV1 _messageBoard;
 
 		public WorkingSet()
 		{
@@ -93,6 +97,26 @@ namespace Sage.AOF
 		{
 			foreach (DictionaryEntry entry in values)
 				_values[entry.Key] = entry.Value;
+		}
+
+		public MessageBoardV1 MessageBoard()
+		{
+			return MessageBoard(WorkingSetScope.Local);
+		}
+
+		/// <summary>
+		/// The message board of the scope, on the default routing catalog: at Self this working
+		/// set's own board, at any wider scope the one board that all working sets of the process
+		/// share, so a target registered there is reached from every working set.
+		/// </summary>
+		public MessageBoardV1 MessageBoard(WorkingSetScope scope)
+		{
+			lock (_shared.SyncRoot)
+			{
+				if (scope == WorkingSetScope.Self)
+					return _messageBoard ?? (_messageBoard = (MessageBoardV1)MessageBoardFactory.CreateMessageBoardFromDefaultCatalogFile());
+				return _sharedMessageBoard ?? (_sharedMessageBoard = (MessageBoardV1)MessageBoardFactory.CreateMessageBoardFromDefaultCatalogFile());
+			}
 		}
 	}
 }

@@ -17,5 +17,7 @@ namespace Sage.AOF
 		bool Contains(string key, WorkingSetScope scope);
 		Hashtable ExportValues(string[] keys);
 		void ImportValues(Hashtable values);
+		Sage.Messaging.MessageBoardV1 MessageBoard();
+		Sage.Messaging.MessageBoardV1 MessageBoard(WorkingSetScope scope);
 	}
 }

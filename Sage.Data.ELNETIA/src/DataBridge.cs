@@ -17,6 +17,9 @@ namespace Sage.Data.ELNETIA
 	{
 		private static readonly Regex Names = new Regex(@"\b[A-Za-z_][A-Za-z0-9_]*\b");
 
+		// A procedure's where clause "_RNF_ = first,last" reads only the records of those numbers (from 0).
+		private static readonly Regex RecordNumbers = new Regex(@"^\s*_RNF_\s*=\s*(\d+)\s*,\s*(\d+)\s*$");
+
 		private readonly DbConnection _connection;
 
 		public DataBridge(DbConnection connection)
@@ -54,6 +57,12 @@ namespace Sage.Data.ELNETIA
 				if (!string.IsNullOrEmpty(sortOrder) && sortOrder.Trim().Length > 0)
 				{
 					sql.Append(" ORDER BY ").Append(sortOrder);
+				}
+				Match range = parameters == null ? Match.Empty : RecordNumbers.Match(Convert.ToString(parameters["__paramWhereClause"]));
+				if (range.Success)
+				{
+					long first = long.Parse(range.Groups[1].Value);
+					sql.Append(" LIMIT ").Append(long.Parse(range.Groups[2].Value) - first + 1).Append(" OFFSET ").Append(first);
 				}
 				command.CommandText = sql.ToString();
 

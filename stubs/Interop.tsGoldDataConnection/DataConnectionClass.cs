@@ -1,6 +1,8 @@
 // Stand-in for the product's data connection COM server (ProgID Solvinor.GoldDataConnection.DataConnection,
 // interop assembly Interop.tsGoldDataConnection), which is not available here. It opens on a company
 // data folder, a folder holding the control file TS.CTL (see Interop.tsDataFolder), and refuses others.
+// The connection last activated (IConnectionActivate) is the one the suite's objects created afterwards
+// work on (Active).
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -10,9 +12,16 @@ namespace Interop.tsGoldDataConnection
 {
 	[ProgId("Solvinor.GoldDataConnection.DataConnection")]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class DataConnectionClass : IDataConnection
+	public class DataConnectionClass : DataConnection, IConnectionActivate
 	{
+		private static IDataConnection _active;
 		private string _dataFolder;
+
+		/// <summary>The activated connection; null when none is.</summary>
+		public static IDataConnection Active
+		{
+			get { return _active; }
+		}
 
 		public bool Connected
 		{
@@ -36,7 +45,26 @@ namespace Interop.tsGoldDataConnection
 
 		public void Disconnect()
 		{
+			Deactivate();
 			_dataFolder = null;
+		}
+
+		public void Activate()
+		{
+			if (!Connected)
+			{
+				throw new InvalidOperationException("A data connection must be connected before it is activated.");
+			}
+
+			_active = this;
+		}
+
+		public void Deactivate()
+		{
+			if (_active == this)
+			{
+				_active = null;
+			}
 		}
 	}
 }
