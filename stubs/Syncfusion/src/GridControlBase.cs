@@ -413,14 +413,22 @@ namespace Syncfusion.Windows.Forms.Grid
 		/// <summary>Moves <paramref name="count"/> columns from <paramref name="from"/> to <paramref name="target"/>.</summary>
 		public void MoveRange(int from, int count, int target)
 		{
-			List<DataGridViewColumn> moved = new List<DataGridViewColumn>();
-			for (int i = 0; i < count; i++)
+			List<DataGridViewColumn> order = _grid.View.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).ToList();
+			List<DataGridViewColumn> moved = order.GetRange(from - 1, count);
+			order.RemoveRange(from - 1, count);
+			order.InsertRange(Math.Min(target - 1, order.Count), moved);
+			// Each column in turn goes to the end. Past the last place Mono's DataGridView meets no
+			// tie (it breaks ties by collection index); .NET's refuses that and takes the last place.
+			foreach (DataGridViewColumn column in order)
 			{
-				moved.Add(_grid.ColumnAt(from + i));
-			}
-			for (int i = 0; i < moved.Count; i++)
-			{
-				moved[i].DisplayIndex = Math.Min(target - 1 + i, _grid.View.Columns.Count - 1);
+				try
+				{
+					column.DisplayIndex = order.Count;
+				}
+				catch (ArgumentOutOfRangeException)
+				{
+					column.DisplayIndex = order.Count - 1;
+				}
 			}
 		}
 	}
@@ -462,16 +470,52 @@ namespace Syncfusion.Windows.Forms.Grid
 			_grid.View.ClearSelection();
 		}
 
-		public void SelectRange(GridRangeInfo range, bool select)
+		/// <summary>
+		/// The selected rows, one range a row, in grid order. With rangeRowsOnly only whole selected
+		/// rows count, else any row with a selected cell; considerCurrentCell adds the current
+		/// cell's row when nothing else is selected.
+		/// </summary>
+		public GridRangeInfoList GetSelectedRows(bool rangeRowsOnly, bool considerCurrentCell)
 		{
-			for (int r = range.Top; r <= range.Bottom; r++)
+			SortedSet<int> rows = new SortedSet<int>();
+			foreach (DataGridViewRow row in _grid.View.SelectedRows)
 			{
-				if (r >= 1 && r <= _grid.View.Rows.Count)
+				rows.Add(row.Index + 1);
+			}
+			if (!rangeRowsOnly)
+			{
+				foreach (DataGridViewCell cell in _grid.View.SelectedCells)
 				{
-					_grid.View.Rows[r - 1].Selected = select;
+					rows.Add(cell.RowIndex + 1);
 				}
 			}
+			if (rows.Count == 0 && considerCurrentCell && _grid.View.CurrentCell != null)
+			{
+				rows.Add(_grid.View.CurrentCell.RowIndex + 1);
+			}
+			GridRangeInfoList ranges = new GridRangeInfoList();
+			foreach (int r in rows)
+			{
+				if (r <= _grid.Model.RowCount)
+				{
+					ranges.Add(GridRangeInfo.Row(r));
+				}
+			}
+			return ranges;
 		}
+
+		public void SelectRange(GridRangeInfo range, bool select)
+		{
+			int bottom = Math.Min(range.Bottom, _grid.View.Rows.Count);
+			for (int r = Math.Max(range.Top, 1); r <= bottom; r++)
+			{
+				_grid.View.Rows[r - 1].Selected = select;
+			}
+		}
+	}
+
+	public class GridRangeInfoList : List<GridRangeInfo>
+	{
 	}
 
 	/// <summary>Grid-wide behaviour options.</summary>

@@ -30,6 +30,12 @@ namespace Syncfusion.Windows.Forms.Grid
 		public GridBoundColumnsCollection GridBoundColumns
 		{
 			get { return _boundColumns; }
+			set
+			{
+				List<GridBoundColumn> columns = value == null ? new List<GridBoundColumn>() : new List<GridBoundColumn>(value);
+				_boundColumns.Clear();
+				_boundColumns.AddRange(columns);
+			}
 		}
 
 		public GridModelDataBinder Binder { get { return _binder; } }
@@ -192,6 +198,28 @@ namespace Syncfusion.Windows.Forms.Grid
 		public int RowIndexToPosition(int rowIndex)
 		{
 			return rowIndex - 1;
+		}
+
+		public int PositionToRowIndex(int position)
+		{
+			return position + 1;
+		}
+
+		/// <summary>The source's items in the order the grid shows them (a DataView gives DataRowViews).</summary>
+		public System.Collections.IList List
+		{
+			get
+			{
+				System.Collections.ArrayList items = new System.Collections.ArrayList();
+				foreach (DataGridViewRow row in _grid.View.Rows)
+				{
+					if (!row.IsNewRow)
+					{
+						items.Add(row.DataBoundItem);
+					}
+				}
+				return items;
+			}
 		}
 	}
 

@@ -47,6 +47,17 @@ namespace Syncfusion.Windows.Forms.Grid
 			return new GridRangeInfo(row, row, true);
 		}
 
+		public static GridRangeInfo Rows(int top, int bottom)
+		{
+			return new GridRangeInfo(top, bottom, true);
+		}
+
+		/// <summary>Every data row of the grid.</summary>
+		public static GridRangeInfo Table()
+		{
+			return new GridRangeInfo(1, int.MaxValue, true);
+		}
+
 	}
 
 	public delegate void GridCellClickEventHandler(object sender, GridCellClickEventArgs e);

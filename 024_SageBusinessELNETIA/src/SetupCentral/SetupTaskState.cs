@@ -1,0 +1,9 @@
+namespace Sage.Business.ELNETIA.SetupCentral
+{
+	public enum SetupTaskState
+	{
+		NotStarted,
+		InProgress,
+		Completed
+	}
+}
