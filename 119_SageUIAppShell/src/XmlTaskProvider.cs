@@ -247,8 +247,9 @@ namespace Sage.UI.AppShell
         private static byte[] Crypto(byte[] data, EncryptionAction action)
         {
             byte[] result=null;
-            byte[] passwordBytes = { 0, 0, 0, 0, 0, 0, 0, 0 };
-            byte[] saltBytes = { 0, 0, 0, 0, 0, 0, 0, 0 };
+            // The key and IV of the provider files, as TaskReferenceFactory (tsShellTasks) reads them too.
+            byte[] passwordBytes = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
+            byte[] saltBytes = { 0x5C, 0x10, 0x6F, 0xB4, 0x18, 0x40, 0xD8, 0xEE };
 
             DESCryptoServiceProvider provider=new DESCryptoServiceProvider();
             if (action==EncryptionAction.Encrypt)

@@ -50,7 +50,7 @@ namespace Sage.UI.AppShell
 		protected int _disabledIconIndex = -1;
 		protected string _longName = string.Empty;
 		protected string _shortName = string.Empty;
-		private string _id = Guid.NewGuid().ToString();
+		protected string _ID = Guid.NewGuid().ToString();
 		private XmlNode _extendedTaskDataNode = null;
 		private TaskStateManager _stateManager = new TaskStateManager();
 		private TaskPoliciesCollection _policies = new TaskPoliciesCollection();
@@ -131,7 +131,7 @@ namespace Sage.UI.AppShell
 
 		public string ID
 		{
-			get { return _id; }
+			get { return _ID; }
 		}
 
 		public virtual string LongName
@@ -400,7 +400,7 @@ namespace Sage.UI.AppShell
 			{
 				throw new ArgumentException(Strings.AttemptingToLoadXmlTaskDefinitionWithNoShortName, "taskNode");
 			}
-			_id = id.Value;
+			_ID = id.Value;
 			_shortName = shortName.Value;
 			XmlNode longName = taskNode.Attributes.GetNamedItem(LONG_NAME_ATTRIBUTE);
 			_longName = (longName != null) ? longName.Value : _shortName;
@@ -416,7 +416,7 @@ namespace Sage.UI.AppShell
 
 		protected virtual void WriteTaskInfoAttributes(XmlDocument taskDocument, XmlElement taskInfoElement)
 		{
-			taskInfoElement.SetAttribute(ID_ATTRIBUTE, _id);
+			taskInfoElement.SetAttribute(ID_ATTRIBUTE, _ID);
 			taskInfoElement.SetAttribute(SHORT_NAME_ATTRIBUTE, _shortName);
 			taskInfoElement.SetAttribute(LONG_NAME_ATTRIBUTE, _longName);
 		}
