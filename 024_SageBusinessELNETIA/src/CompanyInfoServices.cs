@@ -45,7 +45,21 @@ namespace Sage.Business.ELNETIA
 		/// </summary>
 		public void SaveCompanyInfo(ICompanyInfo info)
 		{
-			DataRow row = ((CompanyInfo)info).Row;
+			SaveRow(((CompanyInfo)info).Row);
+		}
+
+		/// <summary>
+		/// The company information row, null when the company has none.
+		/// </summary>
+		internal DataRow GetRow()
+		{
+			DataTable table = CompanyDataCommand.Execute(_connection, Procedures + "CTLCompanyInfo");
+			table.AcceptChanges();
+			return table.Rows.Count == 0 ? null : table.Rows[0];
+		}
+
+		internal void SaveRow(DataRow row)
+		{
 			StringBuilder call = new StringBuilder(Procedures + "CTLCompanyInfo_UPDATE ");
 			object[] namesAndValues = new object[row.Table.Columns.Count * 4];
 			int i = 0;

@@ -33,13 +33,24 @@ namespace Sage.Windows.Forms.AOF
 
 		protected override void OnActivate()
 		{
-			Control.ControlCollection controls = workingSet.GetValue(ControlContainer) as Control.ControlCollection;
+			Control.ControlCollection controls = Lookup(ControlContainer) as Control.ControlCollection;
 			if (controls == null)
 				return;
-			AgentControlExtender extender = workingSet.GetValue(ControlExtender) as AgentControlExtender;
-			IMetaDataLoader loader = workingSet.GetValue(MetaDataLoaderWorkingSetId) as IMetaDataLoader;
-			IStringFormatter formatter = workingSet.GetValue(FormattingServiceWorkingSetId) as IStringFormatter;
-			Initialize(controls, extender, loader, formatter);
+			AgentControlExtender extender = Lookup(ControlExtender) as AgentControlExtender;
+			IStringFormatter formatter = Lookup(FormattingServiceWorkingSetId) as IStringFormatter;
+			Initialize(controls, extender, MetaDataLoader(), formatter);
+		}
+
+		/// <summary>The metadata loader held under MetaDataLoaderWorkingSetId, or null.</summary>
+		protected virtual IMetaDataLoader MetaDataLoader()
+		{
+			return Lookup(MetaDataLoaderWorkingSetId) as IMetaDataLoader;
+		}
+
+		/// <summary>The working set's value under a key the host may have left unset.</summary>
+		private object Lookup(string key)
+		{
+			return string.IsNullOrEmpty(key) ? null : workingSet.GetValue(key);
 		}
 
 		private static void Initialize(Control.ControlCollection controls, AgentControlExtender extender, IMetaDataLoader loader, IStringFormatter formatter)

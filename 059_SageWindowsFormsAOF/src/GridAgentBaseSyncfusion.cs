@@ -23,6 +23,12 @@ namespace Sage.Windows.Forms.AOF
 			set { _gridReference = value; }
 		}
 
+		/// <summary>The grid's facilities agent, which offers the grid's context menu; null when it has none.</summary>
+		protected GridFacilitiesAgent Facilities
+		{
+			get { return workingSet.GetValue(string.Format(Constants.GridConfiguration, _gridReference.Name)) as GridFacilitiesAgent; }
+		}
+
 		/// <summary>Repaints the grid after the agent has changed it.</summary>
 		protected void RefreshGrid()
 		{

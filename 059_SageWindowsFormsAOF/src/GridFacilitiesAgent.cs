@@ -150,22 +150,8 @@ namespace Sage.Windows.Forms.AOF
 		private string OnSetDefaultConfiguration(string messageTypeDescriptor, object argument)
 		{
 			GridState state = argument as GridState;
-			GridDataBoundGrid grid = GridReference;
-			if (state == null || state.Columns == null || grid == null)
-				return null;
-			int target = 1;
-			foreach (ColState column in state.Columns.OrderBy(c => c.Location))
-			{
-				int colIndex = grid.NameToColIndex(column.DataName);
-				if (colIndex < 1)
-					continue;
-				if (colIndex != target)
-					grid.Cols.MoveRange(colIndex, 1, target);
-				if (column.Width > 0)
-					grid.Model.ColWidths[target] = column.Width;
-				grid.Cols.Hidden[target] = column.Hidden;
-				target++;
-			}
+			if (GridReference != null)
+				GridUtility.ApplyGridState(GridReference, state);
 			return null;
 		}
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Data;
 using Syncfusion.Windows.Forms.Grid;
 
@@ -124,6 +126,35 @@ namespace Sage.Windows.Forms.AOF
 		public static void UnselectAllRows(GridDataBoundGrid grid)
 		{
 			grid.Selections.Clear();
+		}
+
+		/// <summary>Puts the grid's columns in a GridState's order and gives them its widths and hidden state.</summary>
+		internal static void ApplyGridState(GridDataBoundGrid grid, GridState state)
+		{
+			if (state == null || state.Columns == null)
+				return;
+			int target = 1;
+			foreach (ColState column in state.Columns.OrderBy(c => c.Location))
+			{
+				int colIndex = grid.NameToColIndex(column.DataName);
+				if (colIndex < 1)
+					continue;
+				if (colIndex != target)
+					grid.Cols.MoveRange(colIndex, 1, target);
+				if (column.Width > 0)
+					grid.Model.ColWidths[target] = column.Width;
+				grid.Cols.Hidden[target] = column.Hidden;
+				target++;
+			}
+		}
+
+		/// <summary>The grid's columns as they stand: order, widths and hidden state.</summary>
+		internal static GridState GetGridState(GridDataBoundGrid grid)
+		{
+			GridState state = new GridState { Columns = new Collection<ColState>() };
+			for (int colIndex = 1; colIndex <= grid.Model.ColCount; colIndex++)
+				state.Columns.Add(new ColState { DataName = GetColumnName(grid, colIndex), Location = colIndex, Width = grid.Model.ColWidths[colIndex], Hidden = grid.Cols.Hidden[colIndex] });
+			return state;
 		}
 
 		private static List<int> RowIndexes(GridRangeInfoList ranges)

@@ -1,12 +1,14 @@
 // Stand-in for Pervasive.Data.SqlClient.PsqlParameter: a parameter that PsqlCommand binds in SQLite.
+using System;
 using System.Data;
 using System.Data.Common;
+using Mono.Data.Sqlite;
 
 namespace Pervasive.Data.SqlClient
 {
 	public sealed class PsqlParameter : DbParameter
 	{
-		private DbType _dbType = DbType.String;
+		private DbType? _dbType;
 
 		public PsqlParameter()
 		{
@@ -14,9 +16,10 @@ namespace Pervasive.Data.SqlClient
 			SourceVersion = DataRowVersion.Current;
 		}
 
+		/// <summary>As set, else the type of the value (String while there is none).</summary>
 		public override DbType DbType
 		{
-			get { return _dbType; }
+			get { return _dbType ?? (Value == null || Value is DBNull ? DbType.String : new SqliteParameter { Value = Value }.DbType); }
 			set { _dbType = value; }
 		}
 
@@ -31,7 +34,7 @@ namespace Pervasive.Data.SqlClient
 
 		public override void ResetDbType()
 		{
-			_dbType = DbType.String;
+			_dbType = null;
 		}
 	}
 }

@@ -51,35 +51,37 @@ namespace Sage.Business.ELNETIA.Tests
 		[Test]
 		public void SetupCentralKeepsTheFoldersSetupAndTaskStates()
 		{
-			AccountingConnectionInfo company = CompanyData.Create();
-			WorkingSet workingSet = new WorkingSet();
-			workingSet.AddValue(Constants.Session, new ELNETIASession(company.Database, "ann", "pw"), WorkingSetScope.Management);
+			CompanyData.Session();
 			Directory.CreateDirectory(ConfigurationService.SetupCentralSupportingFilesFolder);
 			File.WriteAllText(Path.Combine(ConfigurationService.SetupCentralSupportingFilesFolder, "SetupCentralTasks.xml"),
 				"<SetupTasks><Task ID='GL' Title='General ledger'/><Task ID='AP' Title='Payables'/><Task ID='GoLive'/></SetupTasks>");
-			try
-			{
-				ConfigurationService config = new ConfigurationService();
-				Assert.AreEqual(SetupState.New, config.SetupCentralState);
-				config.SetupCentralState = SetupState.First_Time;
-				config.SetSetupTaskState("GL", SetupTaskState.Completed);
-				config.SetSetupTaskState("AP", SetupTaskState.InProgress);
+			ConfigurationService config = new ConfigurationService();
+			Assert.AreEqual(SetupState.New, config.SetupCentralState);
+			config.SetupCentralState = SetupState.First_Time;
+			config.SetSetupTaskState("GL", SetupTaskState.Completed);
+			config.SetSetupTaskState("AP", SetupTaskState.InProgress);
 
-				ConfigurationService again = new ConfigurationService();
-				CollectionAssert.AreEqual(new string[] { "GL", "AP", "GoLive" }, again.SetupTasks);
-				Assert.AreEqual("Payables", ((System.Xml.XmlElement)again.GetTaskConfiguration("AP")).GetAttribute("Title"));
-				Assert.IsTrue(again.DataFolderSettings.SetupMode);
-				Assert.IsTrue(again.AllPriorTasksAreComplete("AP"));
-				Assert.IsFalse(again.AllPriorTasksAreComplete("GoLive"));
-				Assert.AreEqual(SetupTaskState.NotStarted, again.GetSetupTaskState("GoLive"));
+			ConfigurationService again = new ConfigurationService();
+			CollectionAssert.AreEqual(new string[] { "GL", "AP", "GoLive" }, again.SetupTasks);
+			Assert.AreEqual("Payables", ((System.Xml.XmlElement)again.GetTaskConfiguration("AP")).GetAttribute("Title"));
+			Assert.IsTrue(again.DataFolderSettings.SetupMode);
+			Assert.IsTrue(again.AllPriorTasksAreComplete("AP"));
+			Assert.IsFalse(again.AllPriorTasksAreComplete("GoLive"));
+			Assert.AreEqual(SetupTaskState.NotStarted, again.GetSetupTaskState("GoLive"));
 
-				again.DataFolderSettings.SetupState = SetupState.Production;
-				Assert.IsFalse(new DatabaseFolderSettings().SetupMode);
-			}
-			finally
-			{
-				workingSet.RemoveValue(Constants.Session);
-			}
+			again.DataFolderSettings.SetupState = SetupState.Production;
+			Assert.IsFalse(new DatabaseFolderSettings().SetupMode);
+		}
+
+		[Test]
+		public void ReportTaskIsFoundByItsId()
+		{
+			string catalog = Path.Combine(Path.GetTempPath(), "reporttasks-" + System.Guid.NewGuid().ToString("N") + ".xml");
+			File.WriteAllText(catalog, "<Catalog><TaskElement Assembly='tsShellTasks'><TaskInfo ID='BS' ShortName='Billing summary'/></TaskElement><TaskInfo ID='CI' ShortName='Inquiry'/></Catalog>");
+			ReportTaskRetriever retriever = new ReportTaskRetriever(catalog);
+			StringAssert.StartsWith("<TaskElement Assembly=\"tsShellTasks\"><TaskInfo ID=\"BS\"", retriever.GetTaskXml("BS"));
+			StringAssert.StartsWith("<TaskInfo ID=\"CI\"", retriever.GetTaskXml("CI"));
+			Assert.IsNull(retriever.GetTaskXml("XX"));
 		}
 	}
 }

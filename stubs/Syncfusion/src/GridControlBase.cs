@@ -410,6 +410,19 @@ namespace Syncfusion.Windows.Forms.Grid
 
 		public GridHiddenCols Hidden { get; private set; }
 
+		/// <summary>How many columns, from the left in display order, stay in place when the grid scrolls.</summary>
+		public int FrozenCount
+		{
+			get { return _grid.View.Columns.Cast<DataGridViewColumn>().Count(c => c.Frozen); }
+			set
+			{
+				foreach (DataGridViewColumn column in _grid.View.Columns)
+				{
+					column.Frozen = column.DisplayIndex < value;
+				}
+			}
+		}
+
 		/// <summary>Moves <paramref name="count"/> columns from <paramref name="from"/> to <paramref name="target"/>.</summary>
 		public void MoveRange(int from, int count, int target)
 		{
