@@ -62,7 +62,7 @@ namespace Sage.Data.ELNETIA
 		public string Company
 		{
 			get { return _company; }
-			internal set { _company = value; }
+			set { _company = value; }
 		}
 
 		/// <summary>The company's data folder ID (CTL_TS_COMPANY_INFORMATION.DATAFID).</summary>
