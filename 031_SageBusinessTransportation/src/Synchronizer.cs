@@ -208,9 +208,7 @@ namespace Sage.Business.Transportation
 
             assemblypath = assemblypath.Remove(assemblypath.Length - ((GetType().Assembly.ManifestModule.Name.Length + 1)));
 
-            assemblypath = assemblypath.Remove(0, "file:///".Length);
-
-            assemblypath = assemblypath.Replace("/", "\\").Trim();
+            assemblypath = new Uri(assemblypath).LocalPath.Trim();
 
 
             Assembly.LoadFile(string.Format(CultureInfo.CurrentCulture,

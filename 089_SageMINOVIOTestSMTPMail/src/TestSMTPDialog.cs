@@ -166,9 +166,9 @@ namespace Sage.MINOVIO.TestSMTPMail
                     var toAddress = new MailAddress(this.ToAddress);
 
                     var message = new MailMessage(fromAddress, toAddress);
-                    message.Body = Resources.EmailBody;
+                    message.Body = Properties.Resources.EmailBody;
                     message.BodyEncoding = Encoding.UTF8;
-                    message.Subject = Resources.EmailHeader;
+                    message.Subject = Properties.Resources.EmailHeader;
                     message.SubjectEncoding = Encoding.UTF8;
 
                     // The message and the client are not disposed after sending.
@@ -201,7 +201,7 @@ namespace Sage.MINOVIO.TestSMTPMail
                         && ex.InnerException.InnerException != null
                         && ex.InnerException.InnerException.GetType() == typeof(System.Net.Sockets.SocketException))
                     {
-                         System.Windows.MessageBox.Show(string.Format(Resources.PortBlockWarning, ex.InnerException.InnerException.Message));
+                         System.Windows.MessageBox.Show(string.Format(Properties.Resources.PortBlockWarning, ex.InnerException.InnerException.Message));
                     }
                     else
                     {

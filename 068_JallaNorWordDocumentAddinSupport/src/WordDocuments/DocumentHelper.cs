@@ -18,6 +18,8 @@ using System.Xml.XPath;
 
 namespace JallaNor.WordDocumentAddinSupport.WordDocuments
 {
+    // Properties here is the document's custom properties, not this assembly's Properties namespace.
+    using Properties = DocumentFormat.OpenXml.CustomProperties.Properties;
     public static class DocumentHelper
     {
         /// <summary>
