@@ -364,8 +364,8 @@ namespace LogViewer
                 using (var stream = new System.IO.FileStream(Log.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     Int32 recordBlockSize = Log.HeaderInformation.RecordBlockSize;
-                    // The first record block is skipped before reading starts.
-                    stream.Seek(recordBlockSize, System.IO.SeekOrigin.Begin);
+                    // Entry i is block i + 1, after the header block, so reading starts at startIndex's block.
+                    stream.Seek((long)(startIndex + 1) * recordBlockSize, System.IO.SeekOrigin.Begin);
 
                     for (Int32 i = startIndex; i < Log.RecordCount; i++)
                     {
@@ -374,15 +374,10 @@ namespace LogViewer
 
                         // Each block is decoded as UTF-16 text before the case-insensitive search.
                         var value = System.Text.Encoding.Unicode.GetString(data);
-                        if (value.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) > 0)
+                        if (value.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0)
                         {
                             return i;
                         }
-
-                        // After each block is read, one more block is skipped. This gives a stride
-                        // of two blocks per step: with a block size of 512, reads start at 512,
-                        // then 1536.
-                        stream.Seek(recordBlockSize, System.IO.SeekOrigin.Current);
                     }
                 }
             }

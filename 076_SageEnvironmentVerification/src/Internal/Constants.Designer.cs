@@ -499,5 +499,41 @@ namespace Sage.Environment.Verification.Internal {
                 return ResourceManager.GetString("VersionLevel", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to //Assembly.
+        /// </summary>
+        internal static string AssemblyExpression {
+            get {
+                return ResourceManager.GetString("AssemblyExpression", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Codebase.
+        /// </summary>
+        internal static string CodebaseAttribute {
+            get {
+                return ResourceManager.GetString("CodebaseAttribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}\SystemCheck\Assemblies.
+        /// </summary>
+        internal static string SystemCheckAssembliesPathFormat {
+            get {
+                return ResourceManager.GetString("SystemCheckAssembliesPathFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to *.xml.
+        /// </summary>
+        internal static string XmlFileSpec {
+            get {
+                return ResourceManager.GetString("XmlFileSpec", resourceCulture);
+            }
+        }
     }
 }

@@ -103,5 +103,14 @@ namespace Sage.Environment.Verification.Internal {
                 return ResourceManager.GetString("WintertreeCheckTitle", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The system check assembly configuration file &apos;{0}&apos; is not a well-formed XML document..
+        /// </summary>
+        internal static string AssemblyConfigurationSchemaErrorFormat {
+            get {
+                return ResourceManager.GetString("AssemblyConfigurationSchemaErrorFormat", resourceCulture);
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using Microsoft.Win32;
-using Sage.Configuration.Paths;
+using static Sage.Configuration.Paths;
 using Sage.Environment.Verification.ObjectModel;
 
 namespace Sage.Environment.Verification.Internal {
