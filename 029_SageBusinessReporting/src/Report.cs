@@ -1,4 +1,5 @@
 using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Shared;
 
 namespace Sage.Business.Reporting
 {
@@ -32,6 +33,18 @@ namespace Sage.Business.Reporting
 			Document = document;
 			Parameters = new ReportParameters(document);
 			return true;
+		}
+
+		/// <summary>Points the report's data at a company data folder, logged on as the given user.</summary>
+		public void Configure(string companyDataFolder, string userName, string password)
+		{
+			Document.SetDatabaseLogon(userName, password, companyDataFolder, "");
+		}
+
+		/// <summary>Exports the report, with its current parameter values, to a file.</summary>
+		public void Export(ReportPrintOptions.ExportFormat format, string filename)
+		{
+			Document.ExportToDisk(ExportFormatType.PortableDocFormat, filename);
 		}
 	}
 }

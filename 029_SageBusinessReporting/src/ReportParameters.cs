@@ -18,5 +18,10 @@ namespace Sage.Business.Reporting
 		{
 			return _document.ParameterFields.Count;
 		}
+
+		public void SetParameterValue(string name, object value)
+		{
+			_document.SetParameterValue(name, value);
+		}
 	}
 }

@@ -301,11 +301,11 @@ namespace JallaNor.WordDocumentAddin.Windows.ViewModels
                             // This moves the source selection on by one and stops at the last
                             // item. With 5 fields, index 1 goes to 2 and index 4 stays at 4.
                             int iSourceTableFieldSelectedIndex = Math.Min(this.SelectedSourceTableFieldIndex + 1, this.SourceTableFields.Count - 1);
-                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SourceTableFields, ItemIndex = iSourceTableFieldSelectedIndex });
+                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Source, ItemIndex = iSourceTableFieldSelectedIndex });
 
                             // fire the event to set the selected table field index (for the ui to scroll to the correct item)
                             int iSelectedTableFieldSelectedIndex = this.SelectedTableFields.Count - 1;
-                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SelectedTableFields, ItemIndex = iSelectedTableFieldSelectedIndex });
+                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Destination, ItemIndex = iSelectedTableFieldSelectedIndex });
                         }
                     },
                     obj =>
@@ -342,11 +342,11 @@ namespace JallaNor.WordDocumentAddin.Windows.ViewModels
                                 // index 3 selects 2 and removing index 1 selects 1.
                                 if (iSelectedTableFieldSelectedIndex < SelectedTableFields.Count)
                                 {
-                                    SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SelectedTableFields, ItemIndex = iSelectedTableFieldSelectedIndex });
+                                    SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Destination, ItemIndex = iSelectedTableFieldSelectedIndex });
                                 }
                                 else
                                 {
-                                    SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SelectedTableFields, ItemIndex = (SelectedTableFields.Count - 1) });
+                                    SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Destination, ItemIndex = (SelectedTableFields.Count - 1) });
                                 }
                             }
                         }
@@ -379,7 +379,7 @@ namespace JallaNor.WordDocumentAddin.Windows.ViewModels
                         {
                             // The selection follows the moved field. A field at index 2 ends at
                             // index 1.
-                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SelectedTableFields, ItemIndex = iCurrentIndex - 1 });
+                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Destination, ItemIndex = iCurrentIndex - 1 });
                         }
                     },
                     obj =>
@@ -408,7 +408,7 @@ namespace JallaNor.WordDocumentAddin.Windows.ViewModels
                         // fire the event to set the selected table field index (for the ui to scroll to the correct item)
                         if (SelectItemEvent != null)
                         {
-                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.SelectedTableFields, ItemIndex = iCurrentIndex + 1 });
+                            SelectItemEvent(this, new SelectItemEventHandlerArgs() { List = SelectItemEventHandlerArgs.ListType.Destination, ItemIndex = iCurrentIndex + 1 });
                         }
                     },
                     obj =>

@@ -49,7 +49,7 @@ namespace JallaNor.WordDocumentAddin.Windows.ViewModels
 		/// <see langword="true"/> if the user clicked OK; otherwise <see langword="false"/>
 		/// </returns>
 		/// <seealso cref="ShowSelectTableWindow(UnityContainer, string, bool, string, string, out string, out bool, out bool)"/>
-		bool ShowSelectTableFieldsWindow(Microsoft.Practices.Unity.UnityContainer container, string strDataPath,
+		bool ShowSelectTableFieldsWindow(UnityContainer container, string strDataPath,
 																		 out string strSelectedTableDataPath);
 	}
 

@@ -82,10 +82,10 @@ namespace Sage.Presentation.Reporting {
                 // is inserted. Any other id is updated.
                 if(ReportMenuDB.GetReportMenuId(row) < 0) {
                     //no entry. new insert
-                    ReportDatabaseHelper.AddDeleteReportMenuRow(row, ReportDatabaseHelper.UpdateType.Insert);
+                    ReportDatabaseHelper.AddDeleteReportMenuRow(row, ReportDatabaseHelper.UpdateType.Add);
                 }
                 else {
-                    ReportDatabaseHelper.UpdateReportMenuRow(row, ReportDatabaseHelper.UpdateType.Update);
+                    ReportDatabaseHelper.UpdateReportMenuRow(row, ReportDatabaseHelper.UpdateType.Modify);
                 }
                 
                 // The change is recorded before DataSaved, so handlers reading LastDataChange see
@@ -207,7 +207,7 @@ namespace Sage.Presentation.Reporting {
                 DataRow row = data as DataRow;
                 // OrderUpdate stores the new group path and order. The table is not reloaded
                 // because the tree order is already right.
-                ReportDatabaseHelper.UpdateReportMenuRow(row, ReportDatabaseHelper.UpdateType.OrderUpdate);
+                ReportDatabaseHelper.UpdateReportMenuRow(row, ReportDatabaseHelper.UpdateType.Move);
                 this._change = new DataChange(DataChange.ChangeType.Updated, row);
                 if(this.DataSaved != null) {
                     this.DataSaved(this, new System.EventArgs());

@@ -33,6 +33,13 @@ namespace Sage.Configuration
 
 		public static string ResolveUrl(string url)
 		{
+			// specialpath://librarymanager.SharedConfigLocation/x names a file of the shared configuration folder.
+			const string sharedConfig = "specialpath://librarymanager.SharedConfigLocation";
+			if (url != null && url.StartsWith(sharedConfig, StringComparison.OrdinalIgnoreCase))
+			{
+				return Paths.Combine(LibraryManager.SharedConfigLocation, url.Substring(sharedConfig.Length).Replace('\\', '/').Trim('/'));
+			}
+
 			if (url == null || !url.StartsWith(Scheme, StringComparison.OrdinalIgnoreCase))
 			{
 				return url;

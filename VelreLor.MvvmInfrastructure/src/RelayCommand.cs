@@ -11,6 +11,7 @@ namespace VelreLor.MvvmInfrastructure.Commands
    {
       private readonly Action<object> _execute;
       private readonly Predicate<object> _canExecute;
+      private EventHandler _canExecuteChanged;
 
       public RelayCommand(Action<object> execute, Predicate<object> canExecute)
       {
@@ -24,8 +25,18 @@ namespace VelreLor.MvvmInfrastructure.Commands
 
       public event EventHandler CanExecuteChanged
       {
-         add { CommandManager.RequerySuggested += value; }
-         remove { CommandManager.RequerySuggested -= value; }
+         add { CommandManager.RequerySuggested += value; _canExecuteChanged += value; }
+         remove { CommandManager.RequerySuggested -= value; _canExecuteChanged -= value; }
+      }
+
+      /// <summary>Tells the command's subscribers that CanExecute may now answer differently.</summary>
+      public void RaiseCanExecuteChanged()
+      {
+         EventHandler handler = _canExecuteChanged;
+         if (handler != null)
+         {
+            handler(this, EventArgs.Empty);
+         }
       }
 
       public bool CanExecute(object parameter)

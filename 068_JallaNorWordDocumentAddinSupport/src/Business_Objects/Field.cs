@@ -7,6 +7,7 @@ namespace JallaNor.WordDocumentAddinSupport.Business_Objects
    {
       public string Name { get; set; }
       public bool IsCustomField { get; set; }
+      public string FullDescription { get; set; }
       public bool IsSelected { get; set; }
    }
 }

@@ -6,10 +6,13 @@
 //     ParameterField=StartDate        one line for each parameter field, in order
 //
 // Other lines are ignored. A file without the signature is not a report: Load throws LoadSaveReportException.
+// ExportToDisk writes a one-page PDF listing the title, the data source and each parameter field's current value.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Text;
+using CrystalDecisions.Shared;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
@@ -18,6 +21,8 @@ namespace CrystalDecisions.CrystalReports.Engine
 		private const string SIGNATURE = "Crystal Reports ";
 
 		private readonly List<string> _parameterFields = new List<string>();
+		private readonly Dictionary<string, object> _parameterValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+		private string _dataSource = "";
 
 		public SummaryInfo SummaryInfo { get; private set; }
 
@@ -43,6 +48,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 			MajorVersion = version.Major;
 			SummaryInfo = new SummaryInfo();
 			_parameterFields.Clear();
+			_parameterValues.Clear();
 			foreach (string line in lines)
 			{
 				int equals = line.IndexOf('=');
@@ -59,6 +65,59 @@ namespace CrystalDecisions.CrystalReports.Engine
 						break;
 				}
 			}
+		}
+
+		/// <summary>Logs the report's tables on to the given server (here: the company data folder).</summary>
+		public void SetDatabaseLogon(string user, string password, string server, string database)
+		{
+			_dataSource = server;
+		}
+
+		/// <summary>Sets the current value of a parameter field; the value stays until it is set again.</summary>
+		public void SetParameterValue(string name, object val)
+		{
+			if (!_parameterFields.Exists(field => string.Equals(field, name, StringComparison.OrdinalIgnoreCase)))
+				throw new ArgumentException("Invalid parameter field name: " + name);
+			_parameterValues[name] = val;
+		}
+
+		/// <summary>Exports the report to a file; every parameter field must have a value.</summary>
+		public void ExportToDisk(ExportFormatType formatType, string fileName)
+		{
+			List<string> lines = new List<string> { SummaryInfo.ReportTitle ?? "", "Data source: " + _dataSource };
+			foreach (string field in _parameterFields)
+			{
+				object value;
+				if (!_parameterValues.TryGetValue(field, out value))
+					throw new InvalidOperationException("Missing parameter values: " + field);
+				lines.Add(field + " = " + value);
+			}
+
+			StringBuilder content = new StringBuilder("BT /F1 11 Tf 50 800 Td 14 TL\n");
+			foreach (string line in lines)
+				content.Append('(').Append(line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
+			content.Append("ET");
+			string[] objects =
+			{
+				"<< /Type /Catalog /Pages 2 0 R >>",
+				"<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+				"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+				"<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+				"<< /Length " + Encoding.ASCII.GetByteCount(content.ToString()) + " >>\nstream\n" + content + "\nendstream"
+			};
+			StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
+			List<int> offsets = new List<int>();
+			for (int i = 0; i < objects.Length; i++)
+			{
+				offsets.Add(pdf.Length);
+				pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+			}
+			int xref = pdf.Length;
+			pdf.Append("xref\n0 ").Append(objects.Length + 1).Append("\n0000000000 65535 f \n");
+			foreach (int offset in offsets)
+				pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
+			pdf.Append("trailer\n<< /Size ").Append(objects.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+			File.WriteAllText(fileName, pdf.ToString(), Encoding.GetEncoding("ISO-8859-1"));
 		}
 	}
 }

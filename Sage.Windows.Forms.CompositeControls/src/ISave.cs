@@ -1,0 +1,10 @@
+namespace Sage.Windows.Forms.CompositeControls
+{
+	/// <summary>
+	/// A data manager that stores an edited row.
+	/// </summary>
+	public interface ISave
+	{
+		void SaveChanges(object data);
+	}
+}
