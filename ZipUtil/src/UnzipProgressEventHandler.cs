@@ -1,0 +1,4 @@
+namespace ZipUtil
+{
+	public delegate void UnzipProgressEventHandler(object sender, UnzipProgressEventArgs e);
+}
