@@ -295,6 +295,32 @@ namespace Sage.ExcelIntegrator
 				throw new Exception(Constants.ERROR_CLOSING_XMLSS, ex);
 			}
 		}
+
+		public void ConvertToXLS(bool deleteXMLFile)
+		{
+			CheckForError();
+
+			try
+			{
+				// Excel opens the XML workbook that Close wrote and saves it beside it as "<fileName>.xls".
+				Type excelType = Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
+				Microsoft.Office.Interop.Excel.Application ExcelObject = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(excelType);
+				Workbook workbook = ExcelObject.Workbooks.Open(mFileName + Constants.EXTENSION_XML);
+				workbook.SaveAs(mFileName + Constants.EXTENSION_XLS, XlFileFormat.xlWorkbookNormal);
+				workbook.Close(false);
+				ExcelObject.Quit();
+
+				if (deleteXMLFile)
+				{
+					System.IO.File.Delete(mFileName + Constants.EXTENSION_XML);
+				}
+			}
+			catch(Exception ex)
+			{
+				mErrors = true;
+				throw new Exception(Constants.ERROR_CONVERTING, ex);
+			}
+		}
 		#endregion
 
 		#region Private methods	

@@ -287,7 +287,7 @@ namespace Sage.ExcelIntegrator
 		public void SetNumberFormat(int numberDecimals, bool dispCommas, NumberProperty numberProp)
 		{
 			// Set the currency symbol
-			if (numberProp == NumberProperty.Currency)
+			if (numberProp == NumberProperty.Dollar)
 			{
 				// The format is appended to, never reset, so calling this twice on one style joins
 				// both formats.

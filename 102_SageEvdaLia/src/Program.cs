@@ -40,7 +40,7 @@ namespace Sage.EvdaLia
                     shortName: 'o',
                     longName: "OutputFormat",
                     description: "The output format",
-                    possibilities: new string[] { "", "CSV" },
+                    validInputs: new string[] { "", "CSV" },
                     defaultValue: "CSV");
 
             Argument<string> argPassword = new Argument<string>(

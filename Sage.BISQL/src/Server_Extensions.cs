@@ -11,6 +11,18 @@ namespace Sage.BISQL
 	{
 		public const string ConfigurationDatabaseName = "SageELNETIAGlobalConfiguration";
 
+		/// <summary>The instance, reached with Windows authentication.</summary>
+		public static Server GetServer(string instanceName)
+		{
+			return new Server(instanceName);
+		}
+
+		/// <summary>The instance, reached with a SQL login.</summary>
+		public static Server GetServer(string instanceName, string login, string password)
+		{
+			return new Server(instanceName, login, password);
+		}
+
 		/// <summary>The file, in the shared configuration folder, that holds the instance name.</summary>
 		public static string GetSage300ELNETIAInstanceFileName()
 		{

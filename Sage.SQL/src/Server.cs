@@ -24,6 +24,17 @@ namespace Sage.SQL
 
 		public string InstanceName { get; private set; }
 
+		/// <summary>The instance that connections go to.</summary>
+		public string DataSource
+		{
+			get { return InstanceName; }
+		}
+
+		public Database GetDatabase(string name)
+		{
+			return new Database(this, name);
+		}
+
 		/// <summary>Tells whether a connection opens within the given number of seconds.</summary>
 		public bool IsConnectionPossible(int timeoutSeconds)
 		{
@@ -71,7 +82,7 @@ namespace Sage.SQL
 			return builder.ConnectionString;
 		}
 
-		private SqlConnection Connect(string database, int timeoutSeconds)
+		internal SqlConnection Connect(string database, int timeoutSeconds)
 		{
 			SqlConnection connection = new SqlConnection(GetConnectionString(database, timeoutSeconds));
 			try

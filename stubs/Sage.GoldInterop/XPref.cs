@@ -12,5 +12,14 @@ namespace Sage.GoldInterop
 
 		/// <summary>XPREF_SECURED_MENU_DISPLAY's value for not showing them.</summary>
 		public const string XPREF_SEC_NO_DISPLAY = "NoDisplay";
+
+		/// <summary>Whether the customer takes part in PEP data collection.</summary>
+		public const string XPREF_PEP_OPT_OUT = "PEPOptOut";
+
+		/// <summary>XPREF_PEP_OPT_OUT's value for taking part (the default).</summary>
+		public const string XPREF_PEP_EVALUATE = "Evaluate";
+
+		/// <summary>XPREF_PEP_OPT_OUT's value for opting out.</summary>
+		public const string XPREF_PEP_DECLINE = "Decline";
 	}
 }

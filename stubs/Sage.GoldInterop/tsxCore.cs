@@ -11,7 +11,8 @@ namespace Sage.GoldInterop
 		/// <summary>Where a preference is kept.</summary>
 		public enum PrefLocation
 		{
-			Machine
+			Machine,
+			PREF_LOCATION_SYSTEM
 		}
 
 		/// <summary>The preference's value, or null when it is not set.</summary>

@@ -1,0 +1,21 @@
+// Stand-in for IIS's Microsoft.Web.Administration ServerManager, which is not available here: IIS is not
+// rebuilt, so this machine's web server holds no sites.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.Web.Administration
+{
+	public class ServerManager : IDisposable
+	{
+		readonly List<Site> _sites = new List<Site>();
+
+		public IList<Site> Sites
+		{
+			get { return _sites; }
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+}
