@@ -21,6 +21,7 @@ using Sage.Windows.Forms.AOF;
 using Sage.Windows.Forms.Controls;
 using Sage.Windows.Forms.CompositeControls;
 using Sage.PInvoke;
+using Constants = Sage.AOF.Constants;
 
 namespace JallaNor.NotesAndAttachments
 {

@@ -75,6 +75,11 @@ namespace Sage.DataMgmtCommon.Commands
 
                 foreach (Sage.DataMgmtCommon.Interfaces.IServerPlugin plugin in plugins)
                 {
+                    if (plugin == null)
+                    {
+                        continue;
+                    }
+
 
                     string line = string.Format("\tType = '{0}' [{1}]", plugin.PluginTypeId, plugin.Description);
 

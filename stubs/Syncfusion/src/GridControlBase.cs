@@ -457,7 +457,14 @@ namespace Syncfusion.Windows.Forms.Grid
 
 		public bool this[int colIndex]
 		{
-			get { return colIndex == 0 ? !_grid.View.RowHeadersVisible : !_grid.ColumnAt(colIndex).Visible; }
+			get
+			{
+				// A column the grid does not show yet (no data bound) is not hidden.
+				if (colIndex == 0)
+					return !_grid.View.RowHeadersVisible;
+				DataGridViewColumn column = _grid.ColumnAt(colIndex);
+				return column != null && !column.Visible;
+			}
 			set
 			{
 				if (colIndex == 0)

@@ -1,0 +1,4 @@
+namespace Sage.DataMgmtCommon.Plugin
+{
+	public delegate void RequestDiagnosticGuiHandler(object sender, DiagnosticGuiEventArgs e);
+}

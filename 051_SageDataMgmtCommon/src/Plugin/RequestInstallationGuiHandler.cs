@@ -1,0 +1,4 @@
+namespace Sage.DataMgmtCommon.Plugin
+{
+	public delegate void RequestInstallationGuiHandler(object sender, InstallationGuiEventArgs e);
+}

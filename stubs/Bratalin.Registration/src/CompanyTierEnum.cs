@@ -1,0 +1,8 @@
+// Stand-in for the forms vendor's registration API.
+namespace Sage.MINOVIO.IxteDex
+{
+    public enum CompanyTierEnum
+    {
+        Unlimited
+    }
+}
