@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Sage.UI.WindowsAPI
 {
     /// <summary>
-    /// The shell's icons for files (SHGetFileInfo). Windows only.
+    /// The shell's icons for files, through Sage.PInvoke's SHGetFileInfo (none where there is no Windows shell).
     /// </summary>
     public static class Shell32
     {
@@ -29,8 +29,8 @@ namespace Sage.UI.WindowsAPI
         /// </summary>
         private static Icon GetShellIcon(string path, uint flags)
         {
-            var info = new SHFILEINFO();
-            IntPtr result = SHGetFileInfo(path, 0, ref info, (uint)Marshal.SizeOf(info), flags);
+            var info = new Sage.PInvoke.SHFILEINFO();
+            IntPtr result = Sage.PInvoke.Shell32.SHGetFileInfo(path, 0, ref info, Marshal.SizeOf(info), flags);
             if (result == IntPtr.Zero || info.hIcon == IntPtr.Zero)
             {
                 return null;
@@ -45,21 +45,6 @@ namespace Sage.UI.WindowsAPI
                 DestroyIcon(info.hIcon);
             }
         }
-
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-        private struct SHFILEINFO
-        {
-            public IntPtr hIcon;
-            public int iIcon;
-            public uint dwAttributes;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
-            public string szDisplayName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
-            public string szTypeName;
-        }
-
-        [DllImport("shell32.dll", CharSet = CharSet.Auto)]
-        private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
 
         [DllImport("user32.dll")]
         private static extern bool DestroyIcon(IntPtr hIcon);
