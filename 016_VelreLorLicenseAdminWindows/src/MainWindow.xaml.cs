@@ -71,49 +71,49 @@ namespace VelreLor.LicenseAdmin.Windows
                 case PhoneHomeResult.BadCommunication:
                     // Each failure maps to its own resource text and icon; Cancelled shows nothing
                     // because the user chose it.
-                    MessageBox.Show(this, Resources.Update_FailedToContactEntitlementServerMessage, Title, MessageBoxButton.OK,
+                    MessageBox.Show(this, Properties.Resources.Update_FailedToContactEntitlementServerMessage, Title, MessageBoxButton.OK,
                         MessageBoxImage.Error);
                     break;
                 case PhoneHomeResult.UnknownRegistrationInfo:
-                    MessageBox.Show(this, Resources.Update_UnknownRegistrationInfoMessage, Title, MessageBoxButton.OK,
+                    MessageBox.Show(this, Properties.Resources.Update_UnknownRegistrationInfoMessage, Title, MessageBoxButton.OK,
                         MessageBoxImage.Warning);
                     break;
                 case PhoneHomeResult.NotAuthorized:
-                    MessageBox.Show(this, string.Format(Resources.Update_UnauthorizedLicenseServerMessage, serverName),
+                    MessageBox.Show(this, string.Format(Properties.Resources.Update_UnauthorizedLicenseServerMessage, serverName),
                         Title, MessageBoxButton.OK, MessageBoxImage.Warning);
                     break;
                 case PhoneHomeResult.NoAvailableLicenses:
-                    MessageBox.Show(this, string.Format(Resources.Update_NoAvailableLicensesMessage, serverName), Title,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Update_NoAvailableLicensesMessage, serverName), Title,
                         MessageBoxButton.OK, MessageBoxImage.Information);
                     break;
                 case PhoneHomeResult.InvalidConfiguration:
-                    MessageBox.Show(this, Resources.Update_WrongRegistrationInfoForServer, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_WrongRegistrationInfoForServer, Title,
                         MessageBoxButton.OK, MessageBoxImage.Error);
                     break;
                 case PhoneHomeResult.OfflineFileInvalidSignature:
-                    MessageBox.Show(this, Resources.Update_OfflineFileInvalidSignature, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_OfflineFileInvalidSignature, Title,
                         MessageBoxButton.OK, MessageBoxImage.Error);
                     break;
                 case PhoneHomeResult.OfflineFileExpired:
-                    MessageBox.Show(this, Resources.Update_OfflineFileExpired, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_OfflineFileExpired, Title,
                         MessageBoxButton.OK, MessageBoxImage.Warning);
                     break;
                 case PhoneHomeResult.OfflineFileCustomerNameMismatch:
-                    MessageBox.Show(this, Resources.Update_OfflineFileCustomerNameMismatch, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_OfflineFileCustomerNameMismatch, Title,
                         MessageBoxButton.OK, MessageBoxImage.Error);
                     break;
                 case PhoneHomeResult.OfflineFileServerFingerprintMismatch:
-                    MessageBox.Show(this, Resources.Update_OfflineFileServerFingerprintMismatch, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_OfflineFileServerFingerprintMismatch, Title,
                         MessageBoxButton.OK, MessageBoxImage.Error);
                     break;
                 case PhoneHomeResult.InvalidVersion:
-                    MessageBox.Show(this, Resources.Update_InvalidVersionMessage, Title,
+                    MessageBox.Show(this, Properties.Resources.Update_InvalidVersionMessage, Title,
                         MessageBoxButton.OK, MessageBoxImage.Warning);
                     break;
                 // Results not listed above, including any added later, fall back to the generic
                 // message naming the server.
                 default:
-                    MessageBox.Show(this, string.Format(Resources.Update_UnknownErrorMessage, serverName), Title,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Update_UnknownErrorMessage, serverName), Title,
                         MessageBoxButton.OK, MessageBoxImage.Error);
                     break;
             }
@@ -124,19 +124,19 @@ namespace VelreLor.LicenseAdmin.Windows
             var serverName = ViewModel.GetServerName();
             switch (deauthorizeLicenseServerResult) {
                 case DeauthorizeLicenseServerResult.BadCommunication:
-                    MessageBox.Show(this, string.Format(Resources.Deauthorize_FailedToContactServerMessage, serverName), Title, MessageBoxButton.OK,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Deauthorize_FailedToContactServerMessage, serverName), Title, MessageBoxButton.OK,
                         MessageBoxImage.Error);
                     break;
                 case DeauthorizeLicenseServerResult.UnknownRegistrationInfo:
-                    MessageBox.Show(this, string.Format(Resources.Deauthorize_UnknownRegistrationInfoMessage, serverName), Title, MessageBoxButton.OK,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Deauthorize_UnknownRegistrationInfoMessage, serverName), Title, MessageBoxButton.OK,
                         MessageBoxImage.Error);
                     break;
                 case DeauthorizeLicenseServerResult.ServerNotAuthorized:
-                    MessageBox.Show(this, string.Format(Resources.Deauthorize_ServerNotAuthorizedMessage, serverName), Title,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Deauthorize_ServerNotAuthorizedMessage, serverName), Title,
                         MessageBoxButton.OK, MessageBoxImage.Information);
                     break;
                 default:
-                    MessageBox.Show(this, string.Format(Resources.Deauthorize_UnknownErrorMessage, serverName), Title, MessageBoxButton.OK,
+                    MessageBox.Show(this, string.Format(Properties.Resources.Deauthorize_UnknownErrorMessage, serverName), Title, MessageBoxButton.OK,
                         MessageBoxImage.Error);
                     break;
             }
@@ -244,7 +244,7 @@ namespace VelreLor.LicenseAdmin.Windows
 
         public bool DisplayDeauthorizeServerMessage()
         {
-            return MessageBox.Show(this, Resources.DeauthorizeServerMessage, Title, MessageBoxButton.YesNo,
+            return MessageBox.Show(this, Properties.Resources.DeauthorizeServerMessage, Title, MessageBoxButton.YesNo,
                        MessageBoxImage.Question) == MessageBoxResult.Yes;
         }
 
@@ -297,7 +297,7 @@ namespace VelreLor.LicenseAdmin.Windows
                 await ViewModel.AutoUpdateMissingRegistrationAsync();
             }
             catch (CommunicationFailureException exception) {
-                MessageBox.Show($"{exception.Message}{Environment.NewLine}{Environment.NewLine}{Resources.FailedToConnectToLicenseService}",
+                MessageBox.Show($"{exception.Message}{Environment.NewLine}{Environment.NewLine}{Properties.Resources.FailedToConnectToLicenseService}",
                     "Failed to Connect", MessageBoxButton.OK, MessageBoxImage.Error);
                 // Without a license service connection the tool cannot work, so the app exits
                 // rather than showing empty data.
@@ -375,7 +375,7 @@ namespace VelreLor.LicenseAdmin.Windows
 
             var exitWindow = new ExitWindow() {
                 Owner = this, MessageBlock = {
-                    Text = Resources.ExitWithoutSavingMessage
+                    Text = Properties.Resources.ExitWithoutSavingMessage
                 }
             };
 

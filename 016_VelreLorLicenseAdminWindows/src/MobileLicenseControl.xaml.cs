@@ -105,7 +105,7 @@ namespace VelreLor.LicenseAdmin.Windows
         /// <value>
         /// The add new user tool tip.
         /// </value>
-        public string AddNewUserToolTip => Resources.AddNewUser_ToolTip;
+        public string AddNewUserToolTip => Properties.Resources.AddNewUser_ToolTip;
 
         /// <summary>
         /// Gets the remove selected users tool tip.
@@ -113,7 +113,7 @@ namespace VelreLor.LicenseAdmin.Windows
         /// <value>
         /// The remove selected users tool tip.
         /// </value>
-        public string RemoveSelectedUsersToolTip => Resources.RemoveSelectedUsers_ToolTip;
+        public string RemoveSelectedUsersToolTip => Properties.Resources.RemoveSelectedUsers_ToolTip;
 
         #region Event Handlers
 
@@ -358,7 +358,7 @@ namespace VelreLor.LicenseAdmin.Windows
             if (this.UserAlreadySelected(user))
             {
                 control.Text = string.Empty;
-                MessageBox.Show(Resources.UserAlreadyAssignedMessage);
+                MessageBox.Show(Properties.Resources.UserAlreadyAssignedMessage);
                 this.ClearRow(context);
                 return;
             }

@@ -1,0 +1,11 @@
+// Stand-in for Telerik UI for WPF: an event argument of the grid.
+using System;
+using System.Windows;
+using System.ComponentModel;
+
+namespace Telerik.Windows.Controls.GridView
+{
+    public class GridViewDataLoadingEventArgs : EventArgs
+    {
+    }
+}
