@@ -14,11 +14,12 @@ namespace Sage.Business.ELNETIA
 	/// </summary>
 	public class CompanyManagementService
 	{
-		public const string CompanyIdColumn = "CompanyId";
-		public const string CompanyNameColumn = "CompanyName";
-		public const string DataFolderPathColumn = "DataFolderPath";
+		// The column names that the company tools' string table reads them by.
+		public const string CompanyIdColumn = "FID Number";
+		public const string CompanyNameColumn = "Company Name";
+		public const string DataFolderPathColumn = "folderpath";
 		public const string DescriptionColumn = "Description";
-		public const string DataFolderTypeColumn = "DataFolderType";
+		public const string DataFolderTypeColumn = "foldertype";
 
 		/// <summary>One row a company: its id (long) and name.</summary>
 		public DataTable GetAllCompanies()

@@ -42,6 +42,11 @@ namespace Sage.Business.ELNETIA
         {
         }
 
+        public FormattingService(IConnectionInfo connection)
+        {
+            _connection = connection;
+        }
+
         public FormattingService(string companyDataFolder, string userName, string password)
         {
             _connection = new AccountingConnectionInfo(companyDataFolder, userName, password);
@@ -140,6 +145,15 @@ namespace Sage.Business.ELNETIA
             }
 
             return position == 0 ? text : formatted.Append(text.Substring(Math.Min(position, text.Length))).ToString();
+        }
+
+        /// <summary>
+        /// Lays out a stored value of a table's field for display. The metadata gives the fields
+        /// no field code, so the value keeps the form it is stored in.
+        /// </summary>
+        public string FormatText(string tableName, string fieldName, string text)
+        {
+            return text;
         }
 
         /// <summary>

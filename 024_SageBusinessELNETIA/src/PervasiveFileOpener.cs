@@ -23,6 +23,7 @@ namespace Sage.Business.ELNETIA
 		private const string FileLocationsCall = "call tspath://shared/Sage.Business.ELNETIA.AppDataStoredProcedures.dll;Sage.Business.ELNETIA.AppDataStoredProcedures;CTLFileLocations";
 
 		private static short _lastFileNumber;
+		private static readonly Dictionary<short, string> FileNames = new Dictionary<short, string>();
 
 		private readonly AccountingConnectionInfo _connection;
 		private readonly bool _reserveFiles;
@@ -61,6 +62,16 @@ namespace Sage.Business.ELNETIA
 		public short GetFileNumber
 		{
 			get { return _fileNumber; }
+		}
+
+		/// <summary>The name ("MASTER.JCM") of the file that an opener gave that number; null when none did.</summary>
+		public static string GetFileName(short fileNumber)
+		{
+			lock (FileNames)
+			{
+				string name;
+				return FileNames.TryGetValue(fileNumber, out name) ? name : null;
+			}
 		}
 
 		public string GetFullFileName
@@ -177,7 +188,11 @@ namespace Sage.Business.ELNETIA
 				return _status = FromErrorCode(e.GetErrorCode());
 			}
 
-			_fileNumber = ++_lastFileNumber;
+			lock (FileNames)
+			{
+				_fileNumber = ++_lastFileNumber;
+				FileNames[_fileNumber] = key;
+			}
 			_openFiles[key] = _fileNumber;
 			return _status = PervasiveFileOpenerStatus.Opened;
 		}

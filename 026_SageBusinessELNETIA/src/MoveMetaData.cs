@@ -171,9 +171,10 @@ namespace Sage.Business.ELNETIA
 			XmlTextReader schemaReader=new XmlTextReader(schemaStream); 
 			StringReader sr=new StringReader(node.OuterXml); 
 			XmlReader xr=new XmlTextReader(sr); 
-			// With the resolver set to null, no external resources are fetched while validating.
+			// With a resolver that holds nothing, no external resources are fetched while validating
+			// (a null resolver does the same on .NET, but Mono then ignores the schemas).
 			XmlValidatingReader validatingReader=new XmlValidatingReader(xr); 
-			validatingReader.XmlResolver = null;
+			validatingReader.XmlResolver = new System.Xml.Resolvers.XmlPreloadedResolver(System.Xml.Resolvers.XmlKnownDtds.None);
 			validatingReader.ValidationType=ValidationType.Schema; 
 			validatingReader.Schemas.Add(null,schemaReader);
 			validatingReader.ValidationEventHandler +=new ValidationEventHandler(OnValidation); 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 
@@ -6,8 +8,11 @@ namespace Sage.Business.Reporting
 	/// <summary>
 	/// A Crystal report file, opened through the Crystal Reports engine.
 	/// </summary>
-	public class Report
+	public class Report : IDisposable
 	{
+		/// <summary>Separates a table name's file part from its record type, as in JCM_MASTER__JOB.</summary>
+		private const string RECORD_TYPE_SEPARATOR = "__";
+
 		/// <summary>The engine's document; null until Load succeeds.</summary>
 		public ReportDocument Document { get; private set; }
 
@@ -45,6 +50,51 @@ namespace Sage.Business.Reporting
 		public void Export(ReportPrintOptions.ExportFormat format, string filename)
 		{
 			Document.ExportToDisk(ExportFormatType.PortableDocFormat, filename);
+		}
+	
+		/// <summary>How the report names its tables; the reports here name them by description.</summary>
+		public DescriptionModeEnum GetDescriptionMode(bool refresh)
+		{
+			return DescriptionModeEnum.Description;
+		}
+
+		/// <summary>The names of the tables the report reads, in report order.</summary>
+		public string[] GetTableNames(bool includeSubreports)
+		{
+			return Document.Tables.Select(t => t.Value).ToArray();
+		}
+
+		/// <summary>The alias the report gives a table; the name itself when the report has no such table.</summary>
+		public string GetTableAliasForTableName(string tableName)
+		{
+			foreach (var table in Document.Tables)
+			{
+				if (string.Equals(table.Value, tableName, StringComparison.OrdinalIgnoreCase))
+					return table.Key;
+			}
+			return tableName;
+		}
+
+		/// <summary>The file type of a table name: its part before the first underscore (JCM of JCM_MASTER__JOB).</summary>
+		public static string GetFileType(string tableName, DescriptionModeEnum descriptionMode)
+		{
+			int end = tableName.IndexOf('_');
+			return end < 0 ? tableName : tableName.Substring(0, end);
+		}
+
+		/// <summary>The record type of a table name: its part after the double underscore (JOB of JCM_MASTER__JOB).</summary>
+		public static string GetRecordType(string tableName, DescriptionModeEnum descriptionMode)
+		{
+			int start = tableName.IndexOf(RECORD_TYPE_SEPARATOR, StringComparison.Ordinal);
+			return start < 0 ? "" : tableName.Substring(start + RECORD_TYPE_SEPARATOR.Length);
+		}
+
+		/// <summary>Releases the loaded report.</summary>
+		public void Dispose()
+		{
+			if (Document != null)
+				Document.Close();
+			Document = null;
 		}
 	}
 }

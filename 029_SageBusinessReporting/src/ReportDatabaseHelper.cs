@@ -157,6 +157,8 @@ namespace Sage.Business.Reporting
 			string activityId = Guid.NewGuid().ToString();
             actServices.EntityService = service;
             actServices.NewActivity();
+            // The menu row keeps the activity's ID, which DeleteRowFromTable finds it by.
+            actServices.CachedActivity.ActivityId = activityId;
             actServices.CachedActivity.ActivityName = activityId;
             actServices.CachedActivity.Description = description;
             // The activity is saved first, inside the caller's transaction, so a later failure

@@ -160,8 +160,15 @@ namespace Sage.Business.Transportation
         {
             foreach (DataRow sourceRow in source.Rows)
             {
-                DataRow row = target.Rows[0];
-            
+                MapRow(sourceRow, target.Rows[0], fieldCollection);
+            }
+        }
+
+        /// <summary>
+        /// Sets the mapped fields of <paramref name="row"/> from <paramref name="sourceRow"/>, through their transformers.
+        /// </summary>
+        internal void MapRow(DataRow sourceRow, DataRow row, Collection<TargetField> fieldCollection)
+        {
                 foreach (TargetField field in fieldCollection)
                 {
                     if (field.Mapped)
@@ -180,7 +187,6 @@ namespace Sage.Business.Transportation
                         }
                     }
                 }
-            }
         }
 
         private object[] GetSourceFields(Collection<SourceField> sourceFields, DataRow sourceRow)

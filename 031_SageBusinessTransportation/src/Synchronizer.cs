@@ -140,6 +140,11 @@ namespace Sage.Business.Transportation
             get { return _engine.Map; }
         }
 
+        internal SynchronizationEngine Engine
+        {
+            get { return _engine; }
+        }
+
 
 
 

@@ -15,6 +15,7 @@ using Sage.Logging;
 // Connection to Pervasive
 using Sage.MINOVIO.ApplicationAccessor;
 using Sage.MINOVIO.DataConnectionProvider;
+using MINOVIO = Sage.MINOVIO;
 using VelreLor.DatabaseConnection.Pervasive;
 
 // Unity dependency injection
@@ -27,7 +28,6 @@ using VelreLor.AccountingCore;
 using VelreLor.AccountingCore.Entities;
 using VelreLor.AccountingCore.Models;
 using VelreLor.AccountingCore.Interfaces;
-using VelreLor.AccountingCore.Interfaces.Service.CM;
 using VelreLor.AccountingCore.Interfaces.Repository_Interfaces;
 using VelreLor.AccountingCore.Interfaces.Repository_Interfaces.CM;
 
@@ -40,7 +40,6 @@ using VelreLor.AcctgInfrastructure.Repositories;
 using VelreLor.CMTransactionService;
 
 // COM objects and DLLs
-using VelreLor.CashManagement_API.Logging;
 
 namespace VelreLor.CashManagement_API
 {

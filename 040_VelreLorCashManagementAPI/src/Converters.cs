@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VelreLor.AccountingCore;
-using VelreLor.CashManagement_API.Logging;
 
 namespace VelreLor.CashManagement_API
 {

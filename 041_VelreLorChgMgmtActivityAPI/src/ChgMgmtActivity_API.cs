@@ -1,11 +1,9 @@
 using Sage.Business.ELNETIA;
 using Sage.Business.ELNETIA.JobCost;
-using VelreLor.AccountingCore.BusinessEntity;
 using VelreLor.AccountingCore.Constants;
 using VelreLor.AccountingCore.Entities;
 using VelreLor.AccountingCore.Interfaces;
 using VelreLor.AccountingCore.Models;
-using VelreLor.AccountingCore.ViewModel;
 using VelreLor.AccountingServiceConfiguration;
 using VelreLor.AccountingServices.Interfaces.Service.JC;
 using VelreLor.AccountingServices.Services.JC;

@@ -388,13 +388,13 @@ namespace Sage.Data.Sql
                     // of the value. For example, "@NullMapper_OriginalQty" maps to column "Qty".
                     bool isNull = parameterName.StartsWith("@NullMapper_");
                     if (isNull)
-                        columnName = columnName.Remove(0, "@NullMapper_".Length);
+                        columnName = columnName.Remove(0, "NullMapper_".Length);
 
                     // Original-value parameters bind to the row's Original version, which is used
                     // for concurrency checks. The second test covers a name whose prefix has
                     // already been removed by the null-mapper step.
                     bool isOriginal = parameterName.StartsWith("@Original")
-                        || (parameterName.StartsWith("Original") && isNull);
+                        || (columnName.StartsWith("Original") && isNull);
                     if (isOriginal)
                         columnName = columnName.Remove(0, "Original".Length);
 

@@ -8,6 +8,7 @@ using Syncfusion.Windows.Forms.Tools;
 
 using Sage.Windows.Forms.EntityActions;
 using Sage.AOF;
+using Sage.Windows.Forms.AOF;
 
 namespace Sage.Windows.Forms.DataMaintenanceControl
 {

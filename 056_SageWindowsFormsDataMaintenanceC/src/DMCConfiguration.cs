@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 
 using Sage.AOF;
+using Constants = Sage.AOF.Constants;
 using Sage.Windows.Forms.AOF;
 using JallaNor.QueryBuilder;
 using Sage.Activation;

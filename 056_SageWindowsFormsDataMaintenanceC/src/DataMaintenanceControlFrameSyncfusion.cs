@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using RowSelectionModes = Sage.Windows.Forms.AOF.RowSelectionModes;
 
 using Sage.AOF;
+using Constants = Sage.AOF.Constants;
 using Sage.Business.AOF;
 using Sage.Formatting;
 using Sage.Windows.Forms;

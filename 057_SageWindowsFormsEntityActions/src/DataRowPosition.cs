@@ -20,7 +20,13 @@ namespace Sage.Windows.Forms.EntityActions
 		/// <summary>
 		/// Used when a row is both first and last, i.e. the only row in the view.
 		/// </summary>
-		FirstAndLast
+		FirstAndLast,
+		// The names the data-maintenance control (056) reads.
+		Unknown = None,
+		AtLowerBoundary = First,
+		WithinBoundaries = InBetween,
+		AtUpperBoundary = Last,
+		InRange = FirstAndLast
 	}
 	#endregion
 }

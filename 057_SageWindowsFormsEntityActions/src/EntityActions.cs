@@ -20,7 +20,12 @@ namespace Sage.Windows.Forms.EntityActions
         /// <summary>
         /// The control will display action on the controls menu.
         /// </summary>
-        Menu
+        Menu,
+        /// <summary>
+        /// The names the data-maintenance control (056) gives the control's surface, its toolbar.
+        /// </summary>
+        ToolStrip = Control,
+        ToolStripButton = Control
     }
 
     /// <summary>

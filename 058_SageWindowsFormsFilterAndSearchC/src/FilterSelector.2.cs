@@ -42,7 +42,7 @@ namespace Sage.Windows.Forms.FilterAndSearchControls
     FilterReferenceDataSet _FilterReferenceDataSet;
     internal FilterReferenceDataSet.FilterReferenceRow _FilterReference;
     JallaNor.QueryBuilder.QueryBuilder _QueryBuilder;
-    AOF.TaskSession _TaskSession;
+    Sage.AOF.TaskSession _TaskSession;
     IStringFormatter _StringFormatter;
     IMetaDataLoader _MetaDataLoader;
     string _selectedFilterId;
@@ -139,7 +139,7 @@ namespace Sage.Windows.Forms.FilterAndSearchControls
       set { _QueryBuilder = value; }
     }
 
-    public AOF.TaskSession TaskSession
+    public Sage.AOF.TaskSession TaskSession
     {
       get { return _TaskSession; }
       set { _TaskSession = value; }

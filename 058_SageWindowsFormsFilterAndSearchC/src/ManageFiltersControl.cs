@@ -11,7 +11,7 @@ using Sage.Data.AOF;
 using Sage.Data.MetaData;
 using Sage.Diagnostics;
 using Sage.Formatting;
-using JallaNor.QueryBuilder.FilterReferenceDataSet;
+using static JallaNor.QueryBuilder.FilterReferenceDataSet;
 using Sage.Windows.Forms.CompositeControls;
 using Sage.Windows.Forms.AOF;
 using Sage.Messaging;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using Syncfusion.Windows.Forms.Tools;
 
-using JallaNor.QueryBuilder.FilterReferenceDataSet;
+using static JallaNor.QueryBuilder.FilterReferenceDataSet;
 
 using Sage.Business.AOF;
 

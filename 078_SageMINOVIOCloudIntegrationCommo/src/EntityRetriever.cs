@@ -9,6 +9,9 @@ using Sage.Configuration;
 
 namespace Sage.MINOVIO.CloudIntegration.Common
 {
+    // Inside the namespace, the name would otherwise be the enclosing Sage.MINOVIO.DataConnectionProvider namespace.
+    using DataConnectionProvider = Sage.MINOVIO.DataConnectionProvider.DataConnectionProvider;
+
     /// <summary>
     /// This class implements the ELNETIA interface to get the list of jobs, sub-jobs etc
     /// </summary>

@@ -9,7 +9,7 @@ using Interop.tsObjectFactory;
 using Interop.TSTRANSMGRINTERFACESLib;
 using Sage.Business.ELNETIA;
 using Sage.Business.ELNETIA.AppDataServices;
-using Sage.Business.ELNETIA.FormattingService;
+using static Sage.Business.ELNETIA.FormattingService;
 using Sage.ELNETIA.CloudConnector.Integration.Interfaces.DataContracts;
 using Sage.Data.ELNETIA;
 using Sage.MINOVIO.CloudIntegration.Common;
@@ -111,7 +111,7 @@ namespace Sage.MINOVIO.CloudIntegration.EntityPosting
                     {
                         // An unexpected exception for one entry is logged and that entry is
                         // rejected. The loop then goes on with the next entry.
-                        LogHelper.CreateEntry(StringResource.SCATimeEntry, StringResource.ErrorCreatingTimeEntries, e);
+                        LogHelper.CreateEntry(Common.StringResource.SCATimeEntry, Common.StringResource.ErrorCreatingTimeEntries, e);
                         RejectedTimeEntries.Add(CreateEntityError(timeEntry, e.Message));
                     }
                 }
@@ -147,7 +147,7 @@ namespace Sage.MINOVIO.CloudIntegration.EntityPosting
                 AddExceptionToErrorsAndTraces("beginning a batch", ex);
                 foreach (TimeEntryV2 t in timeEntries)
                 {
-                    RejectedV2TimeEntries.Add(this.CreateEntityError(t, "Unable to configure Payroll to accept time."));
+                    RejectedV2TimeEntries.Add(CreateEntityError(t, "Unable to configure Payroll to accept time."));
                 }
             }
 
@@ -173,7 +173,7 @@ namespace Sage.MINOVIO.CloudIntegration.EntityPosting
                     }
                     catch (Exception e)
                     {
-                        LogHelper.CreateEntry(StringResource.SCATimeEntry, StringResource.ErrorCreatingTimeEntries, e);
+                        LogHelper.CreateEntry(Common.StringResource.SCATimeEntry, Common.StringResource.ErrorCreatingTimeEntries, e);
                         RejectedV2TimeEntries.Add(CreateEntityError(timeEntry, e.Message));
                     }
                 }

@@ -327,9 +327,10 @@ namespace Sage.Windows.Forms.ELNETIA
 
             XmlReader reader = new XmlTextReader(sreader);
             XmlValidatingReader vreader = new XmlValidatingReader(reader);
-            // With no resolver, external references in the document are not fetched during
-            // validation.
-            vreader.XmlResolver = null;
+            // With a resolver that holds nothing, external references in the document are not
+            // fetched during validation (a null resolver does the same on .NET, but Mono then
+            // ignores the schemas).
+            vreader.XmlResolver = new System.Xml.Resolvers.XmlPreloadedResolver(System.Xml.Resolvers.XmlKnownDtds.None);
             vreader.ValidationType = ValidationType.Schema;
             // The schema comes from the Archive.xsd resource embedded in this assembly.
             vreader.Schemas.Add(null, schemaReader);

@@ -9,7 +9,6 @@ using System.Resources;
 using System.Reflection;
 using Sage.Data.AOF;
 using Sage.Windows.Forms.Controls.WizardComponent;
-using Sage.Windows.Controls.Layout;
 
 
 namespace Sage.Windows.Forms.ELNETIA
@@ -130,6 +129,8 @@ namespace Sage.Windows.Forms.ELNETIA
 
     private void OnFinishClicked(object sender, CancelEventArgs e)
     {
+      // Finish is the one way out that ShowDialog reports as completed (1).
+      this.DialogResult = DialogResult.OK;
       this.Close();
     }
 

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Reflection;
 using Sage.Business.ELNETIA;
-using Sage.Windows.Controls;
-using Sage.Windows.Controls.Layout;
 
 
 namespace Sage.Windows.Forms.ELNETIA
@@ -188,20 +186,20 @@ namespace Sage.Windows.Forms.ELNETIA
 
       // A generated file shows the link that opens it. A printed journal shows plain text with the
       // printer name. A failure hides both and shows only the failure text.
-      if (journal.Status == JournalStatus.FileGenerated)
+      if (journal.Status == JournalStatus.SuccessfullySaved)
       {
         this.logPnl.Visible = false;
         this.logLnkPnl.Visible = true;
         this.locationLbl.Text = String.Format(this._resourceManager.GetString("FILE_LOCATION"), journal.FilePath);
       }
-      else if (journal.Status == JournalStatus.Printed)
+      else if (journal.Status == JournalStatus.SuccessfullyPrinted)
       {
         this.logPnl.Visible = true;
         this.logLnkPnl.Visible = false;
         // Settings is read here, so a Printed journal needs non-null Settings.
         this.locationLbl.Text = String.Format(this._resourceManager.GetString("PRINTER_LOCATION"), journal.Settings.PrinterName);
       }
-      else if (journal.Status == JournalStatus.FileCouldNotBeGenerated || journal.Status == JournalStatus.NotGenerated)
+      else if (journal.Status == JournalStatus.FiledToSave || journal.Status == JournalStatus.FailedToPrint)
       {
         this.logPnl.Visible = false;
         this.logLnkPnl.Visible = false;

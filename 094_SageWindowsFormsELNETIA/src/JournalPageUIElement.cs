@@ -8,7 +8,6 @@ using System.Resources;
 using System.Reflection;
 using System.Security.AccessControl;
 using Sage.Business.ELNETIA;
-using Sage.Windows.Controls.Layout;
 
 
 namespace Sage.Windows.Forms.ELNETIA

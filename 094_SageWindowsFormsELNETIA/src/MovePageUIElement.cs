@@ -357,13 +357,13 @@ namespace Sage.Windows.Forms.ELNETIA
 
 			switch ( _action )
 			{
-				case MoveAction.Read:
+				case MoveAction.Reading:
 					progressLbl.Text = String.Format(_resourceManager.GetString("READING_DATA"), FormattingService.ModifyString(_reviewPage.DataType, FormattingService.Modifier.CapitalizeFirstLetter));
 					// Reading advances by 10% of the current Maximum per update, for example 10 of
 					// 100.
 					progressBar.Step = Convert.ToInt32(this.progressBar.Maximum * .10);
 					break;
-				case MoveAction.Move:
+				case MoveAction.Moving:
                     string timeRemaining = CalculateTimeRemaining();
 
                     // The time is left out when CalculateTimeRemaining returns the UNKNOWN
@@ -378,7 +378,7 @@ namespace Sage.Windows.Forms.ELNETIA
                     }
 					InitializeProgressBar();
 					break;
-				case MoveAction.Close:
+				case MoveAction.Cleanup:
 					progressLbl.Text = _resourceManager.GetString("CLEANUP");
 					// Step equals the remaining range, so the following PerformStep fills the bar.
 					progressBar.Step = progressBar.Maximum - progressBar.Value;

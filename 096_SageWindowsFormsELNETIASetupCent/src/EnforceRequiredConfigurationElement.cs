@@ -1,5 +1,4 @@
 using Sage.Data.AOF;
-using Sage.Data.Connect;
 using Sage.Business.ELNETIA;
 using Sage.Business.ELNETIA.SetupCentral;
 

@@ -2,9 +2,8 @@ using System;
 using System.Windows.Forms;
 
 using Sage.Data.AOF;
-using Sage.Data.Connect;
 using Sage.Windows.Forms.ELNETIA.Shared;
-using Sage.Business.ELNETIA.FormattingService;
+using static Sage.Business.ELNETIA.FormattingService;
 using Sage.Business.ELNETIA.SetupCentral;
 
 namespace Sage.Windows.Forms.ELNETIA.SetupCentral

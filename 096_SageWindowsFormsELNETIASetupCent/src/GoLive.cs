@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Sage.AOF;
 using Sage.Business.ELNETIA;
 using Sage.Business.ELNETIA.SetupCentral;
-using JallaNor.Messaging;
 using Sage.Messaging;
 using Sage.Windows.Forms.ELNETIA.Shared;
 

@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using Sage.AOF;
 using Sage.Data.ELNETIA;
 using Sage.Data.ELNETIA.Interfaces;
+using Sage.Data.ELNETIA.Connect;
 using Sage.Messaging;
 using Sage.UI.AppShell;
 using Sage.Windows.Forms.ELNETIA.Shared;

@@ -17,7 +17,7 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 	/// </summary>
 	public class WelcomePagesWizard : System.Windows.Forms.UserControl
 	{
-        private AOF.WorkingSet  _workingSet;
+        private Sage.AOF.WorkingSet  _workingSet;
 		private Sage.Windows.Forms.Controls.WizardComponent.WizardConfigurationComponent _welcomePagesWizardComponent;
 		private Sage.Windows.Forms.Controls.WizardComponent.WizardElementProperties _welcomePage;
 		private Sage.Windows.Forms.Controls.WizardComponent.WizardElementProperties _wizardInstructionsPage;
@@ -38,13 +38,13 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-        public WelcomePagesWizard(AOF.WorkingSet ws)
+        public WelcomePagesWizard(Sage.AOF.WorkingSet ws)
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
             // A new working set is built, and only the accounting connection is copied from the
             // caller's set. Other values the caller holds are not visible to these elements.
-            _workingSet = new AOF.WorkingSet();
+            _workingSet = new Sage.AOF.WorkingSet();
             _workingSet.AddValue("AccountingConnection", ws.GetValue("AccountingConnection"));
             // Elements find these objects by key. ConfigurationCheckElement reads
             // "ConfigurationCheckPageProperties" to disable the check page when it finds nothing

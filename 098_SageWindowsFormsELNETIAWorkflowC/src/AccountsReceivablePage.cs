@@ -3,8 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sage.Windows;
 using Sage.Windows.Forms.ELNETIA;
-using Sage.Business.ELNETIA.FormattingService;
-using Sage.Business.ELNETIA.TextServices;
+using static Sage.Business.ELNETIA.FormattingService;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 {

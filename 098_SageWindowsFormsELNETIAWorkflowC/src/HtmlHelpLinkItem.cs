@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sage.UI.AppShell;
 using Sage.UI.Help;
+using HelpProvider = Sage.UI.Help.HelpProvider;
 using Sage.Configuration;
 
 

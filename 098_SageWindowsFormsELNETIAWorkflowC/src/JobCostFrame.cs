@@ -10,8 +10,6 @@ using Sage.AOF;
 using Sage.Messaging;
 using Sage.Business.AOF;
 using System.Xml.XPath;
-using JallaNor.Messaging;
-using JallaNor.Messaging.Interfaces;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 {

@@ -2,6 +2,7 @@ using System.Xml;
 using System.Windows.Forms;
 using Sage.UI.AppShell;
 using Sage.UI.Help;
+using HelpProvider = Sage.UI.Help.HelpProvider;
 using Sage.AOF;
 
 

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sage.Windows.Forms.Controls.Elements;
 using Sage.Windows.Forms.Controls;
-using Sage.Windows.Forms.ELNETIA.WorkflowCenters.Properties;
-using Sage.Windows.Forms.ELNETIA.WorkflowCenters.Utils;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 {

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Sage.UI.AppShell;
 using Sage.UI.Help;
+using HelpProvider = Sage.UI.Help.HelpProvider;
 using System.ComponentModel;
-using Sage.UI.Controls.Layout;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 {

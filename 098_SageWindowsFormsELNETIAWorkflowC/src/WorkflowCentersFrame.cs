@@ -8,7 +8,6 @@ using Sage.UI.Help;
 using Sage.Windows.Forms.CommonLayoutControls;
 using Sage.Windows.Forms.Controls.Elements;
 using Sage.Windows.Forms.Controls.WizardComponent;
-using Sage.UI.AppShell.WorkingSetRuntime;
 using Sage.AOF;
 using Sage.Business.AOF;
 using Sage.Formatting;

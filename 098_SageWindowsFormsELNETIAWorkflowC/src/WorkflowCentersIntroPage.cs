@@ -7,15 +7,13 @@ using Sage.UI.AppShell;
 using Sage.AOF;
 using Sage.Formatting;
 using Sage.Messaging;
-using Sage.UI.Resources.TextServices;
-using Sage.Windows.Forms.UI;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 {
     /// <summary>
     /// Introduction page that links to the workflow centers.
     /// </summary>
-    public class WorkflowCentersIntroPage : Sage.Windows.Forms.UI.UIElementsBase
+    public class WorkflowCentersIntroPage : Sage.Windows.Forms.UIElementsBase
     {
         // Providers
         private const string WORKFLOW_PROVIDER_FILE = "AdditionalTools.acx";

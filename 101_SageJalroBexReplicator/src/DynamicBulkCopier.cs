@@ -47,7 +47,7 @@ namespace Sage.JalroBex.Replicator {
 								// without a retry.
 								if (tableSetting.Enabled && tableSetting.ExistsInSource) {
 									try {
-										using (var pervasiveServer = new Pervasive.Server(Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(Path.Combine(System.Environment.ExpandEnvironmentVariables(companyInfo.PervasiveDataFolder), tableSetting.FolderSuffix), true), tableSetting.PervasiveDriver, companyInfo.PervasiveUserName, companyInfo.PervasivePassword))
+										using (var pervasiveServer = new Pervasive.Server(Sage.Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(Path.Combine(System.Environment.ExpandEnvironmentVariables(companyInfo.PervasiveDataFolder), tableSetting.FolderSuffix), true), tableSetting.PervasiveDriver, companyInfo.PervasiveUserName, companyInfo.PervasivePassword))
 										using (var pervasiveDatabase = pervasiveServer.GetDatabase()) {
 											// Solvinor data
 											if (pervasiveServer.UsesSolvinorDataDriver) {
@@ -96,7 +96,7 @@ namespace Sage.JalroBex.Replicator {
 			using (new ScopeLogger("DC")) {
 				bool success = false;
 				using (var sqlDatabase = sqlServer.GetDatabase(databaseSetting.DatabaseName)) {
-					using (var pervasiveServer = new Pervasive.Server(Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(Path.Combine(System.Environment.ExpandEnvironmentVariables(databaseSetting.PervasiveDataFolder), tableSetting.FolderSuffix), true), tableSetting.PervasiveDriver, databaseSetting.PervasiveUserName, databaseSetting.PervasivePassword))
+					using (var pervasiveServer = new Pervasive.Server(Sage.Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(Path.Combine(System.Environment.ExpandEnvironmentVariables(databaseSetting.PervasiveDataFolder), tableSetting.FolderSuffix), true), tableSetting.PervasiveDriver, databaseSetting.PervasiveUserName, databaseSetting.PervasivePassword))
 					using (var pervasiveDatabase = pervasiveServer.GetDatabase()) {
 						success = BulkCopyReplication(databaseSetting, pervasiveDatabase, sqlDatabase, tableSetting, true, force, dynamicFeedback);
 					}

@@ -92,14 +92,14 @@ namespace Sage.JalroBex.Replicator
 			{
 				Diagnostics.Log.SetCurrentThreadName("MKD Global File watcher");
 
-				WatchForFile(Path.Combine(Environment.Sage300ELNETIA.ApplicationDataDirectory, "Accounting", "Global"), "*.mkd");
+				WatchForFile(Path.Combine(Sage.Environment.Sage300ELNETIA.ApplicationDataDirectory, "Accounting", "Global"), "*.mkd");
 			});
 
 			Task.Run(() =>
 			{
 				Diagnostics.Log.SetCurrentThreadName("MKD Global File segment watcher");
 
-				WatchForSegmentFile(Path.Combine(Environment.Sage300ELNETIA.ApplicationDataDirectory, "Accounting", "Global"), ".MKD");
+				WatchForSegmentFile(Path.Combine(Sage.Environment.Sage300ELNETIA.ApplicationDataDirectory, "Accounting", "Global"), ".MKD");
 			});
 		}
 

@@ -344,7 +344,7 @@ namespace Sage.JalroBex.Replicator
 
 				if (!String.IsNullOrEmpty(file))
 				{
-					string fileName = Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(file, true);
+					string fileName = Sage.Environment.FileShare.ConvertLocalFileSharePathToAbsolutePath(file, true);
 
 					if (File.Exists(fileName))
 					{

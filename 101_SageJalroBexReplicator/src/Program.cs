@@ -7,17 +7,13 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 
 using Sage.BISQL;
-using Sage.Cloud.Authorization;
 using Sage.Diagnostics;
 using Sage.ExtensionMethods;
 using Sage.GeneratedORM.Replicator;
 using Sage.IO;
-using Sage.RemoteAuthorization;
 using Sage.SQL;
 using Sage.Threading;
 using Sage.Threading.Tasks;
-using Sage.SW;
-using Sage.SW.SolvinorOffice.PasswordReset;
 using static Sage.SQL.BasicSchemaISExtensions;
 
 namespace Sage.JalroBex.Replicator

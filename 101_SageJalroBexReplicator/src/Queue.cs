@@ -7,18 +7,6 @@ using StackExchange.Redis;
 
 namespace Sage.JalroBex.Replicator
 {
-    interface IQueue<T> : IDisposable
-    {
-        string Name { get; }
-        int Count();
-        void Delete();   
-        void Purge();    
-        
-        bool Enqueue(T entry);
-        T Receive();
-        T Receive(TimeSpan timeout);
-    }
-
     class RedisQueue<T> : IQueue<T>
        where T : class
     {

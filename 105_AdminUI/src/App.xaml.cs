@@ -56,7 +56,7 @@ namespace AdminUI
             // Vet our configuration is SSV-compliant
             if (!SSVAppStartupChecker.Exec())
             {
-                MessageBox.Show(Properties.Resources.Error_SSVFailed, Properties.Resources.Title_ErrorDialog, MessageBoxButton.OK, MessageBoxImage.Hand,
+                MessageBox.Show(AdminUI.Properties.Resources.Error_SSVFailed, AdminUI.Properties.Resources.Title_ErrorDialog, MessageBoxButton.OK, MessageBoxImage.Hand,
                     MessageBoxResult.OK);
                 // Shutdown only queues the exit, so the return is needed to stop the rest of
                 // startup from running.
@@ -157,7 +157,7 @@ namespace AdminUI
         private void RunApp()
         {
             // Read here rather than at startup, so Sentry reporting only covers GUI mode.
-            _sentryDsn = Environment.GetEnvironmentVariable(Properties.Resources.SentryDNSEnvironmentVariableName);
+            _sentryDsn = Environment.GetEnvironmentVariable(AdminUI.Properties.Resources.SentryDNSEnvironmentVariableName);
 
             // The thread principal can be set only once per AppDomain, so a second call here would
             // throw. It gives new threads the current Windows user as Thread.CurrentPrincipal.
@@ -220,14 +220,14 @@ namespace AdminUI
             {
                 // For a wrapped exception, only the inner one is logged, but the dialog below
                 // still shows the outer message.
-                EventLog.WriteEntry(Properties.Resources.EventLogSource, e.Exception.InnerException.ToString(), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
+                EventLog.WriteEntry(AdminUI.Properties.Resources.EventLogSource, e.Exception.InnerException.ToString(), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
             }
             else
             {
-                EventLog.WriteEntry(Properties.Resources.EventLogSource, e.Exception.ToString(), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
+                EventLog.WriteEntry(AdminUI.Properties.Resources.EventLogSource, e.Exception.ToString(), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
             }
 
-            MessageBox.Show(MainWindow, string.Format(CultureInfo.InvariantCulture, Properties.Resources.ApplicationUnhandledExceptionMessage, e.Exception.Message), Properties.Resources.ApplicationUnhandledExceptionTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
+            MessageBox.Show(MainWindow, string.Format(CultureInfo.InvariantCulture, AdminUI.Properties.Resources.ApplicationUnhandledExceptionMessage, e.Exception.Message), AdminUI.Properties.Resources.ApplicationUnhandledExceptionTitle, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK);
             // Marking it handled keeps the application running after a UI-thread exception.
             e.Handled = true;
             
@@ -236,7 +236,7 @@ namespace AdminUI
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             // This handler cannot stop the process from terminating; it only records the failure.
-            EventLog.WriteEntry(Properties.Resources.EventLogSource, Convert.ToString(e.ExceptionObject, CultureInfo.InvariantCulture), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
+            EventLog.WriteEntry(AdminUI.Properties.Resources.EventLogSource, Convert.ToString(e.ExceptionObject, CultureInfo.InvariantCulture), EventLogEntryType.Error, 28); //EventId for a Standard .NET Application Exception.
 
             if (!string.IsNullOrWhiteSpace(_sentryDsn))
             {

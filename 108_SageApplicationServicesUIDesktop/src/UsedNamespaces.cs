@@ -4,3 +4,4 @@
 namespace Sage.Messaging.Shared { }
 namespace Sage.Presentation.TaskProvider { }
 namespace Sage.Ts.DataAccess { }
+namespace Sage.Graphics { }

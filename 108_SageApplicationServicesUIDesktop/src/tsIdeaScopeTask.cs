@@ -4,7 +4,7 @@ namespace Sage.ApplicationServices.UI.Desktop
     using System.Xml;
     using System.Diagnostics;
 
-    using Sage.GoldInterop.tsxCore;
+    using static Sage.GoldInterop.tsxCore;
     using Sage.UI.AppShell;
     using Sage.ApplicationServices.Security;
 

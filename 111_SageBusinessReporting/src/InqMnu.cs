@@ -719,7 +719,7 @@ namespace Sage.Business.Reporting
                     fs.FileSelectionList = new List<DataFileInformationCode>();
                     for (int i = 0; i < dfir.DataFileInformationCodeCount; i++)
                     {
-                        DataFileInformationCode dfic = dfir.getDataFileInformationCode(i);
+                        DataFileInformationCode dfic = (DataFileInformationCode)dfir.getDataFileInformationCode(i);
                         fs.FileSelectionList.Add(dfic);
                     }
                     return fs;

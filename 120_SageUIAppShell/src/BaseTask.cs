@@ -203,9 +203,10 @@ namespace Sage.UI.AppShell
 		public void Execute(ITaskReference outerTask)
 		{
 			// Execute policies are evaluated at launch; the task runs only while it is enabled and
-			// visible.
+			// visible. The tasks whose launch asks more (a setup warning, a file check) ask it in
+			// their ExecuteTask through CanTaskExecute, so it is not asked here as well.
 			_executePolicies.ApplyPolicies(this);
-			if (CanTaskExecute())
+			if (IsEnabledAndVisible())
 			{
 				ExecuteTask(outerTask);
 			}

@@ -14,6 +14,8 @@ using Sage.Messaging;
 using Sage.Reflection;
 using Sage.Remoting;
 using Sage.UI.AppShell;
+using Sage.UI.AppShell.Services.TaskInformationService;
+using Sage.UI.AppShellVBInterface;
 using Sage.UI.Themes;
 using Sage.Xml;
 
@@ -25,7 +27,9 @@ namespace Sage.Desktop
 	/// tree of folders and tasks, runs a task when the user opens it, hosts content windows in tabs,
 	/// answers the shell messages (EXECUTE_TASK, EXECUTE_TASK_FROM_PROVIDER, ResolveProviderKey) on its
 	/// message boards, and publishes its broadcast board, global data store and theme manager on the
-	/// local pipe under its ID, for AppShellClientActivator and AppShellInstanceProxy.
+	/// local pipe under its ID, for AppShellClientActivator and AppShellInstanceProxy. Its Tasks menu
+	/// adds a task of one of the task creators that TaskCreators.xml lists to the selected folder, and
+	/// renames a task or folder; the names are kept per company by the task information service.
 	/// </summary>
 	public class DesktopForm : Form, IAppShell, IActiveTaskRegistryProvider, IMessageTargetDispatchers, IShellHost,
 		ICatalog, IContentWindows, ITaskBar, IStatusBar, IImageManager
@@ -50,6 +54,8 @@ namespace Sage.Desktop
 		private readonly ToolStripStatusLabel _statusLabel = new ToolStripStatusLabel();
 		private readonly ToolStripProgressBar _progress = new ToolStripProgressBar();
 		private readonly List<ITask> _taskBarTasks = new List<ITask>();
+		private readonly MenuStrip _menu = new MenuStrip();
+		private readonly ToolStripMenuItem _addTaskMenu = new ToolStripMenuItem("&Add Task");
 		private ITheme _theme;
 		private ITaskProvider _catalogProvider;
 		private bool _isClosing;
@@ -72,6 +78,20 @@ namespace Sage.Desktop
 			_tree.ShowNodeToolTips = true;
 			_tree.NodeMouseDoubleClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { OpenNode(e.Node); };
 			_tree.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) OpenNode(_tree.SelectedNode); };
+			_tree.LabelEdit = true;
+			_tree.BeforeLabelEdit += delegate(object sender, NodeLabelEditEventArgs e) { e.CancelEdit = !(e.Node.Tag is ITaskElement); };
+			_tree.AfterLabelEdit += delegate(object sender, NodeLabelEditEventArgs e)
+			{
+				if (!string.IsNullOrEmpty(e.Label))
+				{
+					e.CancelEdit = true;
+					Rename(e.Node, e.Label);
+				}
+			};
+			ToolStripMenuItem tasksMenu = new ToolStripMenuItem("&Tasks");
+			tasksMenu.DropDownItems.Add(_addTaskMenu);
+			tasksMenu.DropDownItems.Add(new ToolStripMenuItem("&Rename", null, delegate { if (_tree.SelectedNode != null) _tree.SelectedNode.BeginEdit(); }, Keys.F2));
+			_menu.Items.Add(tasksMenu);
 			_contentArea.Dock = DockStyle.Fill;
 			_progress.Visible = false;
 			_statusStrip.Items.AddRange(new ToolStripItem[] { _statusLabel, _progress });
@@ -79,6 +99,8 @@ namespace Sage.Desktop
 			Controls.Add(new Splitter { Dock = DockStyle.Left });
 			Controls.Add(_tree);
 			Controls.Add(_statusStrip);
+			Controls.Add(_menu);
+			MainMenuStrip = _menu;
 
 			_dispatchers["LOCAL"] = new MessageTargetDispatcher(_localBoard);
 			_dispatchers["BROADCAST"] = new MessageTargetDispatcher(_broadcastBoard);
@@ -88,6 +110,7 @@ namespace Sage.Desktop
 				dispatcher.RegisterMessageTargetWithReturnDelegate("EXECUTE_TASK_FROM_PROVIDER", this, "ExecuteTaskFromProviderMessageHandler");
 			}
 			((IMessageTargetDispatcher)_dispatchers["LOCAL"]).RegisterMessageTargetWithReturnDelegate("ResolveProviderKey", this, "ResolveProviderKeyMessageHandler");
+			((IMessageTargetDispatcher)_dispatchers["LOCAL"]).RegisterMessageTargetWithReturnDelegate("GET_CUSTOM_TASKITEM_NAME", this, "CustomNameMessageHandler");
 
 			_globalDataStore.AddData(_id + "DataFolder", Paths.Accounting.ApplicationDataFolder);
 			try
@@ -106,8 +129,10 @@ namespace Sage.Desktop
 		{
 			base.OnLoad(e);
 			PublishServices();
+			StartTaskInformation();
 			LoadTaskBar();
 			LoadCatalog();
+			LoadTaskCreators();
 			_statusLabel.Text = string.Format("Desktop {0} ready", _id);
 		}
 
@@ -119,6 +144,13 @@ namespace Sage.Desktop
 			{
 				((IContentWindow)page.Tag).Close();
 			}
+			// The boards' targets and the active tasks are the process's: a closed desktop answers no
+			// more messages, and its tasks are not handed to another.
+			foreach (IMessageTargetDispatcher dispatcher in _dispatchers.Values)
+			{
+				dispatcher.UnRegisterAll();
+			}
+			TaskReferenceFactory.ClearActiveTasks();
 			base.OnFormClosing(e);
 		}
 
@@ -144,6 +176,37 @@ namespace Sage.Desktop
 			catch (Exception ex)
 			{
 				EventLogger.WriteMessage("Desktop", "The desktop's services could not be published: " + ex.Message, MessageType.Error);
+			}
+		}
+
+		/// <summary>
+		/// The task information service over the current company: it reads the names of the company's
+		/// tasks and folders from TaskInformation.xml (under My Documents) and writes them back.
+		/// </summary>
+		private void StartTaskInformation()
+		{
+			Directory.CreateDirectory(Paths.MyDocumentsMINOVIOFolder);
+			TaskInformationService.GlobalInstance = new TaskInformationService(new CompanySession(this), this);
+			TaskInformationService.GlobalInstance.UpdateTaskInformation();
+		}
+
+		/// <summary>The task creators that TaskCreators.xml lists, offered by the Add Task menu.</summary>
+		private void LoadTaskCreators()
+		{
+			XmlDocument creators = new XmlDocument();
+			creators.Load(Path.Combine(_configFolder, "TaskCreators.xml"));
+			foreach (XmlNode creatorNode in creators.SelectNodes("//TaskCreator"))
+			{
+				try
+				{
+					IUserSelectTaskFactory creator = (IUserSelectTaskFactory)TypeFactory.CreateObject(creatorNode);
+					creator.Initialize(this);
+					_addTaskMenu.DropDownItems.Add(creator.TaskTypeDescription, Icon.FromHandle(creator.TaskIcon).ToBitmap(), delegate { AddTask(creator); });
+				}
+				catch (Exception ex)
+				{
+					EventLogger.WriteMessage("Desktop", "A task creator could not be created: " + ex.Message, MessageType.Error);
+				}
 			}
 		}
 
@@ -285,9 +348,74 @@ namespace Sage.Desktop
 			}
 		}
 
+		/// <summary>
+		/// Lets the creator ask the user for a task and adds it to the selected folder (the folder of
+		/// the selected task).
+		/// </summary>
+		private void AddTask(IUserSelectTaskFactory creator)
+		{
+			TreeNode folderNode = _tree.SelectedNode;
+			while (folderNode != null && !(folderNode.Tag is ITaskFolder))
+			{
+				folderNode = folderNode.Parent;
+			}
+			if (folderNode == null)
+			{
+				_statusLabel.Text = "Select the folder to add the task to.";
+				return;
+			}
+			ITask task = creator.SelectTask(Handle);
+			if (task != null)
+			{
+				((ITaskFolder)folderNode.Tag).SubElements.Add(task);
+				RefreshFolderNode(folderNode);
+			}
+		}
+
+		/// <summary>
+		/// Renames a task or folder: the name replaces its original name wherever the shell asks for
+		/// a custom name (GET_CUSTOM_TASKITEM_NAME), and the task information service writes the
+		/// company's names anew.
+		/// </summary>
+		public void Rename(TreeNode node, string name)
+		{
+			XmlDocument xml = new XmlDocument();
+			xml.LoadXml(((ITaskElement)node.Tag).Xml);
+			XmlElement taskInfo = (XmlElement)xml.SelectSingleNode("//TaskInfo");
+			string originalName = taskInfo.HasAttribute("ShortName") ? taskInfo.GetAttribute("ShortName") : taskInfo.GetAttribute("Name");
+			IKeyedValues names = TaskNames();
+			if (names == null)
+			{
+				return;
+			}
+			names.SetValue("TaskNames", originalName, name);
+			TaskInformationService.GlobalInstance.UpdateTaskInformation();
+			node.Text = node.Tag is ITask ? ((ITask)node.Tag).ShortName : ((ITaskFolder)node.Tag).Name;
+		}
+
+		/// <summary>The names given to the current company's tasks and folders, by original name; null without a company.</summary>
+		private IKeyedValues TaskNames()
+		{
+			string companyDataFolder = new CompanySession(this).CompanyDataFolder;
+			return string.IsNullOrEmpty(companyDataFolder) ? null : DataRegistry.CreateKeyedValueSet(DataScope.AllUsersApplicationData, companyDataFolder, "TaskNames");
+		}
+
 		#endregion
 
 		#region Shell messages
+
+		/// <summary>GET_CUSTOM_TASKITEM_NAME: the name given to the task or folder whose original name is the argument.</summary>
+		private string CustomNameMessageHandler(string xmlTypeDescriptor, object argument)
+		{
+			SuccessResponse response = new SuccessResponse();
+			IKeyedValues names = TaskNames();
+			string customName = names == null ? null : names.GetValue("TaskNames", Convert.ToString(argument));
+			if (customName != null)
+			{
+				response.ReturnParams.Add(new ReturnParam("CustomName", XmlStringEscape.Escape(customName), "xsd:string"));
+			}
+			return response.Xml;
+		}
 
 		/// <summary>EXECUTE_TASK: runs the task whose XML is the message's extended XML.</summary>
 		private string ExecuteTaskMessageHandler(string xmlTypeDescriptor, object argument)

@@ -44,11 +44,23 @@ namespace Sage.AOF
 			_values[key] = value;
 		}
 
+		/// <summary>Adds the value at the scope, or replaces the one held there under the key.</summary>
+		public void SetValue(string key, object value, WorkingSetScope scope)
+		{
+			Store(scope)[key] = value;
+		}
+
 		public void UpdateValue(string key, object value)
 		{
 			if (!_values.ContainsKey(key))
 				throw new ArgumentException(key, "key");
 			_values[key] = value;
+		}
+
+		/// <summary>Drops the set's own values; the shared ones stay.</summary>
+		public void Dispose()
+		{
+			_values.Clear();
 		}
 
 		public void RemoveValue(string key)

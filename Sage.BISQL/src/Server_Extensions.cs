@@ -9,7 +9,7 @@ namespace Sage.BISQL
 	/// </summary>
 	public static class Server_Extensions
 	{
-		public const string ConfigurationDatabaseName = "SageELNETIAGlobalConfiguration";
+		public const string ConfigurationDatabaseName = Server.ConfigurationDatabaseName;
 
 		/// <summary>The instance, reached with Windows authentication.</summary>
 		public static Server GetServer(string instanceName)
@@ -23,6 +23,12 @@ namespace Sage.BISQL
 			return new Server(instanceName, login, password);
 		}
 
+		/// <summary>The instance, reached with Windows authentication or with the SQL login given.</summary>
+		public static Server GetServer(string instanceName, Server.Authentication authenticationMode, string login, string password)
+		{
+			return new Server(instanceName, authenticationMode, login, password);
+		}
+
 		/// <summary>The file, in the shared configuration folder, that holds the instance name.</summary>
 		public static string GetSage300ELNETIAInstanceFileName()
 		{
@@ -34,6 +40,12 @@ namespace Sage.BISQL
 		{
 			string[] lines = File.ReadAllLines(GetSage300ELNETIAInstanceFileName());
 			return lines.Length == 0 ? string.Empty : lines[0].Trim();
+		}
+
+		/// <summary>The company database schema version that this build of the product requires.</summary>
+		public static Database.Version GetRequireDatabaseVersionForCompanyDatabase()
+		{
+			return Database.RequiredCompanyVersion;
 		}
 
 		/// <summary>Tells whether the configuration database exists and is online on the server.</summary>

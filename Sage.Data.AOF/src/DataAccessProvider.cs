@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 
 namespace Sage.Data.AOF
 {
@@ -98,19 +99,43 @@ namespace Sage.Data.AOF
 				connection.Dispose();
 		}
 
+		/// <summary>A command text that is a name alone is a stored procedure; any other is SQL text.</summary>
 		public void ApplyCommandInfo(IDbCommand command, string commandText)
 		{
 			command.CommandText = commandText;
-			command.CommandType = CommandType.Text;
+			command.CommandType = Regex.IsMatch(commandText, @"^\[?[A-Za-z_][\w.\]\[]*$") ? CommandType.StoredProcedure : CommandType.Text;
 			command.Transaction = _transaction;
 		}
 
+		/// <summary>
+		/// An adapter over the select command; for an update, a select procedure Entity__SelectByX
+		/// (or Entity) gives the adapter its writes beside it, Entity_INSERT, Entity_UPDATE and
+		/// Entity_DELETE, before the provider builds its update commands.
+		/// </summary>
 		public IDbDataAdapter GetDataAdapter(IDbCommand selectCommand, bool forUpdate)
 		{
 			IDbDataAdapter adapter = CreateDataAdapter(selectCommand);
 			if (forUpdate)
+			{
+				if (selectCommand.CommandType == CommandType.StoredProcedure)
+				{
+					string entity = Regex.Replace(selectCommand.CommandText, "__.*$", "");
+					adapter.InsertCommand = WriteCommand(selectCommand, entity + "_INSERT");
+					adapter.UpdateCommand = WriteCommand(selectCommand, entity + "_UPDATE");
+					adapter.DeleteCommand = WriteCommand(selectCommand, entity + "_DELETE");
+				}
 				BuildUpdateCommands(adapter);
+			}
 			return adapter;
+		}
+
+		private static IDbCommand WriteCommand(IDbCommand selectCommand, string procedure)
+		{
+			IDbCommand command = selectCommand.Connection.CreateCommand();
+			command.CommandText = procedure;
+			command.CommandType = CommandType.StoredProcedure;
+			command.Transaction = selectCommand.Transaction;
+			return command;
 		}
 
 		/// <summary>Reads the adapter's rows into the dataset, after its schema when FillSchemaInfo is set.</summary>

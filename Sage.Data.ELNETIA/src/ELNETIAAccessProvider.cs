@@ -36,11 +36,57 @@ namespace Sage.Data.ELNETIA
 			Match select = Regex.Match(adapter.SelectCommand.CommandText.Trim(), @"^call\s+([^;]*);([^;]*);([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.IgnoreCase);
 			if (!select.Success)
 			{
+				BuildSqlUpdateCommands(adapter);
 				return;
 			}
 			adapter.InsertCommand = WriteCommand(adapter.SelectCommand, select, "_INSERT");
 			adapter.UpdateCommand = WriteCommand(adapter.SelectCommand, select, "_UPDATE");
 			adapter.DeleteCommand = WriteCommand(adapter.SelectCommand, select, "_DELETE");
+		}
+
+		/// <summary>
+		/// A SQL select "SELECT Key, A, B FROM T ..." has its writes on T, of the columns it names; the
+		/// first column is the row's key. A select of other columns (*) gets none.
+		/// </summary>
+		private static void BuildSqlUpdateCommands(IDbDataAdapter adapter)
+		{
+			Match select = Regex.Match(adapter.SelectCommand.CommandText, @"^\s*SELECT\s+(\w+(?:\s*,\s*\w+)*)\s+FROM\s+(\w+)", RegexOptions.IgnoreCase);
+			if (!select.Success)
+			{
+				return;
+			}
+			string[] columns = Regex.Split(select.Groups[1].Value.Trim(), @"\s*,\s*");
+			string table = select.Groups[2].Value;
+			string key = columns[0];
+			string[] assignments = Array.ConvertAll(columns, column => column + " = @" + column);
+			adapter.InsertCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("INSERT INTO {0} ({1}) VALUES (@{2})", table, string.Join(", ", columns), string.Join(", @", columns)), columns, null);
+			adapter.UpdateCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("UPDATE {0} SET {1} WHERE {2} = @Original_{2}", table, string.Join(", ", assignments), key), columns, key);
+			adapter.DeleteCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("DELETE FROM {0} WHERE {1} = @Original_{1}", table, key), new string[0], key);
+		}
+
+		private static IDbCommand SqlWriteCommand(IDbCommand selectCommand, string text, string[] columns, string key)
+		{
+			IDbCommand command = selectCommand.Connection.CreateCommand();
+			command.CommandText = text;
+			command.Transaction = selectCommand.Transaction;
+			foreach (string column in columns)
+			{
+				AddParameter(command, "@" + column, column, DataRowVersion.Current);
+			}
+			if (key != null)
+			{
+				AddParameter(command, "@Original_" + key, key, DataRowVersion.Original);
+			}
+			return command;
+		}
+
+		private static void AddParameter(IDbCommand command, string name, string column, DataRowVersion version)
+		{
+			IDbDataParameter parameter = command.CreateParameter();
+			parameter.ParameterName = name;
+			parameter.SourceColumn = column;
+			parameter.SourceVersion = version;
+			command.Parameters.Add(parameter);
 		}
 
 		private static IDbCommand WriteCommand(IDbCommand selectCommand, Match select, string suffix)

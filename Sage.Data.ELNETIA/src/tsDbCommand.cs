@@ -75,6 +75,10 @@ namespace Sage.Data.ELNETIA
 		public object Execute(out int recordsAffected)
 		{
 			string text = (_commandText ?? "").Trim();
+			if (_commandType == CommandType.StoredProcedure && text == "sp_getSchemaData")
+			{
+				return SchemaData(out recordsAffected);
+			}
 			if (!text.StartsWith("call ", StringComparison.OrdinalIgnoreCase))
 			{
 				return ExecuteSql(text, out recordsAffected);
@@ -199,6 +203,33 @@ namespace Sage.Data.ELNETIA
 				return type.IsValueType ? Activator.CreateInstance(type) : null;
 			}
 			return type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// The engine's procedure sp_getSchemaData: one row per column of the table that @TableName
+		/// names, with its ColumnName, BaseColumnName and DataType (the .NET type's name).
+		/// </summary>
+		private DataSet SchemaData(out int recordsAffected)
+		{
+			DataTable result = new DataTable("SchemaData");
+			result.Columns.Add("ColumnName", typeof(string));
+			result.Columns.Add("BaseColumnName", typeof(string));
+			result.Columns.Add("DataType", typeof(string));
+			using (DbCommand command = _connection.Store.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [" + Convert.ToString(_parameters[_parameters.IndexOf("@TableName")].Value).Replace("]", "") + "] WHERE 0 = 1";
+				using (DbDataReader reader = command.ExecuteReader())
+				{
+					for (int i = 0; i < reader.FieldCount; i++)
+					{
+						result.Rows.Add(reader.GetName(i), reader.GetName(i), reader.GetFieldType(i).FullName);
+					}
+				}
+			}
+			recordsAffected = result.Rows.Count;
+			DataSet dataSet = new DataSet();
+			dataSet.Tables.Add(result);
+			return dataSet;
 		}
 
 		private DataSet ExecuteSql(string text, out int recordsAffected)

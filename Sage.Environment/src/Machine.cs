@@ -46,6 +46,9 @@ namespace Sage.Environment
 
         public static long GetTotalPhysicalMemoryInMB()
         {
+            // kernel32 is only on Windows; Mono reports the memory through its own counter.
+            if (System.Environment.OSVersion.Platform == PlatformID.Unix)
+                return new PerformanceCounter("Mono Memory", "Total Physical Memory").RawValue / (1024 * 1024);
             var status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
             GlobalMemoryStatusEx(ref status);
             return (long)(status.ullTotalPhys / (1024 * 1024));
@@ -80,6 +83,9 @@ namespace Sage.Environment
         /// </summary>
         public static bool IsWorkgroup()
         {
+            // netapi32 is only on Windows, and a machine not running Windows is in no Windows domain.
+            if (System.Environment.OSVersion.Platform == PlatformID.Unix)
+                return true;
             IntPtr name;
             int status;
             if (NetGetJoinInformation(null, out name, out status) != 0)

@@ -19,7 +19,7 @@ namespace Sage.Environment
         }
 
         /// <summary>
-        /// The country of the installed version; SoftwareCountry "1" is the US. Null when none
+        /// The country of the installed version; SoftwareCountry "1" is the US. Empty when none
         /// is installed.
         /// </summary>
         public static string InstallCountry
@@ -28,10 +28,18 @@ namespace Sage.Environment
             {
                 string version = InstallVersion;
                 if (version == null)
-                    return null;
+                    return string.Empty;
                 string country = RegistryValue.Read(Accounting + "\\" + version, "SoftwareCountry", RegistryView.Registry64) as string;
                 return country == "1" ? "US" : country;
             }
+        }
+
+        /// <summary>
+        /// The accounting application data folder (SAGE_DATA_FOLDER), which holds Accounting\Global.
+        /// </summary>
+        public static string ApplicationDataDirectory
+        {
+            get { return Sage.Configuration.Paths.Accounting.ApplicationDataFolder; }
         }
     }
 }

@@ -48,6 +48,20 @@ namespace Sage.Remoting
         }
 
         /// <summary>
+        /// Registers an IPC server channel listening on the pipe <paramref name="name"/>, under that
+        /// name. The algorithm name and key are those its clients share; the messages are not
+        /// encrypted here.
+        /// </summary>
+        public static void RegisterEncryptedIpcServer(string name, string cryptoAlgorithmName, byte[] key)
+        {
+            IDictionary props = new Hashtable();
+            props["name"] = name;
+            props["portName"] = name;
+            var server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+            Register(new IpcServerChannel(props, server));
+        }
+
+        /// <summary>
         /// The first TCP port from first to last (both included) that nothing listens on.
         /// </summary>
         public static int GetFreePort(int first, int last)

@@ -41,6 +41,22 @@ namespace Sage.SQL
 			return _reader.GetValue(index);
 		}
 
+		public string GetString(int index)
+		{
+			return _reader.GetString(index);
+		}
+
+		public long GetInt64(int index)
+		{
+			return _reader.GetInt64(index);
+		}
+
+		/// <summary>The rows as a framework reader, for a bulk copy.</summary>
+		public System.Data.IDataReader IDataReader
+		{
+			get { return _reader; }
+		}
+
 		public void Dispose()
 		{
 			_reader.Dispose();

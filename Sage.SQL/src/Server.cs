@@ -1,12 +1,13 @@
 using System;
 using System.Data.SqlClient;
+using Sage.PersistentStorage.Interfaces;
 
 namespace Sage.SQL
 {
 	/// <summary>
 	/// A SQL Server instance, reached with Windows authentication or with a SQL login.
 	/// </summary>
-	public class Server : IDisposable
+	public partial class Server : IServer, IDisposable
 	{
 		private readonly string _login;
 		private readonly string _password;
@@ -22,6 +23,37 @@ namespace Sage.SQL
 			_password = password;
 		}
 
+		/// <summary>The instance, reached with Windows authentication or with the SQL login given.</summary>
+		public Server(string instanceName, Authentication authenticationMode, string login, string password)
+			: this(instanceName, authenticationMode == Authentication.SqlServer ? login : null, authenticationMode == Authentication.SqlServer ? password : null)
+		{
+		}
+
+		public enum Authentication
+		{
+			Integrated,
+			SqlServer,
+		}
+
+		public Authentication AuthenticationMode
+		{
+			get { return string.IsNullOrEmpty(_login) ? Authentication.Integrated : Authentication.SqlServer; }
+		}
+
+		/// <summary>The SQL login; null with Windows authentication.</summary>
+		public string Login
+		{
+			get { return _login; }
+		}
+
+		/// <summary>The SQL login's password; null with Windows authentication.</summary>
+		public string Password
+		{
+			get { return _password; }
+		}
+
+		public const string ConfigurationDatabaseName = "SageELNETIAGlobalConfiguration";
+
 		public string InstanceName { get; private set; }
 
 		/// <summary>The instance that connections go to.</summary>
@@ -33,6 +65,37 @@ namespace Sage.SQL
 		public Database GetDatabase(string name)
 		{
 			return new Database(this, name);
+		}
+
+		/// <summary>The installation's configuration database on this instance.</summary>
+		public Database GetConfigurationDatabase()
+		{
+			return GetDatabase(ConfigurationDatabaseName);
+		}
+
+		/// <summary>The Pervasive data folder that the configuration database names for a company database.</summary>
+		public string GetPervasiveDataFolderForDatabaseName(string databaseName)
+		{
+			return (string)ExecuteScalar(ConfigurationDatabaseName,
+				"SELECT [PervasiveDataFolder] FROM [Replicator].[Database_Setting] WHERE [DatabaseName] = @name;",
+				new SqlParameter("@name", databaseName));
+		}
+
+		/// <summary>True for SQL Server Express (engine edition 4).</summary>
+		public bool IsExpressEdition()
+		{
+			return Convert.ToInt32(ExecuteScalar("master", "SELECT SERVERPROPERTY('EngineEdition');")) == 4;
+		}
+
+		public System.Version GetVersion()
+		{
+			return new System.Version((string)ExecuteScalar("master", "SELECT CAST(SERVERPROPERTY('ProductVersion') AS nvarchar(128));"));
+		}
+
+		/// <summary>The login that connections of this server object run as.</summary>
+		public string CurrentLogin()
+		{
+			return (string)ExecuteScalar("master", "SELECT SUSER_SNAME();");
 		}
 
 		/// <summary>Tells whether a connection opens within the given number of seconds.</summary>
@@ -51,6 +114,29 @@ namespace Sage.SQL
 			}
 		}
 
+		/// <summary>
+		/// Tells whether a connection opens within the given number of seconds; a login that the
+		/// server refuses is thrown as a LoginFailureException.
+		/// </summary>
+		public bool ConnectionPossible(int timeoutSeconds)
+		{
+			try
+			{
+				using (SqlConnection connection = Connect("master", timeoutSeconds))
+				{
+					return true;
+				}
+			}
+			catch (SqlException x) when (x.Number == Exceptions.LoginFailureException.LoginFailedErrorNumber)
+			{
+				throw new Exceptions.LoginFailureException(x);
+			}
+			catch (SqlException)
+			{
+				return false;
+			}
+		}
+
 		/// <summary>Runs a statement in the given database and returns its first value.</summary>
 		public object ExecuteScalar(string database, string sql, params SqlParameter[] parameters)
 		{
@@ -64,7 +150,7 @@ namespace Sage.SQL
 		}
 
 		/// <summary>Builds the connection string for a database of this instance.</summary>
-		private string GetConnectionString(string database, int timeoutSeconds)
+		internal string GetConnectionString(string database, int timeoutSeconds)
 		{
 			SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
 			builder.DataSource = InstanceName;

@@ -2,7 +2,7 @@ namespace Sage.SystemWrapper
 {
     /// <summary>
     /// The system calls of the administration program (files, folders, zip files, processes,
-    /// services and message boxes), behind one object so that a test can put its own in.
+    /// services, message boxes and environment variables), behind one object so that a test can put its own in.
     /// </summary>
     public interface ISystemContainer
     {
@@ -10,5 +10,6 @@ namespace Sage.SystemWrapper
         Diagnostics.DiagnosticsContainer Diagnostics { get; }
         ServiceProcess.ServiceProcessContainer ServiceProcess { get; }
         Windows.WindowsContainer Windows { get; }
+        EnvironmentWrapper Environment { get; }
     }
 }

@@ -11,7 +11,10 @@ namespace Sage.Windows.Forms.CompositeControls
 		{
 			Added,
 			Updated,
-			Deleted
+			Deleted,
+			New = Added,
+			Update = Updated,
+			Delete = Deleted
 		}
 
 		private readonly ChangeType _type;

@@ -13,6 +13,15 @@ namespace VelreLor.Accounting
 		private static readonly Dictionary<short, string> OpenFiles = new Dictionary<short, string>();
 		private static short _lastFileNumber;
 
+		public FileOpenerUtility()
+		{
+		}
+
+		/// <summary>Opens the files of that company data folder, for that user.</summary>
+		public FileOpenerUtility(string dataFolder, string userName, string password)
+		{
+		}
+
 		public short OpenDataFile(string name, string extension)
 		{
 			if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(extension))

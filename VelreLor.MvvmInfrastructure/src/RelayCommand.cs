@@ -13,6 +13,12 @@ namespace VelreLor.MvvmInfrastructure.Commands
       private readonly Predicate<object> _canExecute;
       private EventHandler _canExecuteChanged;
 
+      /// <summary>A command that is always enabled.</summary>
+      public RelayCommand(Action<object> execute)
+         : this(execute, null)
+      {
+      }
+
       public RelayCommand(Action<object> execute, Predicate<object> canExecute)
       {
          if (execute == null)

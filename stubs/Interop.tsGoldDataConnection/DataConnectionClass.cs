@@ -10,6 +10,7 @@ using Interop.tsDataConnection;
 
 namespace Interop.tsGoldDataConnection
 {
+	[Guid("6E2D8C31-5A4B-4F1E-9C3D-2B7A8E0F1A04")]
 	[ProgId("Solvinor.GoldDataConnection.DataConnection")]
 	[ClassInterface(ClassInterfaceType.None)]
 	public class DataConnectionClass : DataConnection, IConnectionActivate

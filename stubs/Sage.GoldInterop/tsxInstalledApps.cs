@@ -20,6 +20,12 @@ namespace Sage.GoldInterop
 			public string Abbreviation { get; private set; }
 
 			public string DisplayName { get; private set; }
+
+			/// <summary>Whether the user's EIS rights show the application; no EIS rights are kept here, so all are.</summary>
+			public bool EIS_Enabled
+			{
+				get { return true; }
+			}
 		}
 
 		public tsInstalledAppInfo[] GetApplicationInfo()
@@ -30,6 +36,12 @@ namespace Sage.GoldInterop
 				result.Add(new tsInstalledAppInfo(app.Key, app.Value));
 			}
 			return result.ToArray();
+		}
+
+		/// <summary>All installed applications, including those that EIS rights hide.</summary>
+		public tsInstalledAppInfo[] GetApplicationInfo_allapps()
+		{
+			return GetApplicationInfo();
 		}
 	}
 }

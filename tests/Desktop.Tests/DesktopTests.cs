@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -119,6 +120,118 @@ namespace Sage.Desktop.Tests
 			WaitFor(() => File.Exists(log));
 
 			Assert.That(File.ReadAllText(log).Trim(), Is.EqualTo("ran"));
+		}
+
+		/// <summary>
+		/// The user, while it lives: answers the modal dialog that is open with OK, counting the setup
+		/// warnings; a file dialog gets FileName, the web link dialog WebAddress.
+		/// </summary>
+		internal sealed class User : IDisposable
+		{
+			private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 100 };
+			private int _answers;
+			public int SetupWarnings;
+			public string FileName;
+			public string WebAddress;
+
+			public User()
+			{
+				_timer.Tick += delegate
+				{
+					// The dialog opened last is the one that waits for an answer.
+					foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+					{
+						if (!open.Modal)
+							continue;
+						if (++_answers > 20)
+						{
+							// A dialog that keeps coming back is cancelled, so that the test fails instead of waiting.
+							open.DialogResult = DialogResult.Cancel;
+							break;
+						}
+						FieldInfo owner = open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
+						if (owner != null && owner.GetValue(open) is FileDialog)
+						{
+							// Mono's file dialog: types the file's name and presses Open.
+							FileDialog dialog = (FileDialog)owner.GetValue(open);
+							((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = FileName;
+							((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+							break;
+						}
+						if (open.Text == "Setup Warning")
+							SetupWarnings++;
+						else if (open.GetType().Name == "AddWebLinkForm")
+							open.GetType().GetProperty("URL").SetValue(open, WebAddress, null);
+						open.DialogResult = DialogResult.OK;
+						break;
+					}
+				};
+				_timer.Start();
+			}
+
+			public void Dispose()
+			{
+				_timer.Stop();
+			}
+		}
+
+		[Test]
+		public void ATaskWithASetupWarningAsksOnceAndRunsAfterOk()
+		{
+			string log;
+			string program = MarkerProgram("warned.exe", out log);
+			MessageTypeDescriptor message = new MessageTypeDescriptor(tsAppShellMessages.EXECUTE_TASK);
+			message.ExtendedXml = "<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsDesktopTasks\" Type=\"Sage.ApplicationServices.UI.Desktop.ExternalTaskWrapper\">"
+				+ "<TaskInfo ID=\"" + Guid.NewGuid() + "\" ShortName=\"Warned\" Process=\"" + program + "\" Arguments=\"ran\" /></TaskElement>";
+
+			using (User user = new User())
+			{
+				Shell.LocalMessageBoard.SendMessage(message.Xml, null);
+				WaitFor(() => File.Exists(log));
+				Assert.That(user.SetupWarnings, Is.EqualTo(1));
+			}
+			Assert.That(File.ReadAllText(log).Trim(), Is.EqualTo("ran"));
+		}
+
+		[Test]
+		public void AddTaskAddsAFileTaskAndAWebLinkToTheSelectedFolder()
+		{
+			string log;
+			string program = MarkerProgram("added.exe", out log);
+			_desktop.Tree.SelectedNode = Node("Header Settings");
+			ToolStripMenuItem addTask = (ToolStripMenuItem)((ToolStripMenuItem)_desktop.MainMenuStrip.Items[0]).DropDownItems[0];
+
+			using (new User { FileName = program, WebAddress = "http://www.vendor-home.example/support" })
+			{
+				addTask.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "File or Application").PerformClick();
+				addTask.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Web Link").PerformClick();
+			}
+			TreeNode folder = Node("Header Settings");
+			((ITask)Find(folder.Nodes, "added").Tag).Execute();
+			WaitFor(() => File.Exists(log));
+
+			Assert.That(folder.Nodes.Cast<TreeNode>().Select(n => n.Text), Has.Member("support"));
+			Assert.That(File.Exists(log), "the added file task runs its file");
+		}
+
+		[Test]
+		public void TheShortcutTaskRunsTheTargetOfItsLink()
+		{
+			// The sample's Desktop.lnk names ..\..\Desktop.exe from its folder (Config\Desktop): copied
+			// into the folder of a program of that name, it runs that program.
+			string log;
+			string program = MarkerProgram("Desktop.exe", out log);
+			string link = Path.Combine(Path.GetDirectoryName(program), "Config", "Desktop", "Desktop.lnk");
+			Directory.CreateDirectory(Path.GetDirectoryName(link));
+			File.Copy(Paths.SharedFolderItem(@"Config\Desktop\Desktop.lnk"), link);
+			MessageTypeDescriptor message = new MessageTypeDescriptor(tsAppShellMessages.EXECUTE_TASK);
+			message.ExtendedXml = "<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsShellTasks\" Type=\"Sage.UI.AppShell.ShellLinkTask\">"
+				+ "<TaskInfo ID=\"" + Guid.NewGuid() + "\" ShortName=\"Shortcut\" ShellLink=\"" + link + "\" /></TaskElement>";
+
+			Shell.LocalMessageBoard.SendMessage(message.Xml, null);
+			WaitFor(() => File.Exists(log));
+
+			Assert.That(File.Exists(log), "Desktop.exe beside the link's folder ran");
 		}
 
 		[Test]

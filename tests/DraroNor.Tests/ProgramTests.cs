@@ -34,8 +34,7 @@ namespace DraroNor.Tests
 			}
 		}
 
-		// Sage.Environment.Machine reads memory and domain state through kernel32/netapi32, which only Windows has.
-		[Test, Platform("Win")]
+		[Test]
 		public void TheEnvironmentReportIsTaggedMessagesEndingWithEOF()
 		{
 			List<KeyValuePair<int, string>> messages = RunDraroNor(reader =>

@@ -80,9 +80,6 @@ namespace Sage.Business.ELNETIA.Tests
 		}
 
 		[Test]
-		// Mono's XmlValidatingReader ignores its schemas once XmlResolver is null, as MoveMetaData sets it,
-		// so every move XML is refused there; on .NET Framework this test runs.
-		[Platform(Exclude = "Mono", Reason = "Mono ignores the schemas of an XmlValidatingReader whose XmlResolver is null")]
 		public void MovesRowsAndWritesJournal()
 		{
 			AccountingConnectionInfo source, destination;

@@ -97,13 +97,13 @@ namespace Sage.Business.Transportation.Tests
 			return new DataAccessor(new FolderConnection(folder)).GetDataTable("SELECT Id, Name, City FROM " + table + " ORDER BY Id");
 		}
 
-		private string Map()
+		private string Map(string targetAttributes = "")
 		{
 			string connection = typeof(FolderConnection).FullName + ", " + typeof(FolderConnection).Assembly.GetName().Name;
 			string upper = typeof(UpperCase).FullName + ", " + typeof(UpperCase).Assembly.GetName().Name;
 			return "<Targets>"
 				+ "<TargetCollection><Target Name=\"Vendors\" SourceDatabase=\"src\" TargetDatabase=\"dst\" Table=\"apVendor\""
-				+ " SynchronizationQuery=\"" + SyncQuery.Replace("'", "&apos;") + "\"><FieldCollection>"
+				+ " SynchronizationQuery=\"" + SyncQuery.Replace("'", "&apos;") + "\"" + targetAttributes + "><FieldCollection>"
 				+ "<TargetField Name=\"Id\" Mapped=\"true\"><SourceCollection><SourceField Name=\"Id\" /></SourceCollection></TargetField>"
 				+ "<TargetField Name=\"Name\" Mapped=\"true\"><SourceCollection><SourceField Name=\"Name\" /></SourceCollection></TargetField>"
 				+ "<TargetField Name=\"City\" Mapped=\"true\" Transformer=\"" + upper + "\"><SourceCollection><SourceField Name=\"City\" /></SourceCollection></TargetField>"
@@ -144,6 +144,53 @@ namespace Sage.Business.Transportation.Tests
 			Sql(_source, "DELETE FROM Vendor");
 			synchronizer.Execute(SyncQuery, Key("O'Hara"), InstructionType.Delete);
 			Assert.AreEqual(0, Rows(_target, "apVendor").Rows.Count);
+		}
+
+		private class Progress : IProgress
+		{
+			public int Max { get; set; }
+			public int Current { get; set; }
+			public string Status { get; set; }
+		}
+
+		private DataTable Migrate(string conflictResolution)
+		{
+			Progress progress = new Progress();
+			Migrator migrator = new Migrator();
+			migrator.Initialize(Map(" Query=\"SELECT Id, Name, City FROM Vendor\" ConflictQuery=\"SELECT Id, Name, City FROM apVendor WHERE Id = @Id\""
+				+ " ConflictResolutionChoice=\"" + conflictResolution + "\""));
+			migrator.Setup(progress);
+			migrator.Execute(progress);
+			Assert.AreEqual(1, progress.Max);
+			Assert.AreEqual(1, progress.Current);
+			return Rows(_target, "apVendor");
+		}
+
+		[Test]
+		public void MigratorMapsTheSourceRowsIntoTheTargetTable()
+		{
+			Sql(_source, "INSERT INTO Vendor VALUES (7, 'Acme', 'Oslo'); INSERT INTO Vendor VALUES (8, 'Bolt', 'Bergen')");
+
+			DataTable target = Migrate("DontCheckForConflicts");
+
+			Assert.AreEqual(new object[] { 7L, "Acme", "OSLO" }, target.Rows[0].ItemArray);
+			Assert.AreEqual(new object[] { 8L, "Bolt", "BERGEN" }, target.Rows[1].ItemArray);
+		}
+
+		[Test]
+		public void MigratorLeavesAConflictingRowAloneOrUpdatesItAsTheTargetChooses()
+		{
+			Sql(_source, "INSERT INTO Vendor VALUES (7, 'Acme', 'Oslo'); INSERT INTO Vendor VALUES (8, 'Bolt', 'Bergen')");
+			Sql(_target, "INSERT INTO apVendor VALUES (7, 'Old', 'Tromso')");
+
+			DataTable target = Migrate("LeaveTargetAlone");
+			Assert.AreEqual(new object[] { 7L, "Old", "Tromso" }, target.Rows[0].ItemArray);
+			Assert.AreEqual(2, target.Rows.Count);
+
+			Sql(_target, "DELETE FROM apVendor WHERE Id = 8");
+			target = Migrate("UpdateConflictingData");
+			Assert.AreEqual(new object[] { 7L, "Acme", "OSLO" }, target.Rows[0].ItemArray);
+			Assert.AreEqual(2, target.Rows.Count);
 		}
 
 		[Test]

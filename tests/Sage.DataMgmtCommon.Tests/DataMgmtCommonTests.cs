@@ -33,9 +33,7 @@ namespace Sage.DataMgmtCommon.Tests
             }
         }
 
-        // The key comes from PasswordDeriveBytes.CryptDeriveKey, which Mono does not support
-        // (NotSupportedException), so the encrypted file is written only on .NET Framework.
-        [Test, Platform(Exclude = "Mono")]
+        [Test]
         public void SavedConnectionIsEncryptedAndReadBackByANewManager()
         {
             ConnectionMgr mgr = new ConnectionMgr(m_folder);

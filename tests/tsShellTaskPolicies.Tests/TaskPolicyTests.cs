@@ -108,5 +108,33 @@ namespace Sage.UI.AppShell.Tests
 			StringAssert.Contains("Action=\"Enable\"", xml);
 			StringAssert.Contains("FileSpec=\"x.exe\"", xml);
 		}
-	}
+
+		[Test]
+		public void TaskOfAnApplicationThatIsNotInstalledIsDisabled()
+		{
+			// RE has no program file of its own: the installed applications alone decide.
+			Func<string> xml = () =>
+				"<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsShellTasks\" Type=\"Sage.UI.AppShell.ModelessWindowTask\">" +
+				"<TaskInfo ID=\"" + Guid.NewGuid() + "\" ShortName=\"Form\" LongName=\"Open form\" Assembly=\"System.Windows.Forms\" Type=\"System.Windows.Forms.Form\">" +
+				"<TaskPolicies><TaskPolicy ActivationType=\"DOT_NET\" Assembly=\"tsShellTaskPolicies\" Type=\"Sage.UI.AppShell.AppInstalledPolicy\" Action=\"Enable\">" +
+				"<PolicyInfo><AppInfo Abbr=\"RE\"/></PolicyInfo></TaskPolicy></TaskPolicies></TaskInfo></TaskElement>";
+			string dataFolder = Environment.GetEnvironmentVariable("SAGE_DATA_FOLDER");
+			Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+			try
+			{
+				TaskReferenceFactory factory = new TaskReferenceFactory();
+				factory.Initialize(new ShellForTests());
+				ITask task = factory.CreateTask(xml());
+				Assert.IsFalse(task.Enabled);
+				Assert.AreEqual(1, task.DisabledReasons.Count);
+
+				Sage.Configuration.DataRegistry.CreateKeyedValueSet(Sage.Configuration.DataScope.Global, "InstalledApplications", "Applications").SetValue("Applications", "RE", "Real Estate");
+				Assert.IsTrue(factory.CreateTask(xml()).Enabled);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", dataFolder);
+			}
+		}
+}
 }

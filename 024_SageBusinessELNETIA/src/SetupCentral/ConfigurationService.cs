@@ -27,6 +27,12 @@ namespace Sage.Business.ELNETIA.SetupCentral
 			get { return _dataFolderSettings; }
 		}
 
+		/// <summary>The industry chosen for the data folder (GeneralSettings/Industry).</summary>
+		public Industry Industry
+		{
+			get { return new Industry(_dataFolderSettings.DataStore.GetValue("GeneralSettings", "Industry")); }
+		}
+
 		public SetupState SetupCentralState
 		{
 			get { return _dataFolderSettings.SetupState; }

@@ -36,12 +36,16 @@ namespace Sage.DataMgmtCommon.Connection
             byte[] key = System.Reflection.Assembly.GetExecutingAssembly().GetName().GetPublicKeyToken();
 
             //set the password key
-            PasswordDeriveBytes pdb = new PasswordDeriveBytes(Sage.Security.Cryptography.Hasher.ComputeHash(default(Sage.Security.Cryptography.Hasher.HashFunction), Convolute(System.Text.ASCIIEncoding.ASCII.GetString(key))), System.Text.ASCIIEncoding.ASCII.GetBytes(Convolute(System.Text.ASCIIEncoding.ASCII.GetString(key))));
+            string password = Sage.Security.Cryptography.Hasher.ComputeHash(default(Sage.Security.Cryptography.Hasher.HashFunction), Convolute(System.Text.ASCIIEncoding.ASCII.GetString(key)));
+            PasswordDeriveBytes pdb = new PasswordDeriveBytes(password, System.Text.ASCIIEncoding.ASCII.GetBytes(Convolute(System.Text.ASCIIEncoding.ASCII.GetString(key))));
             string PasswordHash = Convolute(System.Text.ASCIIEncoding.ASCII.GetString(new byte[] { 0x32, 0x43, 0x52 }));
             string SaltKey = Convolute(System.Text.ASCIIEncoding.ASCII.GetString(new byte[] { 0x31, 0x41, 0x48, 0x53 }));
             int VIKey = 128;
 
-            y = pdb.CryptDeriveKey(PasswordHash, SaltKey, VIKey, key);
+            // The key CryptDeriveKey gives (not supported under Mono): the first VIKey bits of the
+            // SaltKey hash of the password.
+            y = new byte[VIKey / 8];
+            Array.Copy(HashAlgorithm.Create(SaltKey).ComputeHash(Encoding.UTF8.GetBytes(password)), y, y.Length);
             z = pdb.GetBytes(8);
         }
 

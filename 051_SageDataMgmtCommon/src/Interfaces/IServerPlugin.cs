@@ -10,5 +10,7 @@ namespace Sage.DataMgmtCommon.Interfaces
 		string Description { get; }
 
 		IPluginInstallers CreateInstallers();
+
+		ISSVChecks CreateSSVChecks();
 	}
 }

@@ -7,8 +7,6 @@ using System.Xml;
 using System.Xml.XPath;
 using Sage.Activation;
 using Sage.Diagnostics;
-using Sage.Diagnostics.Interfaces;
-using Sage.ServiceHosting;
 
 
 namespace Sage.ServiceHost

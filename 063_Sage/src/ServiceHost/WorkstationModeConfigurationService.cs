@@ -1,6 +1,5 @@
 using System;
 using System.ServiceProcess;
-using Sage.ServiceManagement;
 
 namespace Sage.ServiceHost
 {

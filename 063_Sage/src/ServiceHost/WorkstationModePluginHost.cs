@@ -3,7 +3,6 @@ using System.Net;
 using Sage.Diagnostics;
 using Sage.LinkedSourceCodeFiles.LS1.ServiceHost;
 using Sage.Remoting;
-using Sage.ServiceManagement;
 
 namespace Sage.ServiceHost
 {

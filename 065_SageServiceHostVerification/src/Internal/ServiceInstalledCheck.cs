@@ -1,6 +1,5 @@
 using System;
 using System.ServiceProcess;
-using System.Threading;
 
 using Sage.Environment.Verification;
 using Sage.Environment.Verification.ObjectModel;

@@ -4,9 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Sage.Business.ELNETIA;
-using Sage.Business.ELNETIA.Shared;
 using Sage.Services;
-using Sage.Workflow.Services;
 using Sage.Windows.Forms.Controls;
 using Sage.Windows.Forms.ELNETIA.SetupCentral;
 

@@ -13,9 +13,8 @@ using Sage.Windows.Forms.ELNETIA.SetupCentral;
 using Sage.Business.AOF;
 using Sage.Business.ELNETIA;
 using Sage.Data.AOF;
-using Sage.Business.ELNETIA.FormattingService;
+using static Sage.Business.ELNETIA.FormattingService;
 using Sage.Data.ELNETIA;
-using Sage.Presentation.AOF;
 using SharedHelpers = Sage.Windows.Forms.ELNETIA.SetupCentral.SharedStaticHelpers;
 using DataHelpers = Sage.Windows.Forms.ELNETIA.Shared.SharedDataHelpers;
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Data;
 
 using Sage.AOF;
-using Sage.Presentation.AOF;
 using Sage.Windows.Forms.AOF.MINOVIO;
 using Sage.Windows.Forms.AOF;
 using Sage.Business.ELNETIA;

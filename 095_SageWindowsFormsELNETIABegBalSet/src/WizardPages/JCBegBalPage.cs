@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Sage.AOF;
-using Sage.UIAgents;
 using Sage.Business.ELNETIA;
 using Sage.Windows.Forms.ELNETIA.SetupCentral;
 using Sage.Windows.Forms.CompositeControls;

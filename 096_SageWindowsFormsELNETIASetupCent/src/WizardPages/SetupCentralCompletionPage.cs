@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using JallaNor.CompositeControls;
-using JallaNor.UIAgents;
 using Sage.AOF;
 
 namespace Sage.Windows.Forms.ELNETIA.SetupCentral.WizardPages

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
-using JallaNor.UIAgents;
 using Sage.AOF;
 
 using Sage.Windows.Forms.ELNETIA.SetupCentral;

@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 using Sage.DataMgmtCommon.DbObjs;
 using Sage.DataMgmtCommon.Interfaces;
-using Sage.Installation.Global;
 using Sage.Windows.Forms.DataMgmt.Installation;
 using Sage.Windows.Forms.DataMgmt.Network;
 using Sage.Windows.Forms.DataMgmt.Utils;
-using Sage.Windows.Forms.DataMgmt.Utils.Message;
 
 namespace Sage.Windows.Forms.DataMgmt.Login
 {

@@ -774,10 +774,10 @@ namespace AdminUI.Services
 
                 var folderInArchive = folder + Path.DirectorySeparatorChar; // Force a trailing slash, folders are identified like this
                 // Replace removes every occurrence of the source path, not just the leading one.
-                // Stripping the leading backslash keeps Path.Combine from treating the remainder
+                // Stripping the leading separator keeps Path.Combine from treating the remainder
                 // as rooted and dropping relativePath.
                 folderInArchive = folderInArchive.Replace(sourceDirectoryName, string.Empty);
-                folderInArchive = folderInArchive.TrimStart('\\');
+                folderInArchive = folderInArchive.TrimStart('\\', '/');
                 folderInArchive = Path.Combine(relativePath, folderInArchive);
 
                 archive.CreateEntry(folderInArchive);
@@ -805,7 +805,7 @@ namespace AdminUI.Services
                     continue;
                 }
 
-                fileInArchive = fileInArchive.TrimStart('\\');
+                fileInArchive = fileInArchive.TrimStart('\\', '/');
                 fileInArchive = Path.Combine(relativePath, fileInArchive);
                 archive.CreateEntryFromFile(file, fileInArchive);
             }

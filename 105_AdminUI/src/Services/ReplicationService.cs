@@ -96,7 +96,7 @@ namespace AdminUI.Services
         {
             // Matches any replicator process for any company, unlike the per-company check that
             // uses the stored PID.
-            return Process.GetProcesses().Any(p => p.ProcessName.Equals(_replicatorProcessName, StringComparison.OrdinalIgnoreCase));
+            return Process.GetProcessesByName(_replicatorProcessName).Any();
         }
 
         public Collection<ScheduleTask> PauseReplication()
@@ -442,7 +442,7 @@ END;
 
         private void ForceQuitAllReplicatorProcesses()
         {
-            var replicatorProcesses = Process.GetProcesses().Where(p => p.ProcessName.Equals(_replicatorProcessName, StringComparison.OrdinalIgnoreCase));
+            var replicatorProcesses = Process.GetProcessesByName(_replicatorProcessName);
 
             foreach (var p in replicatorProcesses)
             {

@@ -17,8 +17,10 @@ namespace Sage.BISQL.SecuredAccounts
 	{
 		public const string RemotePrintLogin = "Sage300ELNETIA_RemotePrint";
 
+		public const string ReplicatorLogin = "Sage300ELNETIA_Replicator";
+
 		/// <summary>Every dedicated login that a reset puts back to its stored password.</summary>
-		public static readonly string[] Logins = { RemotePrintLogin };
+		public static readonly string[] Logins = { RemotePrintLogin, ReplicatorLogin };
 
 		public static string AccountsFileName
 		{
@@ -33,6 +35,16 @@ namespace Sage.BISQL.SecuredAccounts
 		{
 			SetLogin(new Server(instanceName), RemotePrintLogin, true);
 			return new Server(instanceName, RemotePrintLogin, GetPassword(RemotePrintLogin));
+		}
+
+		/// <summary>
+		/// Makes sure the replicator's login exists on the instance with its stored password and
+		/// returns the instance reached with that login.
+		/// </summary>
+		public static Server GetServerForReplicator(string instanceName)
+		{
+			SetLogin(new Server(instanceName), ReplicatorLogin, true);
+			return new Server(instanceName, ReplicatorLogin, GetPassword(ReplicatorLogin));
 		}
 
 		/// <summary>

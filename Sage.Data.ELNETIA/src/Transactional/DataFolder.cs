@@ -1,11 +1,12 @@
+using VelreLor.AccountingCore.Interfaces;
+
 namespace Sage.Data.ELNETIA.Transactional
 {
 	/// <summary>
 	/// A company data folder opened in a cursor mode, which the accounting services are handed
-	/// (041 and 044 register it as their IVirtualDataFolder; that interface's assembly is not in
-	/// the build yet).
+	/// (041 and 044 register it as their IVirtualDataFolder).
 	/// </summary>
-	public class DataFolder
+	public class DataFolder : IVirtualDataFolder
 	{
 		private readonly string _path;
 		private readonly CursorMode _cursorMode;
@@ -18,6 +19,11 @@ namespace Sage.Data.ELNETIA.Transactional
 			_cursorMode = cursorMode;
 			_userName = userName;
 			_password = password;
+		}
+
+		public string Path
+		{
+			get { return _path; }
 		}
 	}
 }

@@ -11,6 +11,9 @@ namespace Sage.SystemWrapper.ServiceProcess
     {
         public virtual bool Exists(string serviceName)
         {
+            // Only Windows has a service manager; elsewhere no Windows service exists.
+            if (System.Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return false;
             return ServiceController.GetServices().Any(s => s.ServiceName.Equals(serviceName, StringComparison.OrdinalIgnoreCase));
         }
 

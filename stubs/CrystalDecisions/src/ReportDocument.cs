@@ -4,13 +4,16 @@
 //     Crystal Reports 14.0            first line: the signature and the version of Crystal Reports that saved it
 //     ReportTitle=Job Cost Summary    the title in the report's summary properties (may be absent)
 //     ParameterField=StartDate        one line for each parameter field, in order
+//     FormulaField=Name=text          one line for each formula field: its name and its text
+//     Table=alias=name                one line for each database table: its alias in the report and its name
 //
-// Other lines are ignored. A file without the signature is not a report: Load throws LoadSaveReportException.
+// Other lines are ignored. SaveAs writes the report back with this engine's version (14.0). A file without the signature is not a report: Load throws LoadSaveReportException.
 // ExportToDisk writes a one-page PDF listing the title, the data source and each parameter field's current value.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Text;
 using CrystalDecisions.Shared;
 
@@ -20,9 +23,24 @@ namespace CrystalDecisions.CrystalReports.Engine
 	{
 		private const string SIGNATURE = "Crystal Reports ";
 
+		/// <summary>The version of this engine, which SaveAs writes.</summary>
+		private const string CURRENT_VERSION = "14.0";
+
 		private readonly List<string> _parameterFields = new List<string>();
 		private readonly Dictionary<string, object> _parameterValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		private string _dataSource = "";
+
+		/// <summary>The file the report was loaded from.</summary>
+		public string FileName { get; private set; }
+
+		/// <summary>The minor version of Crystal Reports that saved the file.</summary>
+		public int MinorVersion { get; private set; }
+
+		/// <summary>The report's database tables, in order: alias and name.</summary>
+		public List<KeyValuePair<string, string>> Tables { get; } = new List<KeyValuePair<string, string>>();
+
+		/// <summary>The report's formula fields: name and text.</summary>
+		public Dictionary<string, string> FormulaFields { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
 		public SummaryInfo SummaryInfo { get; private set; }
 
@@ -46,9 +64,13 @@ namespace CrystalDecisions.CrystalReports.Engine
 			}
 
 			MajorVersion = version.Major;
+			MinorVersion = version.Minor;
+			FileName = filename;
+			Tables.Clear();
 			SummaryInfo = new SummaryInfo();
 			_parameterFields.Clear();
 			_parameterValues.Clear();
+			FormulaFields.Clear();
 			foreach (string line in lines)
 			{
 				int equals = line.IndexOf('=');
@@ -62,6 +84,14 @@ namespace CrystalDecisions.CrystalReports.Engine
 						break;
 					case "ParameterField":
 						_parameterFields.Add(value);
+						break;
+					case "Table":
+						int aliasEnd = value.IndexOf('=');
+						Tables.Add(new KeyValuePair<string, string>(aliasEnd < 0 ? value : value.Substring(0, aliasEnd).Trim(), aliasEnd < 0 ? value : value.Substring(aliasEnd + 1).Trim()));
+						break;
+					case "FormulaField":
+						int nameEnd = value.IndexOf('=');
+						FormulaFields[nameEnd < 0 ? value : value.Substring(0, nameEnd).Trim()] = nameEnd < 0 ? "" : value.Substring(nameEnd + 1).Trim();
 						break;
 				}
 			}
@@ -81,6 +111,39 @@ namespace CrystalDecisions.CrystalReports.Engine
 			_parameterValues[name] = val;
 		}
 
+		/// <summary>
+		/// Saves the report in the current version's form: the version line of this engine, then the report's
+		/// other lines as they were loaded, with its current title.
+		/// </summary>
+		public void SaveAs(string filename)
+		{
+			List<string> lines = new List<string> { SIGNATURE + CURRENT_VERSION };
+			foreach (string line in File.ReadAllLines(FileName).Skip(1))
+			{
+				if (!line.StartsWith("ReportTitle=", StringComparison.Ordinal))
+					lines.Add(line);
+			}
+			if (!string.IsNullOrEmpty(SummaryInfo.ReportTitle))
+				lines.Insert(1, "ReportTitle=" + SummaryInfo.ReportTitle);
+			File.WriteAllLines(filename, lines);
+		}
+
+		/// <summary>Releases the loaded report.</summary>
+		public void Close()
+		{
+			_parameterFields.Clear();
+			_parameterValues.Clear();
+			FormulaFields.Clear();
+			Tables.Clear();
+		}
+
+		/// <summary>The current value of a parameter field; null while it has none.</summary>
+		public object GetParameterValue(string name)
+		{
+			object value;
+			return _parameterValues.TryGetValue(name, out value) ? value : null;
+		}
+
 		/// <summary>Exports the report to a file; every parameter field must have a value.</summary>
 		public void ExportToDisk(ExportFormatType formatType, string fileName)
 		{
@@ -90,7 +153,8 @@ namespace CrystalDecisions.CrystalReports.Engine
 				object value;
 				if (!_parameterValues.TryGetValue(field, out value))
 					throw new InvalidOperationException("Missing parameter values: " + field);
-				lines.Add(field + " = " + value);
+				IEnumerable<string> values = value as IEnumerable<string>;
+				lines.Add(field + " = " + (values != null ? string.Join(", ", values) : value));
 			}
 
 			StringBuilder content = new StringBuilder("BT /F1 11 Tf 50 800 Td 14 TL\n");

@@ -21,8 +21,11 @@ namespace Syncfusion.Windows.Forms
 
 namespace Syncfusion.Windows.Forms.Tools
 {
-	public class DateTimePickerAdv : DateTimePicker
+	public class DateTimePickerAdv : DateTimePicker, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
+
 		private readonly MonthCalendarAdv _calendar = new MonthCalendarAdv();
 
 		public DateTimePickerAdv()

@@ -12,9 +12,12 @@ namespace Syncfusion.Windows.Forms.Tools
 		Far
 	}
 
-	public class FlowLayout : Component
+	public class FlowLayout : Component, ISupportInitialize
 	{
 		private Control _container;
+
+		public void BeginInit() { }
+		public void EndInit() { }
 
 		public FlowLayout(IContainer container)
 		{

@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's Windows Forms controls: Syncfusion.Windows.Forms.Tools.GradientPanel,
 // a Windows Forms Panel that fills itself with its BrushInfo's colours.
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -7,8 +8,11 @@ using Syncfusion.Drawing;
 
 namespace Syncfusion.Windows.Forms.Tools
 {
-	public class GradientPanel : Panel
+	public class GradientPanel : Panel, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
+
 		private BrushInfo _background;
 
 		public BrushInfo BackgroundColor

@@ -22,6 +22,12 @@ namespace Syncfusion.Windows.Forms.Grid
 
 	public class GridBoundColumnsCollection : List<GridBoundColumn>
 	{
+		/// <summary>The column that shows the data column of that name; null when none does.</summary>
+		public GridBoundColumn this[string mappingName]
+		{
+			get { return Find(c => c.MappingName == mappingName); }
+		}
+
 		internal event System.EventHandler Changed;
 
 		public new void Add(GridBoundColumn column)

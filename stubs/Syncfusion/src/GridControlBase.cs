@@ -222,6 +222,16 @@ namespace Syncfusion.Windows.Forms.Grid
 		}
 
 		/// <summary>The column at a grid column index (1 and up, in display order), or null.</summary>
+		/// <summary>The grid column index of the column that shows the data column of that name.</summary>
+		internal int ColIndexOf(string name)
+		{
+			List<DataGridViewColumn> order = _view.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).ToList();
+			int index = order.FindIndex(c => c.DataPropertyName == name || c.Name == name);
+			if (index < 0)
+				throw new ArgumentException(name, "name");
+			return index + 1;
+		}
+
 		internal DataGridViewColumn ColumnAt(int colIndex)
 		{
 			if (colIndex < 1 || colIndex > _view.Columns.Count)
@@ -454,6 +464,14 @@ namespace Syncfusion.Windows.Forms.Grid
 		{
 			_grid = grid;
 		}
+
+		/// <summary>Whether the column that shows the data column of that name is hidden.</summary>
+		public bool this[string name]
+		{
+			get { return this[_grid.ColIndexOf(name)]; }
+			set { this[_grid.ColIndexOf(name)] = value; }
+		}
+
 
 		public bool this[int colIndex]
 		{

@@ -27,6 +27,11 @@ namespace Syncfusion.Windows.Forms.Grid
 		public event GridSelectionChangedEventHandler SelectionChanged;
 
 		public GridModelOptions Options { get; private set; }
+
+		public GridColCollection Cols
+		{
+			get { return _grid.Cols; }
+		}
 		public GridColWidths ColWidths { get; private set; }
 
 		public GridStyleInfo TableStyle
@@ -147,6 +152,12 @@ namespace Syncfusion.Windows.Forms.Grid
 		internal GridColWidths(GridControlBase grid)
 		{
 			_grid = grid;
+		}
+
+		public int this[string name]
+		{
+			get { return this[_grid.ColIndexOf(name)]; }
+			set { this[_grid.ColIndexOf(name)] = value; }
 		}
 
 		public int this[int colIndex]

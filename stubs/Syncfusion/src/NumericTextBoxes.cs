@@ -2,13 +2,17 @@
 // and DoubleTextBox, built on the Windows Forms TextBox. The value is the parsed text; text
 // that isn't a number reads as zero.
 using System;
+using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 
 namespace Syncfusion.Windows.Forms.Tools
 {
-	public class IntegerTextBox : TextBox
+	public class IntegerTextBox : TextBox, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
+
 		public event EventHandler IntegerValueChanged;
 
 		public string NullString { get; set; }
@@ -35,8 +39,11 @@ namespace Syncfusion.Windows.Forms.Tools
 		}
 	}
 
-	public class DoubleTextBox : TextBox
+	public class DoubleTextBox : TextBox, ISupportInitialize
 	{
+		public void BeginInit() { }
+		public void EndInit() { }
+
 		public event EventHandler DoubleValueChanged;
 
 		public string NullString { get; set; }

@@ -11,6 +11,8 @@ namespace Syncfusion.Windows.Forms.Tools
 		private bool _enabled = true;
 		private Color _textColor = Color.Empty;
 		private int[] _leftImageIndices = new int[0];
+		private readonly List<TreeNodePrimitive> _primitives = new List<TreeNodePrimitive>();
+		private Control _customControl;
 
 		public TreeNodeAdv()
 		{
@@ -75,6 +77,21 @@ namespace Syncfusion.Windows.Forms.Tools
 				ImageIndex = SelectedImageIndex = _leftImageIndices.Length > 0 ? _leftImageIndices[0] : -1;
 			}
 		}
+
+		/// <summary>The parts the node draws, in order; the stand-in draws check box, image and text itself.</summary>
+		public List<TreeNodePrimitive> Primitives
+		{
+			get { return _primitives; }
+		}
+
+		/// <summary>A control shown right of the node's text while the node is visible (see TreeViewAdv).</summary>
+		public Control CustomControl
+		{
+			get { return _customControl; }
+			set { _customControl = value; }
+		}
+
+		public int Height { get; set; }
 
 		public void CollapseAll()
 		{

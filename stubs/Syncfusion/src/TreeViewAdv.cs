@@ -2,6 +2,7 @@
 // built on the Windows Forms TreeView. Its nodes are TreeNodeAdv; the designer's look-and-feel
 // settings are kept as plain values.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -88,6 +89,77 @@ namespace Syncfusion.Windows.Forms.Tools
 		{
 			get { return base.SelectedNode as TreeNodeAdv; }
 			set { base.SelectedNode = value; }
+		}
+
+		/// <summary>The checked nodes at every level, in tree order.</summary>
+		public List<TreeNodeAdv> CheckedNodes
+		{
+			get
+			{
+				List<TreeNodeAdv> nodes = new List<TreeNodeAdv>();
+				AddChecked(base.Nodes, nodes);
+				return nodes;
+			}
+		}
+
+		private static void AddChecked(TreeNodeCollection level, List<TreeNodeAdv> nodes)
+		{
+			foreach (TreeNode node in level)
+			{
+				if (node.Checked && node is TreeNodeAdv)
+				{
+					nodes.Add((TreeNodeAdv)node);
+				}
+				AddChecked(node.Nodes, nodes);
+			}
+		}
+
+		/// <summary>Shows each visible node's custom control right of its text, and hides the others'.</summary>
+		private void PlaceCustomControls(TreeNodeCollection level)
+		{
+			foreach (TreeNode node in level)
+			{
+				Control control = node is TreeNodeAdv ? ((TreeNodeAdv)node).CustomControl : null;
+				if (control != null)
+				{
+					Point location = new Point(node.Bounds.Right + 8, node.Bounds.Top);
+					bool visible = node.IsVisible && !node.Bounds.IsEmpty;
+					if (control.Parent != this)
+					{
+						control.Parent = this;
+					}
+					if (control.Visible != visible || control.Location != location)
+					{
+						control.Visible = visible;
+						control.Location = location;
+					}
+				}
+				PlaceCustomControls(node.Nodes);
+			}
+		}
+
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			PlaceCustomControls(base.Nodes);
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			PlaceCustomControls(base.Nodes);
+		}
+
+		protected override void OnAfterExpand(TreeViewEventArgs e)
+		{
+			base.OnAfterExpand(e);
+			PlaceCustomControls(base.Nodes);
+		}
+
+		protected override void OnAfterCollapse(TreeViewEventArgs e)
+		{
+			base.OnAfterCollapse(e);
+			PlaceCustomControls(base.Nodes);
 		}
 
 		/// <summary>The node at a point of the client area, or null.</summary>

@@ -11,7 +11,7 @@ namespace Sage.LinkedSourceCodeFiles
     {
         public static void EncryptXmlDocumentToBinaryFile(XmlDocument xmlDocument, CryptoAlgorithm algorithm, byte[] key, byte[] initVector, string filePath)
         {
-            using (SymmetricAlgorithm crypto = CreateAlgorithm(algorithm))
+            using (SymmetricAlgorithm crypto = CreateAlgorithm(AlgorithmName(algorithm), key))
             using (FileStream file = new FileStream(filePath, FileMode.Create, FileAccess.Write))
             using (CryptoStream stream = new CryptoStream(file, crypto.CreateEncryptor(key, initVector), CryptoStreamMode.Write))
             {
@@ -21,8 +21,13 @@ namespace Sage.LinkedSourceCodeFiles
 
         public static XmlDocument DecryptBinaryFileToXmlDocument(string filePath, CryptoAlgorithm algorithm, byte[] key, byte[] initVector)
         {
+            return DecryptBinaryFileToXmlDocument(filePath, AlgorithmName(algorithm), key, initVector);
+        }
+
+        public static XmlDocument DecryptBinaryFileToXmlDocument(string filePath, string algorithmName, byte[] key, byte[] initVector)
+        {
             XmlDocument xmlDocument = new XmlDocument();
-            using (SymmetricAlgorithm crypto = CreateAlgorithm(algorithm))
+            using (SymmetricAlgorithm crypto = CreateAlgorithm(algorithmName, key))
             using (FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             using (CryptoStream stream = new CryptoStream(file, crypto.CreateDecryptor(key, initVector), CryptoStreamMode.Read))
             {
@@ -31,13 +36,23 @@ namespace Sage.LinkedSourceCodeFiles
             return xmlDocument;
         }
 
-        private static SymmetricAlgorithm CreateAlgorithm(CryptoAlgorithm algorithm)
+        private static string AlgorithmName(CryptoAlgorithm algorithm)
         {
-            string name = (string)typeof(CryptoAlgorithmName).GetProperty(algorithm.ToString()).GetValue(null, null);
+            return (string)typeof(CryptoAlgorithmName).GetProperty(algorithm.ToString()).GetValue(null, null);
+        }
+
+        private static SymmetricAlgorithm CreateAlgorithm(string name, byte[] key)
+        {
+            // The service host's key stands here as a placeholder of zeros, which DES refuses as a
+            // weak key; RC2 takes the same 8-byte key then, as the message catalog files do.
+            if (name == CryptoAlgorithmName.DES && DES.IsWeakKey(key))
+            {
+                name = CryptoAlgorithmName.RC2;
+            }
             SymmetricAlgorithm crypto = SymmetricAlgorithm.Create(name);
             if (crypto == null)
             {
-                throw new CryptographicException(algorithm.ToString());
+                throw new CryptographicException(name);
             }
             return crypto;
         }

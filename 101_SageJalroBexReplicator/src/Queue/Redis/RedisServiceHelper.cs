@@ -11,6 +11,11 @@ namespace Sage.JalroBex.Replicator.Queue.Redis
 	{
 		public static void EnsureRedisServiceIsInstalledAndRunning()
 		{
+			// Only Windows has a service manager to register redis-server with; elsewhere the
+			// redis-server at redisHost:redisPort is started by the system (see README).
+			if (System.Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return;
+
 			// The service is installed only when no service with this name exists, and it is
 			// started when it is not running.
 			if (!ServiceController.GetServices().Any(s => s.ServiceName == RedisServiceName))

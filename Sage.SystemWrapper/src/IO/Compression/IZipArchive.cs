@@ -6,5 +6,7 @@ namespace Sage.SystemWrapper.IO.Compression
     public interface IZipArchive : IDisposable
     {
         ZipArchiveEntry CreateEntryFromFile(string sourceFileName, string entryName);
+
+        ZipArchiveEntry CreateEntry(string entryName);
     }
 }

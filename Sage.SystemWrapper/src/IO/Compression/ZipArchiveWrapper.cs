@@ -16,6 +16,11 @@ namespace Sage.SystemWrapper.IO.Compression
             return _archive.CreateEntryFromFile(sourceFileName, entryName);
         }
 
+        public ZipArchiveEntry CreateEntry(string entryName)
+        {
+            return _archive.CreateEntry(entryName);
+        }
+
         public void Dispose()
         {
             _archive.Dispose();

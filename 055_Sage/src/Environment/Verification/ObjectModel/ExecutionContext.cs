@@ -10,6 +10,13 @@ namespace Sage.Environment.Verification.ObjectModel
     {
         LocalApp = 1,
         LocalAppInTenant = 2,
-        RemoteApp = 4
+        RemoteApp = 4,
+        GUI = 8,
+        Console = 16,
+        ResidualForest = 32,
+        WebDeploy = 64,
+        InstallMode = 128,
+        RepairMode = 256,
+        Any = LocalApp | LocalAppInTenant | RemoteApp | GUI | Console | ResidualForest | WebDeploy | InstallMode | RepairMode
     }
 }

@@ -10,5 +10,8 @@ namespace Sage.Environment.Verification.ObjectModel
         bool Passed { get; }
 
         string Message { get; }
+
+        /// <summary>Gets what failed and the fixer that may mend it; null when the check passed.</summary>
+        SystemCheckFailureInfo FailureInfo { get; }
     }
 }

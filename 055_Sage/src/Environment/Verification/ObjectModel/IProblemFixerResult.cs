@@ -1,0 +1,7 @@
+namespace Sage.Environment.Verification.ObjectModel
+{
+    public interface IProblemFixerResult
+    {
+        ProblemFixerStatus Status { get; }
+    }
+}

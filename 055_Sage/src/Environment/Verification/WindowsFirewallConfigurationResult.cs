@@ -1,0 +1,8 @@
+namespace Sage.Environment.Verification
+{
+    public enum WindowsFirewallConfigurationResult
+    {
+        Success,
+        Failure
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sage.Environment.Verification
+{
+    public enum WindowsFirewallCreationResult
+    {
+        Success,
+        ComponentActivationFailure,
+        FirewallServiceNotRunning,
+        OtherFailure
+    }
+}

@@ -1,0 +1,4 @@
+namespace Sage.Windows.Forms.DataMgmt.Balloon
+{
+    public delegate void BalloonWindowClosedEventHandler();
+}

@@ -1,0 +1,10 @@
+namespace AdminUI.Models
+{
+    public enum BackupResult
+    {
+        None,
+        Success,
+        Failed,
+        Canceled,
+    }
+}

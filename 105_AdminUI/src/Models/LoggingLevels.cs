@@ -1,0 +1,12 @@
+namespace AdminUI.Models
+{
+    /// <summary>The levels an event source logs at, least to most.</summary>
+    public enum LoggingLevels
+    {
+        None,
+        Error,
+        Warning,
+        Informational,
+        Verbose,
+    }
+}

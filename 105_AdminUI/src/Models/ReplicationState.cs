@@ -1,0 +1,12 @@
+namespace AdminUI.Models
+{
+    public enum ReplicationState
+    {
+        None,
+        Stopped,
+        Scheduled,
+        Starting,
+        Initializing,
+        Replicating,
+    }
+}

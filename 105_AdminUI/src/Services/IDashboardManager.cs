@@ -1,0 +1,9 @@
+namespace AdminUI.Services
+{
+    public interface IDashboardManager
+    {
+        void Synch();
+
+        void Import();
+    }
+}

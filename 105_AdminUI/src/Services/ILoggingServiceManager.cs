@@ -1,0 +1,9 @@
+namespace AdminUI.Services
+{
+    public interface ILoggingServiceManager
+    {
+        void Start();
+
+        void Stop();
+    }
+}

@@ -1,0 +1,7 @@
+namespace AdminUI.Services.Interfaces
+{
+    public interface ISageWindowsServiceManager
+    {
+        void RestartRemotePrintWithAccountInitialization();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sage.BISQL.v2_Scripting.Model
+{
+    /// <summary>
+    /// 101's TableProcessor imports this namespace but calls nothing from it; C# needs a type for
+    /// the namespace to exist.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

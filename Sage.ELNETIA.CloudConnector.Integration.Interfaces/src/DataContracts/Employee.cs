@@ -1,0 +1,70 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Sage.ELNETIA.CloudConnector.Integration.Interfaces.DataContracts
+{
+	/// <summary>An employee of payroll.</summary>
+	[DataContract]
+	public class Employee
+	{
+		public Employee(string uniqueIdentifier, string fullName, string suffix, string firstName, string middleName, string lastName, string title, string email, string phone, string employeeType, string occupation, string department, string payGroup, bool active)
+		{
+			UniqueIdentifier = uniqueIdentifier;
+			FullName = fullName;
+			Suffix = suffix;
+			FirstName = firstName;
+			MiddleName = middleName;
+			LastName = lastName;
+			Title = title;
+			Email = email;
+			Phone = phone;
+			EmployeeType = employeeType;
+			Occupation = occupation;
+			Department = department;
+			PayGroup = payGroup;
+			Active = active;
+		}
+
+		[DataMember]
+		public string UniqueIdentifier { get; set; }
+
+		[DataMember]
+		public string FullName { get; set; }
+
+		[DataMember]
+		public string Suffix { get; set; }
+
+		[DataMember]
+		public string FirstName { get; set; }
+
+		[DataMember]
+		public string MiddleName { get; set; }
+
+		[DataMember]
+		public string LastName { get; set; }
+
+		[DataMember]
+		public string Title { get; set; }
+
+		[DataMember]
+		public string Email { get; set; }
+
+		[DataMember]
+		public string Phone { get; set; }
+
+		[DataMember]
+		public string EmployeeType { get; set; }
+
+		[DataMember]
+		public string Occupation { get; set; }
+
+		[DataMember]
+		public string Department { get; set; }
+
+		[DataMember]
+		public string PayGroup { get; set; }
+
+		[DataMember]
+		public bool Active { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Sage.GeneratedORM.Replicator
+{
+    public enum ProgressState
+    {
+        Running,
+        Complete,
+        Error,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sage.GeneratedORM.Replicator
+{
+    public enum ReplicationMethod
+    {
+        BulkCopy,
+        RAMJournal,
+        SQLJournal,
+        DynamicTable,
+    }
+}

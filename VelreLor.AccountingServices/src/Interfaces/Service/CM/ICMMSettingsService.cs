@@ -1,0 +1,9 @@
+using VelreLor.AccountingCore.Entities;
+
+namespace VelreLor.AccountingServices.Interfaces.Service.CM
+{
+	public interface ICMMSettingsService
+	{
+		CMMSettings GetSettings();
+	}
+}
