@@ -131,9 +131,16 @@ namespace Sage.Data.AOF
 
 		private static IDbCommand WriteCommand(IDbCommand selectCommand, string procedure)
 		{
-			IDbCommand command = selectCommand.Connection.CreateCommand();
-			command.CommandText = procedure;
+			IDbCommand command = CreateWriteCommand(selectCommand, procedure);
 			command.CommandType = CommandType.StoredProcedure;
+			return command;
+		}
+
+		/// <summary>A command on the select command's connection, in its transaction.</summary>
+		protected static IDbCommand CreateWriteCommand(IDbCommand selectCommand, string commandText)
+		{
+			IDbCommand command = selectCommand.Connection.CreateCommand();
+			command.CommandText = commandText;
 			command.Transaction = selectCommand.Transaction;
 			return command;
 		}

@@ -66,9 +66,7 @@ namespace Sage.Data.ELNETIA
 
 		private static IDbCommand SqlWriteCommand(IDbCommand selectCommand, string text, string[] columns, string key)
 		{
-			IDbCommand command = selectCommand.Connection.CreateCommand();
-			command.CommandText = text;
-			command.Transaction = selectCommand.Transaction;
+			IDbCommand command = CreateWriteCommand(selectCommand, text);
 			foreach (string column in columns)
 			{
 				AddParameter(command, "@" + column, column, DataRowVersion.Current);
@@ -93,17 +91,13 @@ namespace Sage.Data.ELNETIA
 		{
 			MethodInfo method = tsDbCommand.FindMethod(PathRegistrar.ResolveUrl(select.Groups[1].Value.Trim()), select.Groups[2].Value.Trim(), select.Groups[3].Value + suffix, -1);
 			StoredProcedureCallAttribute call = (StoredProcedureCallAttribute)Attribute.GetCustomAttribute(method, typeof(StoredProcedureCallAttribute));
-			IDbCommand command = selectCommand.Connection.CreateCommand();
-			command.CommandText = call.CallString;
-			command.Transaction = selectCommand.Transaction;
+			IDbCommand command = CreateWriteCommand(selectCommand, call.CallString);
 			foreach (Match token in Regex.Matches(call.CallString, @"\[!([^\]]*)\]"))
 			{
 				string[] parts = token.Groups[1].Value.Split(':');
-				IDbDataParameter parameter = command.CreateParameter();
-				parameter.ParameterName = parts[parts.Length - 1];
-				parameter.SourceColumn = parts.Length == 4 ? parts[1] : parameter.ParameterName.TrimStart('@');
-				parameter.SourceVersion = parts.Length == 4 && parts[2] == "Original" ? DataRowVersion.Original : DataRowVersion.Current;
-				command.Parameters.Add(parameter);
+				string name = parts[parts.Length - 1];
+				AddParameter(command, name, parts.Length == 4 ? parts[1] : name.TrimStart('@'),
+					parts.Length == 4 && parts[2] == "Original" ? DataRowVersion.Original : DataRowVersion.Current);
 			}
 			return command;
 		}
