@@ -92,6 +92,7 @@ namespace Sage.Business.AOF
 					string connection = (connectionType == null || connectionType == UseEntityConnectionType) ? operation["ConnectionType"] as string : connectionType;
 					DataTable table = Accessor(connection).GetDataTable((string)operation["Command"], ParameterSet(parameters));
 					table.TableName = (string)operation["TableName"];
+					table.DataSet.Tables.Remove(table);
 					entity.Tables.Add(table);
 				}
 			}

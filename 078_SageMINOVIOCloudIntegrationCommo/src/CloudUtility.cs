@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Sage.Configuration;
@@ -7,7 +9,7 @@ using Sage.ELNETIA.CloudConnector.Integration.Interfaces.DataContracts;
 
 namespace Sage.MINOVIO.CloudIntegration.Common
 {
-    /// <summary>What the cloud connector's plug-ins share: loading the product's assemblies and reporting exceptions.</summary>
+    /// <summary>What the cloud connector's plug-ins share: loading the product's assemblies, reporting exceptions and tables as XML.</summary>
     public static class CloudUtility
     {
         /// <summary>
@@ -30,6 +32,18 @@ namespace Sage.MINOVIO.CloudIntegration.Common
             {
                 errors.Add(new ErrorInformation(text + x.Message, x.ToString()));
                 traces.Add(x.StackTrace ?? string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// The table as XML: its rows, under its DataSet's name when it belongs to one.
+        /// </summary>
+        public static string ToStringAsXml(DataTable table)
+        {
+            using (StringWriter writer = new StringWriter(CultureInfo.InvariantCulture))
+            {
+                table.WriteXml(writer);
+                return writer.ToString();
             }
         }
     }

@@ -24,6 +24,9 @@ namespace Sage.Business.Security
 
 		public ActivityClass CachedActivity { get; private set; }
 
+		/// <summary>The categories that hold the cached activity (its rows of SEC_CATEGORY_ACTIVITIES).</summary>
+		public DataTable CachedActivityCategories { get; private set; }
+
 		public void NewActivity()
 		{
 			CachedActivity = new ActivityClass { ActivityId = Guid.NewGuid().ToString() };
@@ -81,10 +84,11 @@ namespace Sage.Business.Security
 			using (SecurityData data = Open())
 			{
 				rows = data.Scan("SEC_ACTIVITIES", filter, SecurityData.Parameters("__key", key), null);
-			}
-			if (rows.Rows.Count == 0)
-			{
-				throw new ArgumentException(string.Format("No security activity '{0}'.", key));
+				if (rows.Rows.Count == 0)
+				{
+					throw new ArgumentException(string.Format("No security activity '{0}'.", key));
+				}
+				CachedActivityCategories = data.Scan("SEC_CATEGORY_ACTIVITIES", "ACTIVITY_ID = __key", SecurityData.Parameters("__key", rows.Rows[0]["ACTIVITY_ID"]), null);
 			}
 			DataRow row = rows.Rows[0];
 			CachedActivity = new ActivityClass

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Data;
 using System.Data.Common;
+using Sage.Business.AOF;
 using Sage.Data.ELNETIA;
 
 namespace Sage.Business.Security
@@ -10,7 +11,9 @@ namespace Sage.Business.Security
 	/// <summary>
 	/// The company's security data, read and written through the data layer: users (SEC_USERS), roles
 	/// (SEC_ROLES) and the users holding them (SEC_USER_ROLES), activities (SEC_ACTIVITIES) and the roles
-	/// granted them (SEC_ROLE_ACTIVITIES). A company without them gets them, empty.
+	/// granted them (SEC_ROLE_ACTIVITIES), the activity categories (SEC_ACTIVITY_CATEGORIES, a tree kept
+	/// by parent and by left/right numbers), the activities in each (SEC_CATEGORY_ACTIVITIES) and the
+	/// roles granted them (SEC_ROLE_CATEGORIES). A company without them gets them, empty.
 	/// </summary>
 	internal sealed class SecurityData : IDisposable
 	{
@@ -19,8 +22,11 @@ namespace Sage.Business.Security
 			"CREATE TABLE IF NOT EXISTS SEC_USERS (USER_ID TEXT PRIMARY KEY COLLATE NOCASE, PASSWORD_HASH TEXT, DISABLED INTEGER NOT NULL DEFAULT 0, PASSWORD_EXPIRES TEXT)",
 			"CREATE TABLE IF NOT EXISTS SEC_ROLES (ROLE_ID TEXT PRIMARY KEY, ROLE_NAME TEXT COLLATE NOCASE)",
 			"CREATE TABLE IF NOT EXISTS SEC_USER_ROLES (USER_ID TEXT COLLATE NOCASE, ROLE_ID TEXT)",
-			"CREATE TABLE IF NOT EXISTS SEC_ACTIVITIES (ACTIVITY_ID TEXT PRIMARY KEY, ACTIVITY_NAME TEXT COLLATE NOCASE, DESCRIPTION TEXT, DISPLAY_NAME TEXT)",
-			"CREATE TABLE IF NOT EXISTS SEC_ROLE_ACTIVITIES (ROLE_ID TEXT, ACTIVITY_ID TEXT)"
+			"CREATE TABLE IF NOT EXISTS SEC_ACTIVITIES (ACTIVITY_ID TEXT PRIMARY KEY, ACTIVITY_NAME TEXT COLLATE NOCASE, DESCRIPTION TEXT, DISPLAY_NAME TEXT, ALTERNATE_ACTIVITY_ID TEXT)",
+			"CREATE TABLE IF NOT EXISTS SEC_ROLE_ACTIVITIES (ROLE_ID TEXT, ACTIVITY_ID TEXT)",
+			"CREATE TABLE IF NOT EXISTS SEC_ACTIVITY_CATEGORIES (SASACCI TEXT PRIMARY KEY, ACTIVITY_CATEGORY_NAME TEXT COLLATE NOCASE, PARENT_SASACCI TEXT, DESCRIPTION TEXT, DISPLAY_NAME TEXT, DISPLAYED INTEGER NOT NULL DEFAULT 1, TRACKED INTEGER NOT NULL DEFAULT 0, RELATIVE_ORDERING INTEGER NOT NULL DEFAULT 0, LEFT_NUMBER INTEGER, RIGHT_NUMBER INTEGER)",
+			"CREATE TABLE IF NOT EXISTS SEC_CATEGORY_ACTIVITIES (SASACCI TEXT, ACTIVITY_ID TEXT, PRIMARY KEY (SASACCI, ACTIVITY_ID))",
+			"CREATE TABLE IF NOT EXISTS SEC_ROLE_CATEGORIES (ROLE_ID TEXT, SASACCI TEXT, PRIMARY KEY (ROLE_ID, SASACCI))"
 		};
 
 		private readonly tsDbConnection _connection;
@@ -53,6 +59,17 @@ namespace Sage.Business.Security
 			int affected;
 			_connection.Transactional.ExecuteNonQuery(table, filter, parameters, values, queryType, out affected);
 			return affected;
+		}
+
+		/// <summary>
+		/// The one table of an operation set of a security entity, read through the caller's entity
+		/// service (whose metadata, EntityOperations, gives the command) once the company has its
+		/// security tables; its DataSet is the entity, for IEntityService.UpdateEntity.
+		/// </summary>
+		public static DataTable EntityTable(IEntityService entityService, string entity, string operationSet, Hashtable parameters)
+		{
+			new SecurityData(SecuritySetup.RetrieveSession()).Dispose();
+			return entityService.GetEntity(entity, operationSet, parameters).Tables[0];
 		}
 
 		public static Hashtable Parameters(params object[] namesAndValues)

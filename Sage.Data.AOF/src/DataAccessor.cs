@@ -13,7 +13,8 @@ namespace Sage.Data.AOF
 	/// Reads and updates DataTables through the provider that the connection info names. A command
 	/// is its own text, or, with a command group, the name of a command of that group
 	/// (DbCommandGroups.xml names each group's IDbCommands class). "@Name" parameters in the text
-	/// take their values from the working set given.
+	/// take their values from the working set given. A table read stays in the DataSet it was filled
+	/// into.
 	/// </summary>
 	public class DataAccessor
 	{
@@ -51,9 +52,7 @@ namespace Sage.Data.AOF
 				IDbDataAdapter adapter = _provider.GetDataAdapter(CreateCommand(connection, commandGroup, commandName, parameters), false);
 				DataSet dataSet = new DataSet();
 				_provider.Fill(dataSet, adapter);
-				DataTable table = dataSet.Tables[0];
-				dataSet.Tables.Remove(table);
-				return table;
+				return dataSet.Tables[0];
 			}
 			finally
 			{

@@ -52,6 +52,7 @@ namespace Sage.Business.AOF.Services
 			attachments.TableName = TableName;
 
 			DataSet dataSet = new DataSet(TableName);
+			attachments.DataSet.Tables.Remove(attachments);
 			dataSet.Tables.Add(attachments);
 			if (_accessor.Provider.GetType().Namespace == "Sage.Data.Pervasive")
 				dataSet.ExtendedProperties[PervasiveData] = true;

@@ -16,7 +16,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
 	/// <summary>
 	/// Summary description for BBStepsPage.
 	/// </summary>
-	public class BBStepsPage : Sage.Windows.Forms.ELNETIA.SetupCentral.UIElementsBase
+	public class BBStepsPage : Sage.Windows.Forms.UIElementsBase
 	{
 
         #region Private Data Members
@@ -154,7 +154,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
         #endregion
         
         #region public override void OnElementDeactivate(ElementDeactivationDirection eDirection)
-        public override bool OnElementDeactivate(ISetupCentral.ElementDeactivationDirection eDirection)
+        public override bool OnElementDeactivate(ElementDeactivationDirection eDirection)
 		{
             return base.OnElementDeactivate(eDirection);
         }

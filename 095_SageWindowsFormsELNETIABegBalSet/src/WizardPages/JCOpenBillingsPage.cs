@@ -11,7 +11,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
 	/// <summary>
 	/// Summary description for JCOpenBillingsPage.
 	/// </summary>
-	public class JCOpenBillingsPage : Sage.Windows.Forms.ELNETIA.SetupCentral.UIElementsBase
+	public class JCOpenBillingsPage : Sage.Windows.Forms.UIElementsBase
 	{
 		/// <summary>
 		/// Designer-managed container; it stays null unless the designer adds components, so
@@ -58,7 +58,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
         /// This function is called when the element is deactivated, allowing the element to perform some process when being deactivated.
         /// </summary>
         /// <returns>false if not allowed to deactivate</returns>
-        public override bool OnElementDeactivate(ISetupCentral.ElementDeactivationDirection eDirection)
+        public override bool OnElementDeactivate(ElementDeactivationDirection eDirection)
         {
             // Restores the option saved on activation; this relies on OnElementActivate having run
             // first, otherwise a null saved value is passed.

@@ -13,7 +13,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
 	/// <summary>
 	/// Summary description for MakeBackupPage1.
 	/// </summary>
-	public abstract class MakeBackupPage : Sage.Windows.Forms.ELNETIA.SetupCentral.UIElementsBase
+	public abstract class MakeBackupPage : Sage.Windows.Forms.UIElementsBase
 	{
         /// <summary>
         /// Designer-managed container; it may be null, so Dispose checks it.
@@ -70,7 +70,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
 			return base.OnElementActivate ();
 		}
 
-		public override bool OnElementDeactivate(ISetupCentral.ElementDeactivationDirection eDirection)
+		public override bool OnElementDeactivate(ElementDeactivationDirection eDirection)
 		{
 			return base.OnElementDeactivate (eDirection);
 		}
