@@ -17,10 +17,26 @@ namespace Sage.Business.Security
 		private static readonly Dictionary<string, bool> Cache = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 		private static string _loggedInUser;
 
-		/// <summary>The user who logged in (UserServices.ValidateCredentials), else the session's user.</summary>
+		/// <summary>
+		/// The user who logged in (UserServices.ValidateCredentials, else the installation's security manager, as its
+		/// log-in dialog does), else the session's user.
+		/// </summary>
 		public static string CurrentUserIdentifier()
 		{
-			return _loggedInUser ?? SecuritySetup.RetrieveSession().UserName;
+			return _loggedInUser ?? SecurityManagerUser() ?? SecuritySetup.RetrieveSession().UserName;
+		}
+
+		/// <summary>The user logged in to the security manager; null where no security manager is installed.</summary>
+		private static string SecurityManagerUser()
+		{
+			try
+			{
+				return ((ISecurity)TypeFactory.CreateCOMComponent(SecurityManagerProgId)).GetUserID();
+			}
+			catch (TypeFactoryException)
+			{
+				return null;
+			}
 		}
 
 		/// <summary>True when security is set up and switched on, so restrictions apply.</summary>

@@ -14,5 +14,8 @@ namespace Interop.tsAuthInterfaces
 		bool IsAccessAllowed(string resource, string resourceType);
 
 		eLResult Login(string userId, string password);
+
+		/// <summary>The ID of the user who logged in, else null.</summary>
+		string GetUserID();
 	}
 }

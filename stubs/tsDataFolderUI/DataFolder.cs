@@ -1,7 +1,8 @@
 // Stand-in for the product's data folder picker COM server (ProgID tsDataFolderUI.DataFolder), which
 // is not available here. A small window asks for a company data folder, typed or browsed, and takes
-// only a valid one (Interop.tsDataFolder). With the accessibility check, a user must have logged in to
-// the security manager (tsGoldSecurityManager.SecurityManager) while security is on. A cancelled pick
+// only a valid one (Interop.tsDataFolder), which it remembers as the last data folder. With the
+// accessibility check, a user must have logged in to the security manager
+// (tsGoldSecurityManager.SecurityManager) while security is on. A cancelled pick
 // sets dlgResult to Cancel and throws, as the COM server's failed call did.
 using System;
 using System.Drawing;
@@ -89,6 +90,7 @@ namespace tsDataFolderUI
 				}
 
 				dlgResult = DialogOK;
+				dataFolders.LastDataFolder = folder.Text;
 				return folder.Text;
 			}
 		}

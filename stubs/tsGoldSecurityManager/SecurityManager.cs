@@ -49,6 +49,11 @@ namespace tsGoldSecurityManager
 				string.Equals(Settings.GetValue("Access", user + "|" + resourceType + "|" + resource), "true", StringComparison.OrdinalIgnoreCase);
 		}
 
+		public string GetUserID()
+		{
+			return _loggedInUser;
+		}
+
 		public eLResult Login(string userId, string password)
 		{
 			_loggedInUser = null;
