@@ -49,6 +49,8 @@ namespace LogViewer
             Controls.Add(toolStrip);
 
             resultSet = new LogResultSet(logFileName, this);
+            // The first index pass may end before the result set is kept here: its menus are filled now.
+            SetFilterState(threadsButton.Enabled);
             if (resultSet.InUse)
             {
                 Text += " (in use)";
@@ -83,7 +85,7 @@ namespace LogViewer
 
         /// <summary>
         /// Filtering is allowed only while the thread and type indexes are complete; each time they
-        /// are, the filter menus list every thread and type found.
+        /// are, the filter menus list every thread and type found (once the form holds its result set).
         /// </summary>
         public void SetFilterState(bool enabled)
         {
@@ -95,7 +97,7 @@ namespace LogViewer
 
             threadsButton.Enabled = enabled;
             typesButton.Enabled = enabled;
-            if (enabled)
+            if (enabled && resultSet != null)
             {
                 FillFilterMenu(threadsButton, resultSet.GetAllThreads(), resultSet.FilteredThreads);
                 FillFilterMenu(typesButton, resultSet.GetAllTypes(), resultSet.FilteredTypes);
