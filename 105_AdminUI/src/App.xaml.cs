@@ -273,7 +273,8 @@ namespace AdminUI
                 LoggingServiceManager = loggingServiceManager,
                 LogDeletionService = new LogDeletionService(loggingServiceManager),
                 LoggingConfigService = new LoggingConfigService(),
-                Dialog = new DialogService()
+                Dialog = new DialogService(),
+                DashboardManager = new DashboardManager(systemWrapper)
             };
         }
 

@@ -147,6 +147,20 @@ namespace AdminUI.Services
             { "SageFileExpirationService", () => new Service("SageFileExpirationService") },
         };
 
+        public IEnumerable<string> Names => _services.Keys;
+
+        /// <summary>True when a start was asked of a service that wasn't running.</summary>
+        public bool StartService(string serviceName)
+        {
+            return _services[serviceName]().StartService(null);
+        }
+
+        /// <summary>True when a running service was asked to stop.</summary>
+        public bool StopService(string serviceName)
+        {
+            return _services[serviceName]().StopService();
+        }
+
         public void RestartRemotePrintWithAccountInitialization()
         {
             // If the service is still Running when the 15-second stop wait ends, StartService

@@ -13,7 +13,8 @@ namespace AdminUI.ViewModels
 {
     /// <summary>
     /// The main window: the log-on that security asks for, the SQL Server and configuration
-    /// database the program works on, and the pages (replication settings, replicator, restore).
+    /// database the program works on, and the pages (replication settings, replicator, restore, backup,
+    /// migration, services).
     /// </summary>
     public class MainViewModel : BaseViewModel
     {
@@ -26,8 +27,16 @@ namespace AdminUI.ViewModels
             RestoreViewModel = new RestoreViewModel(this);
             DatabaseSettingsViewModel = new DatabaseSettingsViewModel(this);
             ReplicatorViewModel = new ReplicatorViewModel(this);
+            BackupViewModel = new BackupViewModel(this);
+            MigrateViewModel = new MigrateViewModel(services);
+            ServicesViewModel = new ServicesViewModel(this);
             IsLoggedOn = !services.Environment.IsSecurityEnabled();
-            ConnectCommand = new RelayCommand(_ => new MssqlConnectView { DataContext = new MssqlConnectViewModel(this) }.ShowDialog());
+            ConnectCommand = new RelayCommand(_ =>
+            {
+                var view = new MssqlConnectView();
+                view.DataContext = new MssqlConnectViewModel(this) { View = view };
+                view.DisableMainWindowShowDialog();
+            });
             using (Server server = services.Replication.GetReplicationServer())
             {
                 if (server != null)
@@ -40,13 +49,19 @@ namespace AdminUI.ViewModels
 
         public ServiceContainer Services { get; }
 
-        public MainView View { get; set; }
+        public Views.Interfaces.IWindow View { get; set; }
 
         public RestoreViewModel RestoreViewModel { get; }
 
         public DatabaseSettingsViewModel DatabaseSettingsViewModel { get; }
 
         public ReplicatorViewModel ReplicatorViewModel { get; }
+
+        public BackupViewModel BackupViewModel { get; }
+
+        public MigrateViewModel MigrateViewModel { get; }
+
+        public ServicesViewModel ServicesViewModel { get; }
 
         public ICompanyRepository CompanyRepo { get; set; }
 
@@ -61,6 +76,15 @@ namespace AdminUI.ViewModels
         public void SetBusy(bool busy)
         {
             IsBusy = busy;
+        }
+
+        /// <summary>Runs a console progress task in its window; a failure of the task's work is shown once the window closes.</summary>
+        public bool? ShowProgress(ConsoleProgressViewModel progress)
+        {
+            bool? result = new ConsoleProgressView { DataContext = progress }.ShowDialog();
+            if (progress.LastError != null)
+                Services.System.Windows.MessageBox.ShowError(progress.LastError.Message, Properties.Resources.MainWindowTitle);
+            return result;
         }
 
         /// <summary>Creates the configuration database in a progress window; true when it was created, null when the window was closed.</summary>

@@ -34,5 +34,7 @@ namespace AdminUI.ViewModels
         public LoggingConfigService LoggingConfigService { get; set; }
 
         public DialogService Dialog { get; set; }
+
+        public IDashboardManager DashboardManager { get; set; }
     }
 }

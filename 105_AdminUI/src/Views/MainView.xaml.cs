@@ -1,5 +1,6 @@
 using System.Windows;
 using AdminUI.ViewModels;
+using AdminUI.Views.Interfaces;
 
 namespace AdminUI.Views
 {
@@ -7,7 +8,7 @@ namespace AdminUI.Views
     /// The main window. It opens on the log-on when product security is on, and a user that
     /// security refuses is not let past it.
     /// </summary>
-    public partial class MainView : Window
+    public partial class MainView : Window, IWindow
     {
         public MainView()
         {

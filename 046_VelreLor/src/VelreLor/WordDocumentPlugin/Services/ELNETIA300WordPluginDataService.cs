@@ -1,7 +1,12 @@
 using JallaNor.WordDocumentAddinSupport.Services;
 using JallaNor.WordDocumentAddinSupport.WordDocuments;
 using VelreLor.WordDocumentPlugin.TableRelationshipFunctions;
+using Sage.Business.AOF.Services;
+using Sage.Data.ELNETIA;
+using Sage.IO;
 using System;
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
@@ -151,10 +156,27 @@ namespace VelreLor.WordDocumentPlugin.Services
 			throw new ArgumentException(strFieldName);
 		}
 
-		/// <summary>ELNETIA300 keeps no link from an entity to its documents.</summary>
+		/// <summary>
+		/// Adds the document to the attachments of the context's entity (its table file's row keyed by the entity
+		/// ID) in the company's data, as the attachments dialog adds a file: its name, its shared location where
+		/// one is found, its time of change and the user. A document already attached stays as it is.
+		/// </summary>
 		public override bool LinkDocumentToEntity(string strDocumentPath)
 		{
-			return false;
+			DataTable entities = new DataTable(ContextValue("Filename"));
+			entities.PrimaryKey = new[] { entities.Columns.Add("EntityID") };
+			DataRow entity = entities.Rows.Add(ContextValue("EntityID"));
+			AttachmentsService attachmentsService = new AttachmentsService(
+				new AccountingConnectionInfo(ContextValue("CompanyDataFolder"), Environment.UserName, string.Empty));
+			DataSet attachments = attachmentsService.GetAttachments(entity);
+			string strLocation = PathUtils.GetUNCPathForFilePath(strDocumentPath);
+			if (attachments.Tables[0].Rows.Cast<DataRow>().Any(row => string.Equals((string)row["Location"], strLocation, StringComparison.OrdinalIgnoreCase)))
+				return true;
+			AttachmentsService.AddNewAttachment(attachments.ExtendedProperties.Contains("IsPervasiveData"), entity, attachments.Tables[0],
+				Path.GetFileName(strDocumentPath), "", strLocation, File.GetLastWriteTime(strDocumentPath),
+				Environment.UserDomainName + "\\" + Environment.UserName);
+			attachmentsService.UpdateAttachments(entity, attachments);
+			return true;
 		}
 	}
 }
