@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
+using System.Xml.Linq;
 using NUnit.Framework;
 using Sage.GeneratedORM.Replicator;
 using Sage.JalroBex.Replicator;
@@ -11,16 +13,22 @@ namespace JalroBex.Tests
 {
 	/// <summary>
 	/// A company data file changes: the file monitor notices it, its change goes into the company's
-	/// Redis queue, and the consumer takes it off toward replication. The producer's look-up of the
-	/// file's company database needs SQL Server's configuration database, so the test queues the
-	/// change itself, as ChangeInserter does after that look-up.
+	/// Redis queue, and the consumer takes it off toward replication. The program's classes run in
+	/// an application domain based at bin/ with JalroBex.exe's own config (its redisPort set to this
+	/// test's redis-server), so they and their package assemblies load from bin/ as when JalroBex.exe
+	/// starts there. The producer's look-up of the file's company database needs SQL Server's
+	/// configuration database, so the test queues the change itself, as ChangeInserter does after
+	/// that look-up.
 	/// </summary>
 	[TestFixture]
 	public class ChangeQueueTests
 	{
-		private const int RedisPort = 6391; // redisPort in App.config
+		private const int RedisPort = 6391;
+		private static readonly string BinFolder = Path.GetFullPath(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../../bin"));
 		private Process _redis;
 		private string _folder;
+		private AppDomain _bin;
+		private ChangeQueueRun _run;
 
 		[OneTimeSetUp]
 		public void StartRedis()
@@ -47,12 +55,19 @@ namespace JalroBex.Tests
 			System.Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", _folder);
 			// Mono's native file watcher reports nothing on these machines; its managed one polls.
 			System.Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "1");
+
+			XDocument config = XDocument.Load(Path.Combine(BinFolder, "JalroBex.exe.config"));
+			config.Descendants("add").Single(a => (string)a.Attribute("key") == "redisPort").SetAttributeValue("value", RedisPort);
+			string configFile = Path.Combine(_folder, "JalroBex.exe.config");
+			config.Save(configFile);
+			_bin = AppDomain.CreateDomain("bin", null, new AppDomainSetup { ApplicationBase = BinFolder, ConfigurationFile = configFile });
+			_run = (ChangeQueueRun)_bin.CreateInstanceFromAndUnwrap(typeof(ChangeQueueRun).Assembly.Location, typeof(ChangeQueueRun).FullName);
 		}
 
 		[OneTimeTearDown]
 		public void StopRedis()
 		{
-			Program.exitSystem = true;
+			_run.Stop();
 			_redis.Kill();
 			_redis.WaitForExit();
 			_redis.Dispose();
@@ -64,16 +79,41 @@ namespace JalroBex.Tests
 		{
 			string company = Path.Combine(_folder, "Company");
 			Directory.CreateDirectory(company);
-			var setting = new Database_Setting { DatabaseName = "Co1", PervasiveDataFolder = company };
-
-			MKDFileMonitor.Start(setting);
-			Thread.Sleep(2000); // the watchers start on their own threads
 			string file = Path.Combine(company, "GLM_MASTER__ACCOUNT.mkd");
-			File.WriteAllText(file, "changed");
 
+			string[] seen = _run.ChangeAndConsume(company, file);
+
+			StringAssert.StartsWith(BinFolder, seen[0], "JalroBex.exe did not load from bin/");
+			StringAssert.StartsWith(BinFolder, seen[1], "StackExchange.Redis did not load from bin/");
+			Assert.AreEqual(Sage.IO.File.ShortName(file), seen[2], "the file monitor saw no change");
+			Assert.AreEqual(seen[2], seen[3], "the consumer took nothing off the queue");
+			Assert.AreEqual("Modified", seen[4]);
+			Assert.IsNull(seen[5]);
+		}
+	}
+
+	/// <summary>The test's steps, run in the application domain based at bin/.</summary>
+	public class ChangeQueueRun : MarshalByRefObject
+	{
+		/// <summary>
+		/// Starts the file monitor on the company folder, writes the file, queues the change the
+		/// monitor saw in the company's Redis queue and starts the consumer. Answers where JalroBex.exe
+		/// and StackExchange.Redis loaded from, the file name the monitor saw, and the file name, type
+		/// and row id of the request that the consumer took off (nulls for what didn't come).
+		/// </summary>
+		public string[] ChangeAndConsume(string company, string file)
+		{
+			var seen = new string[6];
+			seen[0] = typeof(Program).Assembly.Location;
+			seen[1] = typeof(StackExchange.Redis.ConnectionMultiplexer).Assembly.Location;
+
+			MKDFileMonitor.Start(new Database_Setting { DatabaseName = "Co1", PervasiveDataFolder = company });
+			Thread.Sleep(2000); // the watchers start on their own threads
+			File.WriteAllText(file, "changed");
 			PervasiveDataFileChange change;
-			Assert.IsTrue(Program.PervasiveFileChangeQueue.TryTake(out change, 10000), "the file monitor saw no change");
-			Assert.AreEqual(Sage.IO.File.ShortName(file), change.Filename);
+			if (!Program.PervasiveFileChangeQueue.TryTake(out change, 10000))
+				return seen;
+			seen[2] = change.Filename;
 
 			using (IQueue<ChangeQueue> queue = new QueueFactory().CreateQueue<ChangeQueue>("ChangeQueueCO1"))
 			{
@@ -83,10 +123,18 @@ namespace JalroBex.Tests
 
 			Scheduler.StartChangeQueueConsumer(null, "Co1");
 			ChangeQueue request;
-			Assert.IsTrue(Scheduler.ChangeQueue.TryTake(out request, 15000), "the consumer took nothing off the queue");
-			Assert.AreEqual(change.Filename, request.Filename);
-			Assert.AreEqual("Modified", request.Type);
-			Assert.IsNull(request.RowId);
+			if (Scheduler.ChangeQueue.TryTake(out request, 15000))
+			{
+				seen[3] = request.Filename;
+				seen[4] = request.Type;
+				seen[5] = request.RowId?.ToString();
+			}
+			return seen;
+		}
+
+		public void Stop()
+		{
+			Program.exitSystem = true;
 		}
 	}
 }
