@@ -2,7 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using NUnit.Framework;
+using Sage.ELNETIA.CoreProxy.Reporting;
+using Sage.MINOVIO.Core.Reporting;
 
 namespace Sage.ELNETIA.CoreProxy.Tests
 {
@@ -34,6 +37,30 @@ namespace Sage.ELNETIA.CoreProxy.Tests
 
 			string exported = File.ReadAllText(pdf);
 			Assert.That(exported, Does.StartWith("%PDF").And.Contain("AP Aging").And.Contain("Year = 2024"));
+		}
+
+		[Test]
+		public void UpgraderServiceUpgradesAnOldReportAndLogsAndCountsTheFileItCouldNotLoad()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "coreproxy-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string report = Path.Combine(folder, "Aging.rpt"), notes = Path.Combine(folder, "Notes.rpt");
+			File.WriteAllLines(report, new[] { "Crystal Reports 8.5", "ReportTitle=AP Aging" });
+			File.WriteAllText(notes, "notes");
+			CrystalReportUpgraderService upgrader = new CrystalReportUpgraderService();
+			string id = Guid.NewGuid().ToString();
+
+			Assert.That(upgrader.UpgradeCrystalReport(id, report, true, 1), Is.True);
+			Assert.That(upgrader.UpgradeCrystalReport(id, notes, true, 2), Is.False);
+
+			Assert.That(File.ReadLines(report).First(), Is.EqualTo("Crystal Reports 14.0"));
+			XElement[] log = XElement.Parse(upgrader.GetLogAsXML(id)).Elements("Entry").ToArray();
+			Assert.That(log.Select(e => (string)e.Attribute("Success")), Is.EqualTo(new[] { "true", "false" }));
+			Assert.That(log[0].Value, Does.Contain("from version 8.5"));
+			CrystalReportsStatistics statistics = new CrystalReportsStatistics();
+			statistics.AddFromXML(upgrader.GetStatisticsAsXML(id));
+			Assert.That(statistics.SuccessfulReportFilenames, Is.EqualTo(new[] { report }));
+			Assert.That(statistics.ExceptionEntries.Single().LoadingReport, Is.True);
 		}
 	}
 }

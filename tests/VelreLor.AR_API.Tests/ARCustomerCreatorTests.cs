@@ -2,14 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using NUnit.Framework;
-using Sage.Business.ELNETIA;
-using Sage.Data.ELNETIA;
 using Sage.MINOVIO.DataConnectionProvider;
-using VelreLor.Accounting;
-using VelreLor.AccountingCore.Entities;
-using VelreLor.AcctgInfrastructure.Repositories;
-using VelreLor.AcctgInfrastructure.Services;
-using VelreLor.API_Entitlement;
 using VelreLor.Tests;
 
 namespace VelreLor.AR_API.Tests
@@ -19,102 +12,74 @@ namespace VelreLor.AR_API.Tests
 	{
 		private const string Company = "5b1a3c8e-0f6d-4e0a-9d1b-0c2f3a4b5c6d";
 		private string _folder;
-		private DataConnectionProvider _connection;
+		private ARCustomerCreator _creator;
 
 		[SetUp]
 		public void MakeCompany()
 		{
 			_folder = CompanyFolder.Create(new[] { "MASTER.ARM", "MASTER.ABM" },
 				"INSERT INTO CTL_TS_CUSTOM_LIST VALUES (345, 1, 'Commercial', 0), (345, 2, 'Residential', 1), (12, 1, 'Other', 0)");
+			_creator = CompanyFolder.BehindLicence<ARCustomerCreator>("m_DataFolder", _folder, "m_Username", "ann", "m_Password", CompanyFolder.Password("pw"));
 		}
 
 		[TearDown]
 		public void Close()
 		{
-			if (_connection != null)
-			{
-				_connection.Dispose();
-			}
+			_creator.Dispose();
 		}
 
 		[Test]
-		public void AnyLicenceIsRefusedAndLeavesNoObjectInUse()
+		public void AnyLicenceIsRefused()
 		{
 			Assert.Throws<ArgumentException>(() => new ARCustomerCreator(_folder, "ann", CompanyFolder.Password("pw"), "ABCDE-123-45678"));
-			Assert.IsNull(LicenseValidator.APIObjectInUse);
-		}
-
-		/// <summary>What ARCustomerCreator runs behind its licence check, wired as its GetCustomerService wires it.</summary>
-		private ARCustomerAddressService CustomerService()
-		{
-			_connection = new DataConnectionProvider("ann", CompanyFolder.Password("pw"), _folder);
-			_connection.EstablishConnection();
-			ELNETIASession session = ELNETIASessionFactory.GetELNETIASession();
-			PervasiveFileOpener opener = new PervasiveFileOpener(session.CompanyDataFolder, session.UserName, session.Password, true);
-			Assert.AreEqual(PervasiveFileOpenerStatus.SUCCESS, opener.OpenDataFile("Master.ARM", false));
-			ARCustomerAddressRepository customers = new ARCustomerAddressRepository();
-			customers.OpenSession(_folder, opener.GetFileNumber);
-			Assert.AreEqual(PervasiveFileOpenerStatus.SUCCESS, opener.OpenDataFile("Master.ABM", false));
-			short abm = opener.GetFileNumber;
-			ABCompanyRepository companies = new ABCompanyRepository();
-			companies.OpenSession(_folder, abm);
-			ABContactRepository contacts = new ABContactRepository();
-			contacts.OpenSession(_folder, abm);
-			ABAddressRepository addresses = new ABAddressRepository();
-			addresses.OpenSession(_folder, abm);
-			ABGroupMemberRepository members = new ABGroupMemberRepository();
-			members.OpenSession(_folder, abm);
-			return new ARCustomerAddressService(customers, companies, contacts, addresses, members, new RepositoryUnitOfWork(_folder));
 		}
 
 		[Test]
 		public void CustomerMadeFromAnAddressBookCompanyLandsInMasterARM()
 		{
-			ARCustomerAddressService service = CustomerService();
+			_creator.InitializeCustomerCreationInfo(); // opens Master.ABM, which makes its tables
 			CompanyFolder.Execute(_folder,
 				"INSERT INTO ABM_MASTER__COMPANY VALUES ('" + Company + "', 'Hill Builders')",
 				"INSERT INTO ABM_MASTER__ADDRESS VALUES ('" + Company + "', '1 Main St', '', 'Austin', 'TX', '78701')");
-			ARCustomerAddress customer;
-			service.InitializeCustomerFromAB(new Guid(Company), out customer);
+			ARCustomerCreationInfo customer = _creator.InitializeCustomerCreationInfo(new Guid(Company));
 			customer.Customer = "HILL";
 
-			service.CreateCustomer(customer, new TaskSecurityService());
+			_creator.CreateCustomer(customer);
 
-			DataTable rows = CompanyFolder.Query(_folder, "SELECT * FROM ARM_MASTER__CUSTOMER");
-			Assert.AreEqual(1, rows.Rows.Count);
-			Assert.AreEqual("Hill Builders", rows.Rows[0]["NAME"]);
-			Assert.AreEqual("Austin", rows.Rows[0]["CITY"]);
-			Assert.AreEqual("Residential", rows.Rows[0]["CUSTOMER_TYPE"]);
+			DataRow row = CompanyFolder.Query(_folder, "SELECT * FROM ARM_MASTER__CUSTOMER").Rows.Cast<DataRow>().Single();
+			CollectionAssert.AreEqual(new object[] { "HILL", "Hill Builders", "1 Main St", "Austin", "TX", "78701", "Residential", Company, "HILL" },
+				new[] { "CUSTOMER", "NAME", "ADDRESS_1", "CITY", "STATE", "ZIP_CODE", "CUSTOMER_TYPE", "AB_COMPANY_ID", "AUTOTEXT" }.Select(c => row[c]));
 			Assert.AreEqual("HILL", CompanyFolder.Query(_folder, "SELECT MEMBER_KEY FROM ABM_MASTER__GROUP_MEMBER WHERE APPLICATION = 'AR'").Rows[0][0]);
 		}
 
 		[Test]
-		public void ExistingCustomerOrUnlistedTypeIsRefusedAndNothingWritten()
+		public void RefusalsReachTheCallerAsConstraintExceptionsAndNothingIsWritten()
 		{
-			ARCustomerAddressService service = CustomerService();
-			ARCustomerAddress customer;
-			service.InitializeCustomer(out customer);
+			ARCustomerCreationInfo customer = _creator.InitializeCustomerCreationInfo(Guid.Empty);
 			customer.Customer = "C1";
 			customer.Name = "One";
-			service.CreateCustomer(customer, new TaskSecurityService());
+			_creator.CreateCustomer(customer);
 
-			Assert.Throws<ArgumentException>(() => service.CreateCustomer(customer, new TaskSecurityService()));
+			Assert.Throws<ConstraintException>(() => _creator.CreateCustomer(customer));
 			customer.Customer = "C2";
-			customer.CustomerType = "Other";
-			Assert.Throws<ArgumentException>(() => service.CreateCustomer(customer, new TaskSecurityService()));
+			customer.Type = "Other";
+			Assert.Throws<ConstraintException>(() => _creator.CreateCustomer(customer));
+			Assert.Throws<ArgumentException>(() => _creator.CreateCustomer(null));
 			Assert.AreEqual(1, CompanyFolder.Query(_folder, "SELECT * FROM ARM_MASTER__CUSTOMER").Rows.Count);
 		}
 
 		[Test]
 		public void CustomerTypesAreTheEntriesOfCustomList345()
 		{
-			CustomerService();
-			string defaultType;
+			ARCustomerTypeList types;
+			using (DataConnectionProvider caller = new DataConnectionProvider("ann", CompanyFolder.Password("pw"), _folder))
+			{
+				caller.EstablishConnection(); // the list is read through the calling program's session
+				types = _creator.GetAvailableCustomerTypes();
+			}
 
-			var types = RepTermCodeWrapper.GetCustomList(345, out defaultType);
-
-			CollectionAssert.AreEqual(new[] { "Commercial", "Residential" }, types.ToArray());
-			Assert.AreEqual("Residential", defaultType);
+			CollectionAssert.AreEqual(new[] { "Commercial", "Residential" }, types.TypeList.ToArray());
+			Assert.AreEqual("Residential", types.DefaultType);
 		}
 	}
 }

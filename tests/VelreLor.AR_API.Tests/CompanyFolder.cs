@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Security;
 using Sage.Configuration;
 using Sage.Data.ELNETIA;
@@ -44,12 +46,43 @@ namespace VelreLor.Tests
 			Sage.Business.Security.SecurityServices.ForceCacheRefresh();
 		}
 
+		/// <summary>Security on, with the users ann and bob (password "pw"), of whom ann alone holds the activity.</summary>
+		public static void Users(string folder, string annActivity)
+		{
+			string hash = Sage.Security.Cryptography.Hasher.ComputeHash(Sage.Security.Cryptography.Hasher.HashFunction.SHA1, "pw");
+			Execute(folder,
+				"CREATE TABLE SEC_USERS (USER_ID TEXT PRIMARY KEY COLLATE NOCASE, PASSWORD_HASH TEXT, DISABLED INTEGER NOT NULL DEFAULT 0, PASSWORD_EXPIRES TEXT)",
+				"CREATE TABLE SEC_USER_ROLES (USER_ID TEXT COLLATE NOCASE, ROLE_ID TEXT)",
+				"CREATE TABLE SEC_ACTIVITIES (ACTIVITY_ID TEXT PRIMARY KEY, ACTIVITY_NAME TEXT COLLATE NOCASE, DESCRIPTION TEXT, DISPLAY_NAME TEXT)",
+				"CREATE TABLE SEC_ROLE_ACTIVITIES (ROLE_ID TEXT, ACTIVITY_ID TEXT)",
+				"INSERT INTO SEC_USERS (USER_ID, PASSWORD_HASH) VALUES ('ann', '" + hash + "'), ('bob', '" + hash + "')",
+				"INSERT INTO SEC_USER_ROLES VALUES ('ann', 'R1')",
+				"INSERT INTO SEC_ACTIVITIES (ACTIVITY_ID, ACTIVITY_NAME) VALUES ('A1', '" + annActivity + "')",
+				"INSERT INTO SEC_ROLE_ACTIVITIES VALUES ('R1', 'A1')");
+			File.WriteAllText(Path.Combine(folder, "TS.CTL"), "<ControlFile CompanyName=\"Test Company\"/>");
+			Security(true);
+		}
+
 		public static void Install(params string[] applications)
 		{
 			foreach (string application in applications)
 			{
 				DataRegistry.CreateKeyedValueSet(DataScope.Global, "InstalledApplications", "Applications").SetValue("Applications", application, application);
 			}
+		}
+
+		/// <summary>
+		/// An API object made behind its licence check: not constructed, with the fields its constructor sets after
+		/// Validate given as name, value pairs.
+		/// </summary>
+		public static T BehindLicence<T>(params object[] fields)
+		{
+			T api = (T)FormatterServices.GetUninitializedObject(typeof(T));
+			for (int i = 0; i < fields.Length; i += 2)
+			{
+				typeof(T).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(api, fields[i + 1]);
+			}
+			return api;
 		}
 
 		public static SecureString Password(string text)

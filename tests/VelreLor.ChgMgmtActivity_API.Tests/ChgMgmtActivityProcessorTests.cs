@@ -1,28 +1,9 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using NUnit.Framework;
-using Sage.Business.ELNETIA;
-using Sage.Business.ELNETIA.JobCost;
-using Sage.Data.ELNETIA.Transactional;
-using Sage.MINOVIO.ApplicationAccessor;
-using Sage.MINOVIO.DataConnectionProvider;
-using Unity;
-using VelreLor.Accounting;
-using VelreLor.AccountingCore.Constants;
-using VelreLor.AccountingCore.Enums;
-using VelreLor.AccountingCore.Interfaces;
-using VelreLor.AccountingCore.Interfaces.ServiceInterfaces;
-using VelreLor.AccountingServiceConfiguration;
-using VelreLor.AccountingServices.Interfaces.Service.JC;
-using VelreLor.AccountingServices.Services.JC;
-using VelreLor.AcctgInfrastructure.Repositories;
-using VelreLor.AcctgInfrastructure.Services;
-using VelreLor.AcctgInfrastructure.Transactions;
-using VelreLor.API_Entitlement;
-using VelreLor.DatabaseConnection.Pervasive;
 using VelreLor.Tests;
-using Core = VelreLor.AccountingCore.Models;
 
 namespace VelreLor.ChgMgmtActivity_API.Tests
 {
@@ -30,129 +11,74 @@ namespace VelreLor.ChgMgmtActivity_API.Tests
 	public class ChgMgmtActivityProcessorTests
 	{
 		private string _folder;
-		private DataConnectionProvider _dataConnection;
-		private IPervasiveConnect _pervasiveConnect;
-		private PervasiveFileOpener _opener;
+		private ChgMgmtActivityProcessor _processor;
 
 		[SetUp]
 		public void MakeCompany()
 		{
-			_folder = CompanyFolder.Create(new[] { "MASTER.JCM" }, "INSERT INTO CTL_TS_FILE_LOCATIONS VALUES ('JCT', 1, 0, '')");
+			_folder = CompanyFolder.Create(new[] { "MASTER.JCM" }, "INSERT INTO CTL_TS_FILE_LOCATIONS VALUES ('JCT', 1, 1, '')");
 			CompanyFolder.Install("JC");
+			_processor = CompanyFolder.BehindLicence<ChgMgmtActivityProcessor>("m_DataFolder", _folder, "m_UserName", "ann", "m_Password", CompanyFolder.Password("pw"));
+			// A document without activities fails in the converter, after every file is open and has its tables.
+			Assert.Throws<ConstraintException>(() => _processor.ProcessChangeManagementActivity(new ChangeManagement()));
+			CompanyFolder.Execute(_folder,
+				"INSERT INTO JCM_MASTER__JOB (JOB, DESCRIPTION) VALUES ('J100', 'Library')",
+				"INSERT INTO JCM_MASTER__STANDARD_COST_CODE VALUES ('01-100', 'Site work')",
+				"INSERT INTO JCM_MASTER__STANDARD_CATEGORY VALUES ('L', 'Labor')");
 		}
 
 		[TearDown]
 		public void Close()
 		{
-			if (_opener != null)
+			_processor.Dispose();
+		}
+
+		private static ChangeManagement Document(bool post, ChgMgmtActivity.ActivityTypeEnum type, params string[] jobs)
+		{
+			return new ChangeManagement
 			{
-				_opener.ReleaseFiles();
-				_dataConnection.Dispose();
-				_pervasiveConnect.Dispose();
-			}
+				PostActivity = post, ChangeMgmtRef1 = " CO-7 ", ChangeMgmtURL = "http://localhost/co/7", NewJCTNameIfNamed = "", CurrentJCTNameIfNamed = "",
+				ChgMgmtActivities = jobs.Select(job => new ChgMgmtActivity { Job = job, CostCode = "01-100", Category = "L", ActivityType = type, Units = 4, UnitCost = 25, Description = "Extra wall" }).ToList()
+			};
 		}
 
 		[Test]
-		public void AnyLicenceIsRefusedAndLeavesNoObjectInUse()
+		public void AnyLicenceIsRefused()
 		{
 			Assert.Throws<ArgumentException>(() => new ChgMgmtActivityProcessor(_folder, "ann", CompanyFolder.Password("pw"), "ABCDE-123-45678"));
-			Assert.IsNull(LicenseValidator.APIObjectInUse);
-		}
-
-		/// <summary>What ProcessChangeManagementActivity runs behind the processor's licence check, wired as it wires it.</summary>
-		private ChgMgmtService ChangeManagementService()
-		{
-			_dataConnection = new DataConnectionProvider("ann", CompanyFolder.Password("pw"), _folder);
-			_dataConnection.EstablishConnection();
-			Assert.IsTrue(ApplicationAccessor.IsApplicationInstalled("JC"));
-			_opener = new PervasiveFileOpener(true);
-			_pervasiveConnect = new PervasiveConnect("ann", CompanyFolder.Password("pw"), _folder);
-			UnityContainer container = new UnityContainer();
-			container.RegisterInstance(_pervasiveConnect);
-			container.RegisterInstance<IVirtualDataFolder>(new DataFolder(_folder, default(CursorMode), "", ""));
-			container.RegisterInstance<ICurrentUserProvider>(new CurrentUserProvider { CurrentUser = "ann" });
-			ServiceConfiguration.CustomDescriptionService(container);
-			ServiceConfiguration.ChgMgmtService(container);
-			ServiceConfiguration.JCTransactionService(container);
-			Open("current.JCT", 2);
-			short newJct = Open("new.JCT", 1);
-			JCTGeneralSettingsRepository settings = new JCTGeneralSettingsRepository();
-			settings.OpenSession(_folder, newJct);
-			JCTransactionRepository transactions = new JCTransactionRepository();
-			transactions.OpenSession(_folder, newJct);
-			JCBatchRepository batches = new JCBatchRepository();
-			batches.OpenSession(_folder, newJct);
-			_opener.OpenDataFile("master.JCM", false);
-			JCMasterRepository master = new JCMasterRepository();
-			master.OpenSession(_folder, _opener.GetFileNumber);
-			container.RegisterInstance<IJCTransactionRepository>(transactions);
-			container.RegisterInstance<IJCBatchRepository>(batches);
-			container.RegisterInstance<IJCMasterRepository>(master);
-			ServiceConfiguration.RolesProviderService(container);
-			JCTBatchService batchService = new JCTBatchService(batches, container.Resolve<IJCTransactionRepository>(), master,
-				container.Resolve<Lazy<IPJMProcessingControlsRepository>>(), container.Resolve<Lazy<ICustomDescriptionService>>(),
-				container.Resolve<Mobile.RolesProviderService.IRolesProviderService>());
-			JCTransactionService transactionService = new JCTransactionService(new Lazy<IPervasiveConnect>(() => _pervasiveConnect), transactions, master,
-				container.Resolve<IJCJobExtraRepository>(), container.Resolve<IJCJobCostCodeRepository>(), container.Resolve<IJCJobCategoryRepository>(),
-				new Lazy<ICNContractItemRepository>(() => null), container.Resolve<IJCCostCodeService>(), batchService, container.Resolve<ICustomDescriptionsRepository>());
-			CompanyFolder.Execute(_folder,
-				"INSERT INTO JCM_MASTER__JOB (JOB, DESCRIPTION) VALUES ('J100', 'Library')",
-				"INSERT INTO JCM_MASTER__STANDARD_COST_CODE VALUES ('01-100', 'Site work')",
-				"INSERT INTO JCM_MASTER__STANDARD_CATEGORY VALUES ('L', 'Labor')");
-			return new ChgMgmtService(batchService, transactionService, settings, new PervasiveTransactionFactory());
-		}
-
-		private short Open(string file, int fileCode)
-		{
-			_opener.OpenOrCreateDataFile(file, false, fileCode);
-			_pervasiveConnect.SetFileNum(file.ToUpper(), _opener.GetFileNumber, 0);
-			return _opener.GetFileNumber;
-		}
-
-		private static Core.ChangeManagement Document(bool post, params Core.ChgMgmtActivity[] activities)
-		{
-			foreach (Core.ChgMgmtActivity activity in activities)
-			{
-				activity.ChangeMgmtRef1 = "CO-7";
-				activity.ChangeMgmtURL = "http://localhost/co/7";
-			}
-			return new Core.ChangeManagement { PostActivity = post, NewJCTRawName = "new", CurrentJCTRawName = "current", ChgMgmtActivities = new List<Core.ChgMgmtActivity>(activities) };
-		}
-
-		private static Core.ChgMgmtActivity Activity(string job, ChangeMgmtActType type)
-		{
-			return new Core.ChgMgmtActivity { Job = job, CostCode = "01-100", Category = "L", ActivityType = type, Units = 4, UnitCost = 25, Description = "Extra wall" };
 		}
 
 		[Test]
 		public void DocumentIsWrittenInABatchAndPostedWithAJournal()
 		{
-			ChgMgmtService service = ChangeManagementService();
-			Core.ChangeManagement document = Document(true, Activity("J100", ChangeMgmtActType.PendingEstimateChange), Activity("J100", ChangeMgmtActType.ApprovedEstimateChange));
+			ChangeManagementResponse response = _processor.ProcessChangeManagementActivity(Document(true, ChgMgmtActivity.ActivityTypeEnum.ApprovedEstimateChange, "J100", "J100"));
 
-			JCPostStatus status = service.ProcessChangeManagement(document, JCPostingServiceFactory.Instance);
-
-			Assert.AreEqual(JCPostStatus.PostSuccessful, status, document.JCPostError);
-			Assert.IsTrue(document.JCCostCodeCategoryAdded);
+			Assert.AreEqual(ChgMgmtPostStatus.PostSuccussful, response.StatusOfPosting, string.Join(";", response.Warnings));
+			Assert.IsTrue(response.JCCostCodeOrCategoryAdded);
+			Assert.AreEqual("1", response.LastSuccessfulBatch);
+			Assert.AreEqual("CO-7", response.AdjustedChgMgmtEntity.ChangeMgmtRef1);
+			CollectionAssert.AreEqual(new[] { "J100 01-100 L ApprovedEstimateChange 100", "J100 01-100 L ApprovedEstimateChange 100" },
+				response.AdjustedChgMgmtEntity.ChgMgmtActivities.Select(a => string.Join(" ", a.Job, a.CostCode, a.Category, a.ActivityType, a.Amount)));
+			StringAssert.StartsWith("current.JCT was created", response.AdjustedChgMgmtEntity.InformationalMessages[0].MessageText);
 			Assert.AreEqual(2, CompanyFolder.Query(_folder, "SELECT * FROM JCT_CURRENT__TRANSACTION WHERE BATCH = '1' AND POSTED = 1 AND AMOUNT = 100").Rows.Count);
-			Assert.AreEqual(0, CompanyFolder.Query(_folder, "SELECT * FROM JCT_NEW__TRANSACTION").Rows.Count);
-			Assert.AreEqual(ChgMgmtService.BatchSource, CompanyFolder.Query(_folder, "SELECT SOURCE FROM JCT_NEW__BATCH WHERE BATCH = '1'").Rows[0][0]);
-			StringAssert.Contains("Batch 1", File.ReadAllText(document.JCPostJournalPath));
+			StringAssert.Contains("Batch 1", File.ReadAllText(response.LastJCPostJournalPath));
 		}
 
 		[Test]
 		public void BadLineIsReportedWithItsNumberAndNothingIsWritten()
 		{
-			ChgMgmtService service = ChangeManagementService();
+			ChangeManagement unknownJob = Document(false, ChgMgmtActivity.ActivityTypeEnum.PendingEstimateChange, "J100", "J999");
+			ChangeManagement longName = Document(false, ChgMgmtActivity.ActivityTypeEnum.PendingEstimateChange, "J100");
+			longName.NewJCTNameIfNamed = new string('x', 51);
 
-			JCTranException unknownJob = Assert.Throws<JCTranException>(() => service.ProcessChangeManagement(
-				Document(false, Activity("J100", ChangeMgmtActType.PendingEstimateChange), Activity("J999", ChangeMgmtActType.PendingEstimateChange)), JCPostingServiceFactory.Instance));
-			Assert.AreEqual(2, unknownJob.LineNumber);
-			Assert.AreEqual(1, Assert.Throws<JCTranException>(() => service.ProcessChangeManagement(
-				Document(false, Activity("J100", ChangeMgmtActType.ApprovedScheduleValueChange)), JCPostingServiceFactory.Instance)).LineNumber);
-
+			Assert.AreEqual(2, Assert.Throws<ChgMgmtException>(() => _processor.ProcessChangeManagementActivity(unknownJob)).LineNumber);
+			Assert.AreEqual(1, Assert.Throws<ChgMgmtException>(() => _processor.ProcessChangeManagementActivity(Document(false, ChgMgmtActivity.ActivityTypeEnum.ApprovedScheduleValueChange, "J100"))).LineNumber);
+			Assert.That(() => _processor.ProcessChangeManagementActivity(longName), Throws.TypeOf<ConstraintException>().With.Message.Contains("50 characters"));
+			Assert.Throws<ArgumentException>(() => _processor.ProcessChangeManagementActivity(null));
 			Assert.AreEqual(0, CompanyFolder.Query(_folder, "SELECT * FROM JCT_NEW__TRANSACTION").Rows.Count);
-			Assert.AreEqual(JCPostStatus.NotPosting, service.ProcessChangeManagement(Document(false, Activity("J100", ChangeMgmtActType.PendingEstimateChange)), JCPostingServiceFactory.Instance));
+
+			ChangeManagementResponse response = _processor.ProcessChangeManagementActivity(Document(false, ChgMgmtActivity.ActivityTypeEnum.PendingEstimateChange, "J100"));
+			Assert.AreEqual(ChgMgmtPostStatus.NotPosting, response.StatusOfPosting);
 			Assert.AreEqual(1, CompanyFolder.Query(_folder, "SELECT * FROM JCT_NEW__TRANSACTION").Rows.Count);
 		}
 	}

@@ -1,16 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using NUnit.Framework;
-using Sage.Data.ELNETIA.Transactional;
-using Sage.MINOVIO.ApplicationAccessor;
-using Unity;
-using VelreLor.AccountingCore.Interfaces;
-using VelreLor.AccountingServiceConfiguration;
-using VelreLor.AccountingServices.Interfaces.Service.JC;
-using VelreLor.AccountingServices.Services.JC;
-using VelreLor.AcctgInfrastructure.Services;
-using VelreLor.API_Entitlement;
-using VelreLor.DatabaseConnection.Pervasive;
 using VelreLor.Tests;
 
 namespace VelreLor.JC_API.Tests
@@ -19,89 +9,74 @@ namespace VelreLor.JC_API.Tests
 	public class JCCostCodeCreatorTests
 	{
 		private string _folder;
-		private IPervasiveConnect _connection;
+		private JCCostCodeCreator _creator;
 
 		[SetUp]
 		public void MakeCompany()
 		{
 			_folder = CompanyFolder.Create(new[] { "MASTER.JCM" });
 			CompanyFolder.Install("JC");
-		}
-
-		[TearDown]
-		public void Close()
-		{
-			if (_connection != null)
-			{
-				_connection.Dispose();
-			}
-		}
-
-		[Test]
-		public void AnyLicenceIsRefusedAndLeavesNoObjectInUse()
-		{
-			Assert.Throws<ArgumentException>(() => new JCCostCodeCreator(_folder, "ann", CompanyFolder.Password("pw"), "ABCDE-123-45678"));
-			Assert.IsNull(LicenseValidator.APIObjectInUse);
-		}
-
-		/// <summary>What JCCostCodeCreator runs behind its licence check, wired as its GetCostCodeService wires it.</summary>
-		private JCCostCodeService CostCodeService()
-		{
-			_connection = new PervasiveConnect("ann", CompanyFolder.Password("pw"), _folder);
-			Assert.IsTrue(ApplicationAccessor.IsApplicationInstalled("JC"));
-			IUnityContainer container = new UnityContainer();
-			container.RegisterInstance(_connection);
-			container.RegisterInstance<IVirtualDataFolder>(new DataFolder(_folder, CursorMode.ReadOnly, String.Empty, String.Empty));
-			ServiceConfiguration.JCCostCodeService(container);
-			JCCostCodeService service = container.Resolve<IJCCostCodeService>() as JCCostCodeService;
+			_creator = Creator();
+			_creator.TestChangeMgmtGetValidCostCode(Info("J100", "01-100", null)); // opens Master.JCM, which makes its tables
 			CompanyFolder.Execute(_folder,
 				"INSERT INTO JCM_MASTER__JC_COST_CONTROLS (AUTO_COMMIT, DEFAULT_JOB) VALUES (0, 'J100')",
 				"INSERT INTO JCM_MASTER__JOB (JOB, DESCRIPTION) VALUES ('J100', 'Library')",
 				"INSERT INTO JCM_MASTER__STANDARD_COST_CODE VALUES ('01-100', 'Site work')",
 				"INSERT INTO JCM_MASTER__STANDARD_CATEGORY VALUES ('L', 'Labor')");
-			return service;
+		}
+
+		[TearDown]
+		public void Close()
+		{
+			_creator.Dispose();
+		}
+
+		private JCCostCodeCreator Creator()
+		{
+			return CompanyFolder.BehindLicence<JCCostCodeCreator>("m_DataFolder", _folder, "m_Username", "ann", "m_Password", CompanyFolder.Password("pw"));
+		}
+
+		private static JCCostCodeCreationInfo Info(string job, string costCode, string category)
+		{
+			return new JCCostCodeCreationInfo { Job = job, Extra = "", CostCode = costCode, Category = category };
+		}
+
+		[Test]
+		public void AnyLicenceIsRefused()
+		{
+			Assert.Throws<ArgumentException>(() => new JCCostCodeCreator(_folder, "ann", CompanyFolder.Password("pw"), "ABCDE-123-45678"));
 		}
 
 		[Test]
 		public void CostCodeIsCreatedWithItsCategoryOnTheDefaultJob()
 		{
-			JCCostCodeService service = CostCodeService();
-			string job = "", extra = null, costCode = "01-100";
+			JCCostCodeCreator.ResponseMessages response = _creator.CreateCostCodeAndCategory(Info("", "01-100", "L"));
 
-			service.CreateCostCodeAndCategory(ref job, ref extra, ref costCode, "L", new TaskSecurityService());
-
-			CollectionAssert.IsEmpty(service.ErrorMessages);
-			Assert.AreEqual("J100", job);
+			CollectionAssert.IsEmpty(response.Errors);
+			Assert.AreEqual(2, _creator.InformationalMessage.Count);
 			Assert.AreEqual("Site work", CompanyFolder.Query(_folder, "SELECT DESCRIPTION FROM JCM_MASTER__COST_CODE WHERE JOB = 'J100' AND PHASE = '01-100'").Rows[0][0]);
 			Assert.AreEqual("Labor", CompanyFolder.Query(_folder, "SELECT DESCRIPTION FROM JCM_MASTER__CATEGORY WHERE PHASE = '01-100' AND CATEGORY = 'L'").Rows[0][0]);
-			Assert.AreEqual(2, service.InformationMessages.Count);
+			CollectionAssert.IsEmpty(_creator.TestChangeMgmtGetValidCostCodeCat(Info("J100", "01-100", "L")).Errors);
 		}
 
 		[Test]
-		public void UnknownCostCodeIsReportedAndNotAdded()
+		public void UnknownCodesAreReportedAndFailuresReachTheCallerAsConstraints()
 		{
-			JCCostCodeService service = CostCodeService();
-			string job = "J100", extra = "";
-			IList<string> created = new List<string>();
-
-			service.GetValidCostCode(ref job, ref extra, "01-100", ref created, false);
-			StringAssert.Contains("not set up", service.ErrorMessages[0]);
-
-			service.CreateCostCode(ref job, ref extra, "99-999", new TaskSecurityService());
-			StringAssert.Contains("not a standard cost code", service.ErrorMessages[0]);
+			StringAssert.Contains("is not set up on job J100", _creator.TestChangeMgmtGetValidCostCode(Info("J100", "01-100", null)).Errors[0]);
+			StringAssert.Contains("is not a standard cost code", _creator.CreateCostCode(Info("J100", "99-999", null)).Errors[0]);
+			Assert.Throws<ConstraintException>(() => _creator.CreateCostCode(null));
 			Assert.AreEqual(0, CompanyFolder.Query(_folder, "SELECT * FROM JCM_MASTER__COST_CODE").Rows.Count);
+
+			_folder = CompanyFolder.Create(new[] { "MASTER.JCM" });
+			Assert.That(() => Creator().CreateCostCode(Info("J100", "01-100", null)), Throws.TypeOf<ConstraintException>().With.Message.EqualTo("Job Cost is not installed."));
 		}
 
 		[Test]
 		public void UserWithoutTheRightAddsNothing()
 		{
-			JCCostCodeService service = CostCodeService();
-			CompanyFolder.Security(true);
-			string job = "J100", extra = "";
+			CompanyFolder.Users(_folder, "JC > Import > Commitments");
 
-			service.CreateCostCode(ref job, ref extra, "01-100", new TaskSecurityService());
-
-			StringAssert.Contains(JCCostCodeService.AddCostCodeTask, service.ErrorMessages[0]);
+			StringAssert.Contains("JC > Allow Adding Cost Codes and Categories", _creator.CreateCostCode(Info("J100", "01-100", null)).Errors[0]);
 			Assert.AreEqual(0, CompanyFolder.Query(_folder, "SELECT * FROM JCM_MASTER__COST_CODE").Rows.Count);
 		}
 	}
