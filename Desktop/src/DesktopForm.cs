@@ -77,15 +77,25 @@ namespace Sage.Desktop
 			_tree.ImageList = _smallImages;
 			_tree.ShowNodeToolTips = true;
 			_tree.NodeMouseDoubleClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { OpenNode(e.Node); };
-			_tree.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) OpenNode(_tree.SelectedNode); };
+			_tree.KeyDown += delegate(object sender, KeyEventArgs e)
+			{
+				if (e.KeyCode == Keys.Enter)
+					OpenNode(_tree.SelectedNode);
+				// Mono doesn't give F2 to the Rename menu item's shortcut while the tree has focus.
+				else if (e.KeyData == Keys.F2 && _tree.SelectedNode != null)
+					_tree.SelectedNode.BeginEdit();
+			};
 			_tree.LabelEdit = true;
 			_tree.BeforeLabelEdit += delegate(object sender, NodeLabelEditEventArgs e) { e.CancelEdit = !(e.Node.Tag is ITaskElement); };
 			_tree.AfterLabelEdit += delegate(object sender, NodeLabelEditEventArgs e)
 			{
-				if (!string.IsNullOrEmpty(e.Label))
+				if (e.Label != null)
 				{
 					e.CancelEdit = true;
-					Rename(e.Node, e.Label);
+					if (e.Label.Trim().Length == 0)
+						ReportFailure(string.Format("{0} could not be renamed: the name is empty.", e.Node.Text));
+					else
+						Rename(e.Node, e.Label);
 				}
 			};
 			ToolStripMenuItem tasksMenu = new ToolStripMenuItem("&Tasks");
@@ -342,10 +352,14 @@ namespace Sage.Desktop
 			}
 			catch (Exception ex)
 			{
-				string message = string.Format("{0} could not be opened: {1}", task.ShortName, ex.Message);
-				EventLogger.WriteMessage("Desktop", message, MessageType.Error);
-				MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ReportFailure(string.Format("{0} could not be opened: {1}", task.ShortName, ex.Message));
 			}
+		}
+
+		private void ReportFailure(string message)
+		{
+			EventLogger.WriteMessage("Desktop", message, MessageType.Error);
+			MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		/// <summary>
@@ -364,7 +378,16 @@ namespace Sage.Desktop
 				_statusLabel.Text = "Select the folder to add the task to.";
 				return;
 			}
-			ITask task = creator.SelectTask(Handle);
+			ITask task;
+			try
+			{
+				task = creator.SelectTask(Handle);
+			}
+			catch (Exception ex)
+			{
+				ReportFailure(string.Format("{0} could not be added: {1}", creator.TaskTypeDescription, ex.Message));
+				return;
+			}
 			if (task != null)
 			{
 				((ITaskFolder)folderNode.Tag).SubElements.Add(task);
@@ -445,7 +468,17 @@ namespace Sage.Desktop
 			{
 				TaskReferenceFactory factory = new TaskReferenceFactory();
 				factory.Initialize(this);
-				RunTask(factory.CreateTaskFromProvider(providerKey, taskInfo.GetAttribute("Provider"), taskInfo.GetAttribute("TaskID")));
+				ITask task;
+				try
+				{
+					task = factory.CreateTaskFromProvider(providerKey, taskInfo.GetAttribute("Provider"), taskInfo.GetAttribute("TaskID"));
+				}
+				catch (Exception ex)
+				{
+					ReportFailure(string.Format("Task {0} could not be opened: {1}", taskInfo.GetAttribute("TaskID"), ex.Message));
+					return;
+				}
+				RunTask(task);
 			});
 			return new SuccessResponse().Xml;
 		}

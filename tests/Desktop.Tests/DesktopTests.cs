@@ -124,13 +124,15 @@ namespace Sage.Desktop.Tests
 
 		/// <summary>
 		/// The user, while it lives: answers the modal dialog that is open with OK, counting the setup
-		/// warnings; a file dialog gets FileName, the web link dialog WebAddress.
+		/// warnings and keeping the text of each message box; a file dialog gets FileName, the web link
+		/// dialog WebAddress.
 		/// </summary>
 		internal sealed class User : IDisposable
 		{
 			private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 100 };
 			private int _answers;
 			public int SetupWarnings;
+			public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
 			public string FileName;
 			public string WebAddress;
 
@@ -160,6 +162,8 @@ namespace Sage.Desktop.Tests
 						}
 						if (open.Text == "Setup Warning")
 							SetupWarnings++;
+						else if (open.GetType().Name == "MessageBoxForm")
+							Messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
 						else if (open.GetType().Name == "AddWebLinkForm")
 							open.GetType().GetProperty("URL").SetValue(open, WebAddress, null);
 						open.DialogResult = DialogResult.OK;
@@ -212,6 +216,64 @@ namespace Sage.Desktop.Tests
 
 			Assert.That(folder.Nodes.Cast<TreeNode>().Select(n => n.Text), Has.Member("support"));
 			Assert.That(File.Exists(log), "the added file task runs its file");
+		}
+
+		[Test]
+		public void AWebLinkWithNoAddressIsReportedAndNothingIsAdded()
+		{
+			_desktop.Tree.SelectedNode = Node("Header Settings");
+			int tasks = Node("Header Settings").Nodes.Count;
+			ToolStripMenuItem addTask = (ToolStripMenuItem)((ToolStripMenuItem)_desktop.MainMenuStrip.Items[0]).DropDownItems[0];
+
+			using (User user = new User { WebAddress = "" })
+			{
+				addTask.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Web Link").PerformClick();
+				Assert.That(user.Messages, Has.One.StartsWith("Web Link could not be added"));
+			}
+			Assert.That(Node("Header Settings").Nodes.Count, Is.EqualTo(tasks));
+		}
+
+		[Test]
+		public void F2InTheTreeStartsARename()
+		{
+			TreeNode task = Node("Modeless Window");
+			_desktop.Tree.SelectedNode = task;
+
+			// The key as the tree gets it (Mono's menu leaves F2 to the tree).
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_desktop.Tree, new object[] { new KeyEventArgs(Keys.F2) });
+
+			Assert.That(task.IsEditing, Is.True);
+			task.EndEdit(true);
+		}
+
+		[Test]
+		public void AnEmptyNameIsReportedAndTheOldNameStays()
+		{
+			TreeNode task = Node("Shortcut");
+			task.BeginEdit();
+			_desktop.Tree.Controls.OfType<TextBox>().Single().Text = "";
+
+			using (User user = new User())
+			{
+				task.EndEdit(false);
+				Assert.That(user.Messages, Has.One.EqualTo("Shortcut could not be renamed: the name is empty."));
+			}
+			Assert.That(task.Text, Is.EqualTo("Shortcut"));
+		}
+
+		[Test]
+		public void AWorkflowButtonWhoseCatalogIsMissingIsReported()
+		{
+			// The Enter Invoices button of the Accounts Payable workflow centre.
+			MessageTypeDescriptor message = new MessageTypeDescriptor("EXECUTE_TASK_FROM_PROVIDER");
+			message.ExtendedXml = "<TaskInfo Provider='APProvider.acx' TaskID='713ece74-f4f6-481d-8984-090080c49835'/>";
+
+			using (User user = new User())
+			{
+				Shell.LocalMessageBoard.SendMessage(message.Xml, null);
+				WaitFor(() => user.Messages.Count > 0);
+				Assert.That(user.Messages, Has.One.Contains("APProvider.acx' not found"));
+			}
 		}
 
 		[Test]
