@@ -23,7 +23,7 @@ namespace Sage.Data.ELNETIA
 			{
 				session = new ELNETIASession(new DataFolderClass().LastDataFolder, Environment.UserName, "");
 				ConnectionProvider.EstablishCompanyConnections(session);
-				workingSet.AddValue(Constants.Session, session, WorkingSetScope.Management);
+				workingSet.SetValue(Constants.Session, session, WorkingSetScope.Management);
 			}
 			return session;
 		}

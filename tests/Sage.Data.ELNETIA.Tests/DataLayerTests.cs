@@ -29,6 +29,29 @@ namespace Sage.Data.ELNETIA.Tests
 		}
 
 		[Test]
+		public void FactoryOpensTheLastDataFolderAgainOnceAProviderHasGivenBackNoSession()
+		{
+			tsDbConnection data = CompanyData.Open(
+				"CREATE TABLE CTL_TS_COMPANY_INFORMATION (CMPNAME TEXT, DATAFID TEXT)",
+				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme Builders', 'F42')");
+			string dataFolder = System.Environment.GetEnvironmentVariable("SAGE_DATA_FOLDER");
+			System.Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", data.Database);
+			try
+			{
+				new Interop.tsDataFolder.DataFolderClass().LastDataFolder = data.Database;
+				// A data connection provider that found no session puts that null back when it is disposed.
+				new Sage.AOF.WorkingSet().SetValue(Sage.AOF.Constants.Session, null, Sage.AOF.WorkingSetScope.Management);
+
+				Assert.AreEqual("Acme Builders", ELNETIASessionFactory.GetELNETIASession().Company);
+			}
+			finally
+			{
+				new Sage.AOF.WorkingSet().SetValue(Sage.AOF.Constants.Session, null, Sage.AOF.WorkingSetScope.Management);
+				System.Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", dataFolder);
+			}
+		}
+
+		[Test]
 		public void SessionOnMissingFolderFails()
 		{
 			ELNETIASession session = new ELNETIASession("/nonexistent/company", "ann", "pw");
