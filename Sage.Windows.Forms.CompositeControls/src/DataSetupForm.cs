@@ -120,7 +120,13 @@ namespace Sage.Windows.Forms.CompositeControls
 				return;
 			}
 			newRow.AddNewRow();
-			RefreshList();
+			// A list over the manager's own rows is handed the added row to select and fill in (073's tree marks it
+			// unsaved); a list over a copy takes the new projection.
+			DataRow added = _dataManager.LastDataChange == null ? null : _dataManager.LastDataChange.RowChanged;
+			if (_list is IEditableList && added != null && added.Table == _dataManager.ListDataView.Table)
+				((IEditableList)_list).AddAndSelectRow(added);
+			else
+				RefreshList();
 		}
 
 		private void CopyRow()

@@ -1,10 +1,14 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
 using Sage.DataMgmtCommon.DbObjs;
+using Sage.Windows.Forms.DataMgmt.DataFile;
 using Sage.Windows.Forms.DataMgmt.Diagnostic;
 using Sage.Windows.Forms.DataMgmt.Installation;
 using Sage.Windows.Forms.DataMgmt.Login;
@@ -107,6 +111,73 @@ namespace Sage.Windows.Forms.DataMgmt.Tests
       Assert.IsNull(options.Connection);
     }
 
+    [Test]
+    public void InstallationOptionsReturnTheGeneratedStrongPassword()
+    {
+      string password = null;
+      DialogResult result = WhileShown<SqlExpressInstallationOptionsDlg>(dialog => Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick(),
+        () => new InstallationGui().ShowInstallationOptionsDlg("sa", out password));
+
+      Assert.AreEqual(DialogResult.OK, result);
+      Assert.That(password, Has.Length.EqualTo(16).And.Match("[A-Z]").And.Match("[a-z]").And.Match("[0-9]").And.Match("[^A-Za-z0-9]"));
+    }
+
+    [Test]
+    public void TheDataFileFolderBrowserSetsTheFolderChosen()
+    {
+      string chosen = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dmdata-" + Guid.NewGuid().ToString("N"))).FullName;
+      string path = Path.GetTempPath();
+      DatabaseDataFiles company = new DatabaseDataFiles("Company1", "Company");
+      company.DataFiles.Add(new DatabaseFile(DatabaseFileType.Data, "/data/Company1.mdf"));
+      string[] listed = null;
+
+      DialogResult result = WhileShown<DbInstallationFolderBrowserDlg>(dialog =>
+      {
+        listed = Descendants(dialog).OfType<ListBox>().Single().Items.Cast<string>().ToArray();
+        Descendants(dialog).OfType<TextBox>().Single().Text = chosen;
+        Descendants(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+      }, () => new InstallationGui().ShowInstallationFolderBrowserDlg(ref path, new Collection<DatabaseDataFiles> { company }));
+
+      Assert.AreEqual(DialogResult.OK, result);
+      Assert.AreEqual(chosen, path);
+      Assert.That(listed, Is.EqualTo(new[] { "Company: Company1.mdf" }));
+    }
+
+    [Test]
+    public void TheInstallDiscIsNotAskedForWhenItsFilesArePresent()
+    {
+      string file = Path.GetTempFileName();
+      bool asked = false;
+
+      DialogResult result = WhileShown<InsertCDDlg>(dialog => { asked = true; dialog.DialogResult = DialogResult.Cancel; },
+        () => new InstallationGui().CheckPathInvokeCD(new StringCollection { file, Path.GetTempPath() }, "Insert the disc", "Disc 1") ? DialogResult.OK : DialogResult.Cancel);
+
+      Assert.AreEqual(DialogResult.OK, result);
+      Assert.IsFalse(asked);
+    }
+
+    [Test]
+    public void TheReportButtonOffersViewAndSave()
+    {
+      using (Form form = new Form())
+      {
+        ReportButton button = new ReportButton();
+        form.Controls.Add(button);
+        form.Show();
+        string raised = "";
+        button.ViewReportClicked += delegate { raised += "View "; };
+        button.SaveReportClicked += delegate { raised += "Save"; };
+
+        button.PerformClick();
+        ContextMenuStrip menu = (ContextMenuStrip)typeof(ReportButton).GetField("contextMenuStrip1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(button);
+        Assert.IsTrue(menu.Visible);
+        foreach (ToolStripItem item in menu.Items)
+          item.PerformClick();
+
+        Assert.AreEqual("View Save", raised);
+      }
+    }
+
     /// <summary>
     /// Runs <paramref name="show"/>, which shows a modal dialog, and acts on the dialog once it is up.
     /// </summary>
@@ -115,6 +186,9 @@ namespace Sage.Windows.Forms.DataMgmt.Tests
       System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
       timer.Tick += delegate
       {
+        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+        if (box != null)
+          box.Close();
         T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
         if (dialog != null && dialog.Visible)
         {

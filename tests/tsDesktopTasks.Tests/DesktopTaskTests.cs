@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -48,6 +49,26 @@ namespace Sage.UI.AppShell.Tests
 				form.Close();
 
 			Assert.That(opened, Is.Not.Empty);
+		}
+
+		[Test]
+		public void ASqlReportTaskSaysWhereToOpenTheReport()
+		{
+			string shown = null;
+			System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+			closer.Tick += delegate
+			{
+				Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+				if (message == null)
+					return;
+				shown = (string)message.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(message);
+				message.Close();
+			};
+			closer.Start();
+			((ITask)Element("SQL Report")).Execute();
+			closer.Dispose();
+
+			Assert.That(shown, Is.EqualTo("Open a SQL report on print hub"));
 		}
 
 		[Test]
