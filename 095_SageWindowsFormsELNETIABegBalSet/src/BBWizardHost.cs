@@ -22,7 +22,10 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard
 		public const string ASSEMBLY = "Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.dll";
 		public const string TEXTFILE = "BegBalInfo.xml";
 
-		/// <summary>The module (null: always) and class of each page, in the order the wizard shows them.</summary>
+		/// <summary>
+		/// The module (null: always) and class of each page, in the order the wizard shows them. The
+		/// manual checks page runs PRSilentPostCheckElement itself when the company has a new.prt.
+		/// </summary>
 		private static readonly string[,] PAGES = {
 			{ null, "BeforeYouStartPage", "Before You Start" },
 			{ null, "InitialBackup", "Back Up Your Data" },
@@ -33,7 +36,6 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard
 			{ "AP", "APYTDPaidTotalsSimplePage", "Vendor YTD Paid Totals" },
 			{ "PR", "PayrollOverviewPage", "Overview" },
 			{ "PR", "PayrollManualChecksPage", "Manual Checks" },
-			{ "PR", "PRSilentPostCheckElement", "" },
 			{ "PR", "PayrollTimeWorkedPage", "Time Worked" },
 			{ "AR", "ARBegBalPage", "Overview" },
 			{ "AR", "AREntrySettingsPage", "Entry Settings" },

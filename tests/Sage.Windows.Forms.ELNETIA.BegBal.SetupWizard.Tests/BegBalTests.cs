@@ -6,83 +6,21 @@ using System.Windows.Forms;
 using System.Threading;
 using NUnit.Framework;
 using Sage.AOF;
+using Sage.Business.AOF;
 using Sage.Business.AOF.Tests;
 using Sage.Business.ELNETIA;
 using Sage.Business.ELNETIA.SetupCentral;
 using Sage.Business.ELNETIA.Tests;
+using Sage.Configuration;
 using Sage.Data.ELNETIA;
 using Sage.Desktop;
 using Sage.UI.AppShell;
+using Sage.Windows.Forms.ELNETIA.Shared;
 using Sage.Windows.Forms.ELNETIA.SetupCentral;
 using Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages;
 
 namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.Tests
 {
-	/// <summary>The AR service at the door of the accounting server: the AR settings of the company, kept in memory.</summary>
-	public class ARCommands
-	{
-		public static DataSet Stored;
-
-		public void GetARSettings(WorkingSet ws)
-		{
-			if (Stored == null)
-			{
-				DataTable settings = new DataTable("ARSettings");
-				settings.Columns.Add("SLSTINV", typeof(string));
-				settings.Columns.Add("SLSTINN", typeof(uint));
-				settings.Columns.Add("SDRWNUM", typeof(short));
-				settings.Rows.Add("1000", 5u, (short)1);
-				Stored = new DataSet("ARData");
-				Stored.Tables.Add(settings);
-			}
-			ws.SetValue("ARData", Stored.Copy());
-		}
-
-		public void UpdateARSettings(WorkingSet ws)
-		{
-			Stored = ((DataSet)ws.GetValue("ARData")).Copy();
-		}
-	}
-
-	/// <summary>The payroll service at the server's door: two employees' states, their saved time and the unlocks.</summary>
-	public class PRCommands
-	{
-		public static DataSet Saved;
-		public static int Unlocked;
-
-		public void PRGetEmployeeStatesAndTaxesForEnteringTimeWorked(WorkingSet ws)
-		{
-			DataTable states = new DataTable("PREmployeeStates");
-			states.Columns.Add("EMPLOYEE", typeof(string));
-			states.Columns.Add("STATE", typeof(string));
-			states.Columns.Add("HOURS", typeof(decimal));
-			states.Rows.Add("E1", "NY", 0m);
-			states.Rows.Add("E2", "NJ", 0m);
-			DataSet data = new DataSet("PRData");
-			data.Tables.Add(states);
-			ws.SetValue("PRData", data);
-		}
-
-		public void PRUpdateEmployeeStatesAndTaxesForEnteringTimeWorked(WorkingSet ws)
-		{
-			Saved = ((DataSet)ws.GetValue("PRData")).Copy();
-		}
-
-		public void PRUnlockEmployeeStatesAndTaxesForEnteringTimeWorked(WorkingSet ws)
-		{
-			Unlocked++;
-		}
-	}
-
-	/// <summary>The data folder's configuration service at the server's door: GL, AP and AR are installed, PR and JC are not.</summary>
-	public class DataFolderConfigurationService
-	{
-		public void ApplicationInstalled(WorkingSet ws)
-		{
-			ws.SetValue("ApplicationInstalled", Array.IndexOf(new[] { "GL", "AP", "AR" }, (string)ws.GetValue("@abbr")) >= 0 ? 1 : 0);
-		}
-	}
-
 	/// <summary>The beginning-balances assistant's settings on a new company's data.</summary>
 	[TestFixture, Apartment(ApartmentState.STA)]
 	public class BegBalTests
@@ -92,15 +30,25 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.Tests
 		[OneTimeSetUp]
 		public void NewCompany()
 		{
-			Metadata.WriteComponents("AR_Entity_Commands", typeof(ARCommands), "",
-				"DataFolderConfigurationService", typeof(DataFolderConfigurationService), "",
-				"PR_Entity_Commands", typeof(PRCommands), "");
-			_company = CompanyData.Create(
+			// The desktop's company is SAGE_DATA_FOLDER, a new folder; the entity services are those of the shipped Components metadata.
+			_company = new AccountingConnectionInfo(Metadata.DataFolder, "ann", "pw");
+			// The company's installed applications: GL, AP and AR, not PR or JC.
+			IKeyedValues applications = DataRegistry.CreateKeyedValueSet(DataScope.Global, "InstalledApplications", "Applications");
+			foreach (string application in new[] { "GL", "AP", "AR" })
+				applications.SetValue("Applications", application, application);
+			foreach (string sql in new[] {
 				"CREATE TABLE CTL_TS_INTERFACES (SRCAPPL TEXT, DSTAPPL TEXT, CRTENTR INTEGER, UPDCTRL INTEGER, CTRLTOT INTEGER)",
 				"INSERT INTO CTL_TS_INTERFACES VALUES ('AR', 'GL', 1, 1, 0)",
-				"CREATE TABLE ARM_MASTER_AR_SETTINGS (SLSTINV TEXT, SLSTINN INTEGER, SDRWNUM INTEGER)",
+				"CREATE TABLE ARM_MASTER__AR_SETTINGS (SLSTINV TEXT, SLSTINN INTEGER, SDRWNUM INTEGER)",
+				"INSERT INTO ARM_MASTER__AR_SETTINGS VALUES ('1000', 5, 1)",
+				"CREATE TABLE APM_MASTER__VENDOR (VENDOR TEXT, VNAME TEXT, VTYPE INTEGER, VTY1099 REAL, VYTDAMT REAL, VYTDPD REAL)",
+				"INSERT INTO APM_MASTER__VENDOR VALUES ('10', 'Acme Supply', 1, 0, 0, 0), ('20', 'Birch Lumber', 2, 0, 0, 0), ('90', 'Branch Offices', 4, 0, 0, 0)",
+				"CREATE TABLE PRM_MASTER__EMPLOYEE_STATE (EMPLOYEE TEXT, STATE TEXT, HOURS NUMERIC)",
+				"INSERT INTO PRM_MASTER__EMPLOYEE_STATE VALUES ('E1', 'NY', 0), ('E2', 'NJ', 0)",
+				"CREATE TABLE ZZ_FILE_SCAN_DATA (FILENAME TEXT, EXTENSION TEXT)",
 				"CREATE TABLE CTL_TS_COMPANY_INFORMATION (CMPNAME TEXT, ADDR1 TEXT, ADDR2 TEXT, CMPCITY TEXT, CMPSTAT TEXT, CMPZIP TEXT, CMPPHN TEXT, ACTMTHD INTEGER, BTCHTOT INTEGER, SECID TEXT, DFTYPE INTEGER, CMPFAX TEXT, CMPEML TEXT, CMPWA TEXT, DATAFID TEXT, DFDESC TEXT)",
-				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme', '', '', 'Oslo', '', '', '', 1, 0, '', 0, '', '', '', 'F1', 'Main')");
+				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme', '', '', 'Oslo', '', '', '', 1, 0, '', 0, '', '', '', 'F1', 'Main')" })
+				CompanyData.Query(_company, sql);
 			CurrentConnectionInfo.SetAccountingInfo(_company);
 			ELNETIASession session = new ELNETIASession(_company.Database, "ann", "pw");
 			ConnectionProvider.EstablishCompanyConnections(session);
@@ -203,14 +151,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.Tests
 		[Test]
 		public void TheTimeWorkedPageSavesTheEnteredTimeAndUnlocksTheEmployees()
 		{
-			WorkingSet ws = new WorkingSet();
-			ws.AddValue("PreviewMode", false);
-			ws.AddValue("AccountingConnection", _company);
-			ws.AddValue("TextService", new TextService(System.IO.Path.Combine(ConfigurationService.SetupCentralSupportingFilesFolder, BBWizardHost.TEXTFILE)));
-			PayrollTimeWorkedPage page = new PayrollTimeWorkedPage(ws);
-			Form window = new Form();
-			window.Controls.Add(page);
-			window.Show();
+			PayrollTimeWorkedPage page = Show(new PayrollTimeWorkedPage(PageSet()));
 			try
 			{
 				page.OnOneTimePreActivate();
@@ -225,12 +166,44 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.Tests
 				grid.EndEdit();
 				Assert.That(page.OnElementDeactivate(Sage.Windows.Forms.ElementDeactivationDirection.Next), Is.True);
 
-				Assert.That(PRCommands.Saved.Tables["PREmployeeStates"].Rows[1]["HOURS"], Is.EqualTo(1600m));
-				Assert.That(PRCommands.Unlocked, Is.EqualTo(1));
+				Assert.That(CompanyData.Query(_company, "SELECT HOURS FROM PRM_MASTER__EMPLOYEE_STATE WHERE EMPLOYEE = 'E2'").Rows[0][0], Is.EqualTo(1600m));
+				// Another user can take the employees now.
+				EntityService other = new EntityService(new AccountingConnectionInfo(_company.Database, "bob", "pw"));
+				Assert.DoesNotThrow(() => other.ExecuteAndReturn("PR_Entity_Commands:PRGetEmployeeStatesAndTaxesForEnteringTimeWorked", new[] { "PRData" }));
+				other.ExecuteAndReturn("PR_Entity_Commands:PRUnlockEmployeeStatesAndTaxesForEnteringTimeWorked", new string[0]);
 			}
 			finally
 			{
-				window.Close();
+				page.FindForm().Close();
+			}
+		}
+
+		[Test]
+		public void TheYTDPaidPageShowsTheVendorsAndSavesTheEnteredTotalToTheCompany()
+		{
+			APYTDPaidTotalsSimplePage page = Show(new APYTDPaidTotalsSimplePage(PageSet()));
+			try
+			{
+				page.OnOneTimePreActivate();
+				page.OnElementActivate();
+				DataGridView grid = All(page).OfType<DataGridView>().Single();
+				Assert.That(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["VNAME"].Value), Is.EqualTo(new[] { "Acme Supply", "Birch Lumber" }));
+
+				// The user types the vendor's total paid this year and leaves the page.
+				grid.CurrentCell = grid.Rows[1].Cells["VYTDPD"];
+				grid.BeginEdit(true);
+				grid.EditingControl.Text = "1234.5";
+				grid.NotifyCurrentCellDirty(true);
+				grid.EndEdit();
+				Assert.That(page.OnElementDeactivate(Sage.Windows.Forms.ElementDeactivationDirection.Next), Is.True);
+
+				// Without a current.apt the amount and 1099 totals are the paid total.
+				DataRow vendor = CompanyData.Query(_company, "SELECT VYTDPD, VYTDAMT, VTY1099 FROM APM_MASTER__VENDOR WHERE VENDOR = '20'").Rows[0];
+				Assert.That(vendor.ItemArray, Is.EqualTo(new object[] { 1234.5, 1234.5, 1234.5 }));
+			}
+			finally
+			{
+				page.FindForm().Close();
 			}
 		}
 
@@ -239,16 +212,29 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.Tests
 			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 		}
 
-		private AREntrySettingsPage OpenARPage()
+		/// <summary>What the assistant's pages find in its working set.</summary>
+		private WorkingSet PageSet()
 		{
 			WorkingSet ws = new WorkingSet();
 			ws.AddValue("PreviewMode", false);
 			ws.AddValue("AccountingConnection", _company);
-			AREntrySettingsPage page = new AREntrySettingsPage(ws);
+			ws.AddValue("ServiceProxy", new ServiceProxy(_company));
+			ws.AddValue("TextService", new TextService(System.IO.Path.Combine(ConfigurationService.SetupCentralSupportingFilesFolder, BBWizardHost.TEXTFILE)));
+			return ws;
+		}
+
+		private static T Show<T>(T page) where T : Control
+		{
 			// The page is shown in the wizard's window, which its bindings need.
-			System.Windows.Forms.Form window = new System.Windows.Forms.Form();
+			Form window = new Form();
 			window.Controls.Add(page);
 			window.Show();
+			return page;
+		}
+
+		private AREntrySettingsPage OpenARPage()
+		{
+			AREntrySettingsPage page = Show(new AREntrySettingsPage(PageSet()));
 			page.OnOneTimePreActivate();
 			return page;
 		}

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,36 +16,32 @@ using Sage.Business.ELNETIA.Tests;
 using Sage.Data.ELNETIA;
 using Sage.Desktop;
 using Sage.UI.AppShell;
+using Sage.Windows.Forms.ELNETIA.SetupCentral.WizardPages;
 
 namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 {
-	/// <summary>The general ledger service at the door of the accounting server: closing prior periods is recorded.</summary>
-	public class GLCommands
-	{
-		public static int Closed;
-
-		public void CloseAllPriorPeriods(WorkingSet ws)
-		{
-			Closed++;
-		}
-	}
-
 	/// <summary>Setup Central on a new company's data, as the desktop opens it from its catalog.</summary>
 	[TestFixture, Apartment(ApartmentState.STA)]
 	public class SetupCentralTests
 	{
 		private AccountingConnectionInfo _company;
 
+		/// <summary>The company is the desktop's: the data folder of SAGE_DATA_FOLDER, which holds no last data folder.</summary>
 		[OneTimeSetUp]
 		public void NewCompany()
 		{
-			Metadata.WriteComponents("GL_Entity_Commands", typeof(GLCommands), "");
-			_company = CompanyData.Create(
+			_company = new AccountingConnectionInfo(Metadata.DataFolder, "ann", "pw");
+			foreach (string sql in new[] {
 				"CREATE TABLE CTL_TS_COMPANY_INFORMATION (CMPNAME TEXT, ADDR1 TEXT, ADDR2 TEXT, CMPCITY TEXT, CMPSTAT TEXT, CMPZIP TEXT, CMPPHN TEXT, ACTMTHD INTEGER, BTCHTOT INTEGER, SECID TEXT, DFTYPE INTEGER, CMPFAX TEXT, CMPEML TEXT, CMPWA TEXT, DATAFID TEXT, DFDESC TEXT)",
 				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme', '', '', 'Oslo', '', '', '', 2, 1, '', 0, '', '', '', 'F1', 'Main')",
 				"CREATE TABLE CTL_TS_SECTIONS (FLDCODE INTEGER, SECTION INTEGER, CSLEN INTEGER, CSDESC TEXT)",
 				"CREATE TABLE CTL_TS_FILE_LOCATIONS (FILEABR TEXT, DATAPTH TEXT, ASKNAME INTEGER)",
-				"CREATE TABLE ZZ_FILE_SCAN_DATA (FILENAME TEXT, EXTENSION TEXT)");
+				"CREATE TABLE ZZ_FILE_SCAN_DATA (FILENAME TEXT, EXTENSION TEXT)",
+				"CREATE TABLE GLM_MASTER__FISCAL_CONTROLS (FISCENT INTEGER, PDATE INTEGER, PCLSMTH INTEGER)",
+				"INSERT INTO GLM_MASTER__FISCAL_CONTROLS VALUES (0, 5, 0)" })
+			{
+				CompanyData.Query(_company, sql);
+			}
 			ELNETIASession session = new ELNETIASession(_company.Database, "ann", "pw");
 			ConnectionProvider.EstablishCompanyConnections(session);
 			new WorkingSet().AddValue(Sage.AOF.Constants.Session, session, WorkingSetScope.Management);
@@ -54,23 +54,83 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 			return ws;
 		}
 
-		[Test, Order(1)]
-		public void OnNewDataTheDesktopOpensTheWelcomeWizard()
+		private static void WithDesktop(Action<DesktopForm> use)
 		{
 			DesktopForm desktop = new DesktopForm();
 			desktop.Show();
 			try
 			{
-				TreeNode node = desktop.Tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "Setup Central");
-				((ITask)node.Tag).Execute();
-				Application.DoEvents();
-				SetupCentralFrame frame = Application.OpenForms.OfType<SetupCentralFrame>().Last();
-
-				Assert.That(frame.Controls.OfType<WelcomePagesWizard>().Single().Visible, Is.True);
+				use(desktop);
 			}
 			finally
 			{
 				desktop.Close();
+			}
+		}
+
+		private static ITask SetupCentralTask(DesktopForm desktop)
+		{
+			return (ITask)desktop.Tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "Setup Central").Tag;
+		}
+
+		/// <summary>Runs the action while a user answers each modal dialog with Cancel; gives the dialogs' texts.</summary>
+		private static List<string> AnswerDialogs(Action action)
+		{
+			List<string> texts = new List<string>();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+				{
+					System.Reflection.FieldInfo text = open.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+					texts.Add(text != null ? (string)text.GetValue(open) : open.Text);
+					open.DialogResult = DialogResult.Cancel;
+				}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			return texts;
+		}
+
+		[Test, Order(1)]
+		public void OnNewDataTheDesktopOpensTheWelcomeWizardOnItsOwnCompany()
+		{
+			// No session yet, and the user has no last data folder.
+			new WorkingSet().SetValue(Sage.AOF.Constants.Session, null, WorkingSetScope.Management);
+			WithDesktop(desktop =>
+			{
+				SetupCentralTask(desktop).Execute();
+				Application.DoEvents();
+				SetupCentralFrame frame = Application.OpenForms.OfType<SetupCentralFrame>().Last();
+
+				Assert.That(frame.Controls.OfType<WelcomePagesWizard>().Single().Visible, Is.True);
+				Assert.That(ELNETIASessionFactory.GetELNETIASession().Company, Is.EqualTo("Acme"));
+			});
+		}
+
+		[Test]
+		public void WithNoCompanyInTheDesktopsDataFolderSetupCentralDoesNotOpenAndSaysWhy()
+		{
+			string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "SetupCentral." + Guid.NewGuid().ToString("N"))).FullName;
+			Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", empty);
+			try
+			{
+				WithDesktop(desktop =>
+				{
+					DataException failure = Assert.Throws<DataException>(() => SetupCentralTask(desktop).Execute());
+					Assert.That(failure.Message, Does.Contain(empty));
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", Metadata.DataFolder);
 			}
 		}
 
@@ -106,8 +166,84 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 
 			Assert.That(task.CheckPreconditions(), Is.True);
 			Assert.That(task.Invoke(), Is.True);
-			Assert.That(GLCommands.Closed, Is.EqualTo(1));
+			Assert.That(CompanyData.Query(_company, "SELECT PCLSMTH FROM GLM_MASTER__FISCAL_CONTROLS").Rows[0][0], Is.EqualTo(4));
 			Assert.That(config.DataFolderSettings.SetupState, Is.EqualTo(SetupState.Production));
+		}
+
+		[Test]
+		public void TheIndustryChosenOnItsPageGivesTheCompanyItsAccountFormat()
+		{
+			WorkingSet ws = Shared();
+			IndustrySelectionPage industries = new IndustrySelectionPage(ws);
+			industries.Controls.OfType<ComboBox>().Single().SelectedItem = "Property Management";
+			industries.OnElementDeactivate(Sage.Windows.Forms.ElementDeactivationDirection.Next);
+
+			new EstablishGLAccountFormatElement(ws).OnElementActivate();
+
+			DataTable sections = CompanyData.Query(_company, "SELECT CSLEN FROM CTL_TS_SECTIONS WHERE FLDCODE = 1 AND SECTION > 0 ORDER BY SECTION");
+			Assert.That(sections.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])), Is.EqualTo(new[] { 4, 2 }));
+		}
+
+		[Test]
+		public void ATaskStartedFromAPageRunsWithoutTheSetupWarning()
+		{
+			string log = Path.Combine(Metadata.DataFolder, "started.log");
+			string program = Path.Combine(Metadata.DataFolder, "started.exe");
+			File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > '" + log + "'\n");
+			Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+			WithDesktop(desktop =>
+			{
+				WorkingSet ws = new WorkingSet();
+				ws.AddValue("AppShell", desktop);
+				CommonPagePlugin page = new CommonPagePlugin();
+				page.MainButtonAsReportTask += delegate(out WorkingSet wSet, out string sTaskXml)
+				{
+					wSet = ws;
+					sTaskXml = "<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsDesktopTasks\" Type=\"Sage.ApplicationServices.UI.Desktop.ExternalTaskWrapper\">"
+						+ "<TaskInfo ID=\"" + Guid.NewGuid() + "\" ShortName=\"Started\" Process=\"" + program + "\" Arguments=\"ran\" /></TaskElement>";
+				};
+				Form window = new Form();
+				window.Controls.Add(page);
+				window.Show();
+
+				List<string> dialogs = AnswerDialogs(delegate
+				{
+					page.MainTaskButton.PerformClick();
+					for (int i = 0; i < 100 && !File.Exists(log); i++)
+					{
+						Application.DoEvents();
+						Thread.Sleep(100);
+					}
+				});
+				window.Close();
+				Assert.That(dialogs, Is.Empty);
+				Assert.That(File.ReadAllText(log).Trim(), Is.EqualTo("ran"));
+			});
+		}
+
+		[Test]
+		public void TheChecklistOfATaskGoesToTheDesktopAsItsRequiredInformationPage()
+		{
+			WithDesktop(desktop =>
+			{
+				List<string> dialogs = AnswerDialogs(() => new ChecklistTaskLauncher(desktop).LaunchChecklist("BeginningBalances"));
+
+				// The desktop runs the page's web link, named after the page; under Mono its browser (WPF) can't load, which it reports.
+				Assert.That(dialogs.Single(), Does.StartWith("BeginningBalances could not be opened"));
+			});
+		}
+
+		[Test]
+		public void TheDefaultSettingsPageShowsTheApplicationsDefaultSettings()
+		{
+			WorkingSet ws = new WorkingSet();
+			ws.AddValue("PredetrminedSettingsApplicationAbbr", "GL");
+			SetupSubWizardDefaultSettingsPage page = new SetupSubWizardDefaultSettingsPage(ws);
+
+			page.OnElementActivate();
+
+			RichTextBox display = page.Controls.Find("ostDefaultOverridesDisplay", false).Single().Controls.OfType<RichTextBox>().Single();
+			Assert.That(display.Text, Does.Contain("Batch totals").And.Contain("Accrual"));
 		}
 	}
 }

@@ -9,70 +9,13 @@ using NUnit.Framework;
 using Sage.AOF;
 using Sage.Business.AOF.Tests;
 using Sage.Business.ELNETIA.Tests;
+using Sage.Configuration;
 using Sage.Data.ELNETIA;
 using Sage.Desktop;
 using Sage.UI.AppShell;
 
 namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 {
-	/// <summary>
-	/// Stands in, at the door of the accounting server, for the data folder's configuration service:
-	/// GL and JC are installed with their master files, PR is not.
-	/// </summary>
-	public class DataFolderConfigurationService
-	{
-		public void ApplicationInstalled(WorkingSet ws)
-		{
-			ws.SetValue("ApplicationInstalled", "GL JC".Contains((string)ws.GetValue("@abbr")) ? 1 : 0);
-		}
-
-		public void FileExists(WorkingSet ws)
-		{
-			ws.SetValue("FileExists", true);
-		}
-	}
-
-	/// <summary>The general ledger service's fiscal controls: one enterprise fiscal entity in month 3.</summary>
-	public class GLCommands
-	{
-		public void GetFiscalControls(WorkingSet ws)
-		{
-			DataTable table = new DataTable();
-			table.Columns.Add("FISCENT", typeof(int));
-			table.Columns.Add("PDATE", typeof(int));
-			table.Rows.Add(0, 3);
-			DataSet data = new DataSet();
-			data.Tables.Add(table);
-			ws.SetValue("GLData", data);
-		}
-	}
-
-	/// <summary>The job cost service: its accounting period (month 7) and whether PJ and PJ jobs exist.</summary>
-	public class JCCommands
-	{
-		public static bool PJ;
-
-		public void GetJCAccountingPeriods_FromJCM(WorkingSet ws)
-		{
-			DataTable table = new DataTable();
-			table.Columns.Add("CCURMTH", typeof(int));
-			table.Rows.Add(7);
-			DataSet data = new DataSet();
-			data.Tables.Add(table);
-			ws.SetValue("JCData", data);
-		}
-
-		public void PJExists(WorkingSet ws)
-		{
-			ws.SetValue("PJExists", PJ);
-		}
-
-		public void PJJobExists(WorkingSet ws)
-		{
-			ws.SetValue("PJJobExists", PJ);
-		}
-	}
-
 	/// <summary>The workflow centres as the desktop opens them from its catalog.</summary>
 	[TestFixture, Apartment(ApartmentState.STA)]
 	public class WorkflowCentersTests
@@ -82,18 +25,27 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 		[OneTimeSetUp]
 		public void StartDesktop()
 		{
-			Metadata.WriteComponents(
-				"DataFolderConfigurationService", typeof(DataFolderConfigurationService), "",
-				"GL_Entity_Commands", typeof(GLCommands), "",
-				"JC_Entity_Commands", typeof(JCCommands), "");
 			string utilities = Path.Combine(Metadata.DataFolder, "Config", "Utilities");
 			Directory.CreateDirectory(utilities);
 			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(WorkflowCentersFrame).Assembly.Location), "Config", "Utilities", "WorkflowCentersInfo.xml"),
 				Path.Combine(utilities, "WorkflowCentersInfo.xml"));
-			// The desktop's company: the session whose custom descriptions the pages' captions use.
+			// The entity services are those of the shipped Components metadata; GL and JC are installed, PR is not.
+			IKeyedValues applications = DataRegistry.CreateKeyedValueSet(DataScope.Global, "InstalledApplications", "Applications");
+			foreach (string application in new[] { "GL", "JC" })
+				applications.SetValue("Applications", application, application);
+			// The desktop's company, with GL's and JC's master files (GL in month 3, JC in month 7) and the custom
+			// descriptions that the pages' captions use.
 			AccountingConnectionInfo company = CompanyData.Create(
 				"CREATE TABLE CTL_TS_SECTIONS (FLDCODE INTEGER, SECTION INTEGER, CSLEN INTEGER, CSDESC TEXT)",
-				"INSERT INTO CTL_TS_SECTIONS VALUES (652, 0, 0, 'change order')");
+				"INSERT INTO CTL_TS_SECTIONS VALUES (652, 0, 0, 'change order')",
+				"CREATE TABLE ZZ_FILE_SCAN_DATA (FILENAME TEXT, EXTENSION TEXT)",
+				"INSERT INTO ZZ_FILE_SCAN_DATA VALUES ('MASTER', 'GLM'), ('MASTER', 'JCM'), ('MASTER', 'PJM')",
+				"CREATE TABLE GLM_MASTER__FISCAL_CONTROLS (FISCENT INTEGER, PDATE INTEGER)",
+				"INSERT INTO GLM_MASTER__FISCAL_CONTROLS VALUES (0, 3)",
+				"CREATE TABLE JCM_MASTER__JC_COST_CONTROLS (CCURMTH INTEGER)",
+				"INSERT INTO JCM_MASTER__JC_COST_CONTROLS VALUES (7)",
+				"CREATE TABLE PJM_MASTER__JOB (JOB TEXT)",
+				"INSERT INTO PJM_MASTER__JOB VALUES ('J100')");
 			ELNETIASession session = new ELNETIASession(company.Database, "ann", "pw");
 			ConnectionProvider.EstablishCompanyConnections(session);
 			new WorkingSet().AddValue(Sage.AOF.Constants.Session, session, WorkingSetScope.Management);
@@ -113,7 +65,7 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 		{
 			foreach (TreeNode node in nodes)
 			{
-				if (node.Text == text)
+				if (node.Text == text && node.Tag is ITask)
 					return node;
 				TreeNode found = Find(node.Nodes, text);
 				if (found != null)
@@ -122,11 +74,12 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 			return null;
 		}
 
+		/// <summary>The window of that type that the desktop shows (its tab is the one selected).</summary>
 		private static T Opened<T>() where T : Form
 		{
 			for (int i = 0; i < 100; i++)
 			{
-				T form = Application.OpenForms.OfType<T>().LastOrDefault();
+				T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
 				if (form != null)
 					return form;
 				Application.DoEvents();
@@ -169,6 +122,20 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 		}
 
 		[Test]
+		public void TheIntroPagesLinkStartsItsWorkflowCentre()
+		{
+			Open("Workflow Centers");
+			WorkflowCentersIntroFrame intro = Opened<WorkflowCentersIntroFrame>();
+			LinkLabel monthly = All<LinkLabel>(intro).Single(l => l.Name == "llbMonthlyTasks");
+
+			// The user clicks the link.
+			typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(monthly, new object[] { new LinkLabelLinkClickedEventArgs(monthly.Links[0]) });
+
+			Assert.That(Opened<MonthlyTasksFrame>(), Is.Not.Null, "EXECUTE_TASK_FROM_PROVIDER AdditionalTools.acx opens Monthly Tasks");
+		}
+
+		[Test]
 		public void MonthlyTasksShowTheMonthsOfTheInstalledModules()
 		{
 			Open("Monthly Tasks");
@@ -183,7 +150,6 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 		[Test]
 		public void TheJobCostPageShowsThePJButtonsWhenPJExists()
 		{
-			JCCommands.PJ = true;
 			Open("Job Costing and Contracts Workflow");
 			JobCostFrame frame = Opened<JobCostFrame>();
 			ImageButton[] buttons = All<ImageButton>(frame).ToArray();
