@@ -517,6 +517,7 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
 			this.pnlFilterSearch.Controls.Add(ucFilterSearch);
 			DisposeFilterControls();
 			_ucFilterSearch = ucFilterSearch;
+			pnlFilterSearch.Visible = true;
 		}
 
 		void ShowHideNavigationControls()

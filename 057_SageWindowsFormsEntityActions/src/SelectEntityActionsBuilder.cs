@@ -28,7 +28,7 @@ namespace Sage.Windows.Forms.EntityActions
 			DataSet ds = new DataSet(entityName);
 
             // Reads the whole view from metadata files, then filters it in memory below.
-            DataTable dt = ReadTable("DMC_SelectEntityActions_View");
+            DataTable dt = XMLMetaDataBuilderBase.ReadTable("DMC_SelectEntityActions_View");
 
 			// The parameter is formatted straight into the filter text; a missing parameter leaves
 			// an empty right-hand side and the filter expression fails.

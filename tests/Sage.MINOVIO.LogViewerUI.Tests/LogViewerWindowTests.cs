@@ -39,10 +39,8 @@ namespace Sage.MINOVIO.LogViewerUI.Tests
 		public void WriteALog()
 		{
 			_root = Path.Combine(Path.GetTempPath(), "LVW" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			// A plain company: no metadata in the data folder, so the viewer reads what the program ships.
 			Directory.CreateDirectory(Path.Combine(_root, "Company1"));
-			Directory.CreateDirectory(Path.Combine(_root, "metadata"));
-			foreach (string file in Directory.GetFiles(Path.Combine(TestContext.CurrentContext.TestDirectory, "metadata")))
-				File.Copy(file, Path.Combine(_root, "metadata", Path.GetFileName(file)));
 			Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", _root);
 			ELNETIASession session = new ELNETIASession(Path.Combine(_root, "Company1"), "ann", "");
 			ConnectionProvider.EstablishCompanyConnections(session);

@@ -91,6 +91,7 @@ namespace Sage.Windows.Forms.DataMaintenanceControl.Tests
 			Tool("Invoices").PerformClick();
 			Application.DoEvents();
 			CollectionAssert.AreEquivalent(new[] { "B-200", "B-201" }, Column("INVOICE"));
+			Assert.IsFalse(_dmc.TheFilterAndSearchControl.Visible, "the invoices have no filter bar");
 
 			LinkLabel[] crumbs = All(_dmc).OfType<SingleBreadCrumbControl>().Where(c => c.Visible).Select(c => c.LinkControl).ToArray();
 			Assert.AreEqual(2, crumbs.Length);
@@ -99,18 +100,24 @@ namespace Sage.Windows.Forms.DataMaintenanceControl.Tests
 				.Invoke(crumbs[0], new object[] { new LinkLabelLinkClickedEventArgs(crumbs[0].Links.Count > 0 ? crumbs[0].Links[0] : new LinkLabel.Link()) });
 			Application.DoEvents();
 			CollectionAssert.AreEquivalent(new[] { "Acme Supply", "Birch Lumber", "Cole Paving" }, Column("VNAME"));
+			Assert.IsTrue(_dmc.TheFilterAndSearchControl.Visible, "the vendors' filter bar is back");
 		}
 
 		[Test]
-		public void AnEditedCell_IsSavedThroughTheEntityService()
+		public void ACellTypedIntoTheGrid_ReachesTheCompanyTableWhenTheControlSaves()
 		{
-			GridDataBoundGrid grid = Grid();
-			int row = Column("VENDOR").IndexOf("10-1") + 1;
-			grid.Model[row, Sage.Windows.Forms.AOF.GridUtility.GetColumnIndex(grid, "VNAME")].CellValue = "Acme Renamed";
-			((CurrencyManager)grid.BindingContext[grid.DataSource]).EndCurrentEdit();
-			Select("3-0");
-			Tool("Delete").PerformClick();
-			Application.DoEvents();
+			// In the active window the user refreshes the grid (a new grid takes the old one's place), clicks
+			// Acme's name, types a new one (F2, select all, type, Enter), then clicks another vendor and
+			// deletes it (Ctrl+D, an action's accelerator), which saves the grid's changes.
+			UserInput.Activate(_form);
+			Tool("Refresh").PerformClick();
+			UserInput.Click(Grid(), Column("VENDOR").IndexOf("10-1") + 1, "VNAME");
+			UserInput.Keys(_form, "F2", "ctrl+a");
+			UserInput.Type(_form, "Acme Renamed");
+			UserInput.Keys(_form, "Return");
+			UserInput.Click(Grid(), Column("VENDOR").IndexOf("3-0") + 1, "VENDOR");
+			UserInput.Keys(_form, "ctrl+d");
+			Assert.That(Grid().CurrentCell.RowIndex, Is.InRange(1, Grid().Model.RowCount), "Ctrl+D starts no edit of the row it deletes");
 
 			DataTable saved = Query("SELECT VENDOR, VNAME FROM APVEN ORDER BY VENDOR");
 			CollectionAssert.AreEqual(new[] { "10-1", "2-7" }, saved.Rows.Cast<DataRow>().Select(r => r["VENDOR"]).ToArray());

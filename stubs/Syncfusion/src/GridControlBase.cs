@@ -14,7 +14,7 @@ namespace Syncfusion.Windows.Forms.Grid
 {
 	public abstract class GridControlBase : UserControl, ISupportInitialize
 	{
-		private readonly DataGridView _view = new DataGridView();
+		private readonly DataGridView _view = new GridView();
 		private readonly GridModel _model;
 		private readonly GridProperties _properties;
 		private readonly GridRowCollection _rows;
@@ -47,6 +47,9 @@ namespace Syncfusion.Windows.Forms.Grid
 			_view.UserDeletingRow += OnUserDeletingRow;
 			_view.Scroll += OnScroll;
 			_view.KeyDown += (s, e) => OnKeyDown(e);
+			// A click gives the grid the keyboard focus, as Syncfusion's grid takes it. (Mono's view takes it
+			// only while its window holds the focus, which it loses when a focused grid is replaced.)
+			_view.MouseDown += (s, e) => { if (!_view.Focused) _view.Focus(); };
 			_view.MouseMove += (s, e) => OnMouseMove(e);
 			_view.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
 			_view.DragOver += (s, e) => OnDragOver(e);
@@ -338,6 +341,34 @@ namespace Syncfusion.Windows.Forms.Grid
 				if (LeftColChanged != null)
 				{
 					LeftColChanged(this, new GridRowColIndexChangedEventArgs());
+				}
+			}
+		}
+
+		/// <summary>
+		/// The grid's view: only a key pressed without Ctrl or Alt starts an edit of the current cell. (Mono's
+		/// view starts one on any key message, a key's release and an action's accelerator too, and leaves
+		/// it open on the row that the action deleted.)
+		/// </summary>
+		private sealed class GridView : DataGridView
+		{
+			private bool _noEdit;
+
+			public override bool BeginEdit(bool selectAll)
+			{
+				return !_noEdit && base.BeginEdit(selectAll);
+			}
+
+			protected override bool ProcessKeyEventArgs(ref Message m)
+			{
+				_noEdit = m.Msg != 0x100 || (ModifierKeys & (Keys.Control | Keys.Alt)) != 0;
+				try
+				{
+					return base.ProcessKeyEventArgs(ref m);
+				}
+				finally
+				{
+					_noEdit = false;
 				}
 			}
 		}
