@@ -32,20 +32,16 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 		#region Overrides
 
       /// <summary>
-      /// Setup Central works on the desktop's company, the data folder that the desktop keeps in its
-      /// global data store (&lt;desktop ID&gt;DataFolder): its session and connection become the
-      /// process's own before the frame opens. With no company there nothing opens; the desktop says why.
+      /// Setup Central works on the shell's session, the desktop's company. With no company there
+      /// nothing opens; the desktop says why.
       /// </summary>
       protected override Form CreateContentWindow()
       {
-			ELNETIASession session = new ELNETIASession(AppShell.GlobalDataStore.GetData(AppShell.ID + "DataFolder") as string, System.Environment.UserName, "");
-			ConnectionProvider.EstablishCompanyConnections(session);
+			ELNETIASession session = ELNETIASessionFactory.GetELNETIASession();
 			if (session.ConnectionState != ELNETIASession.ConnectedState.Connected)
 			{
 				throw new System.Data.DataException("The data folder " + session.CompanyDataFolder + " holds no company to set up.");
 			}
-			new WorkingSet().SetValue(Sage.AOF.Constants.Session, session, WorkingSetScope.Management);
-			CurrentConnectionInfo.SetAccountingInfo(session.CompanyDataFolderConnection);
 			_form = new SetupCentralFrame(this.AppShell);
 			return _form;
 		}

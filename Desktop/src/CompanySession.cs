@@ -1,3 +1,6 @@
+using System;
+using Sage.AOF;
+using Sage.Data.ELNETIA;
 using Sage.UI.AppShell;
 using Sage.UI.AppShell.Interfaces;
 
@@ -6,7 +9,8 @@ namespace Sage.Desktop
 	/// <summary>
 	/// The desktop's current company session, as its task information service sees it: the company
 	/// data folder is the data folder that the desktop keeps in its global data store
-	/// (&lt;desktop ID&gt;DataFolder), the one its tasks start in.
+	/// (&lt;desktop ID&gt;DataFolder), the one its tasks start in. Opened, it is the process's session,
+	/// with its company connection, that the plug-ins work on.
 	/// </summary>
 	internal class CompanySession : ICRESessionService
 	{
@@ -24,6 +28,14 @@ namespace Sage.Desktop
 				string key = _shell.ID + "DataFolder";
 				return _shell.GlobalDataStore.Contains(key) ? (string)_shell.GlobalDataStore.GetData(key) : null;
 			}
+		}
+
+		public void Open()
+		{
+			ELNETIASession session = new ELNETIASession(CompanyDataFolder, Environment.UserName, "");
+			ConnectionProvider.EstablishCompanyConnections(session);
+			new WorkingSet().SetValue(Constants.Session, session, WorkingSetScope.Management);
+			CurrentConnectionInfo.SetAccountingInfo(session.CompanyDataFolderConnection);
 		}
 	}
 }

@@ -139,6 +139,7 @@ namespace Sage.Desktop
 		{
 			base.OnLoad(e);
 			PublishServices();
+			new CompanySession(this).Open();
 			StartTaskInformation();
 			LoadTaskBar();
 			LoadCatalog();

@@ -33,9 +33,12 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 			IKeyedValues applications = DataRegistry.CreateKeyedValueSet(DataScope.Global, "InstalledApplications", "Applications");
 			foreach (string application in new[] { "GL", "JC" })
 				applications.SetValue("Applications", application, application);
-			// The desktop's company, with GL's and JC's master files (GL in month 3, JC in month 7) and the custom
+			// The desktop's company (SAGE_DATA_FOLDER), with GL's and JC's master files (GL in month 3, JC in month 7) and the custom
 			// descriptions that the pages' captions use.
-			AccountingConnectionInfo company = CompanyData.Create(
+			AccountingConnectionInfo company = new AccountingConnectionInfo(Metadata.DataFolder, "ann", "pw");
+			foreach (string sql in new[] {
+				"CREATE TABLE CTL_TS_COMPANY_INFORMATION (CMPNAME TEXT, DATAFID TEXT)",
+				"INSERT INTO CTL_TS_COMPANY_INFORMATION VALUES ('Acme', 'F1')",
 				"CREATE TABLE CTL_TS_SECTIONS (FLDCODE INTEGER, SECTION INTEGER, CSLEN INTEGER, CSDESC TEXT)",
 				"INSERT INTO CTL_TS_SECTIONS VALUES (652, 0, 0, 'change order')",
 				"CREATE TABLE ZZ_FILE_SCAN_DATA (FILENAME TEXT, EXTENSION TEXT)",
@@ -45,11 +48,10 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters.Tests
 				"CREATE TABLE JCM_MASTER__JC_COST_CONTROLS (CCURMTH INTEGER)",
 				"INSERT INTO JCM_MASTER__JC_COST_CONTROLS VALUES (7)",
 				"CREATE TABLE PJM_MASTER__JOB (JOB TEXT)",
-				"INSERT INTO PJM_MASTER__JOB VALUES ('J100')");
-			ELNETIASession session = new ELNETIASession(company.Database, "ann", "pw");
-			ConnectionProvider.EstablishCompanyConnections(session);
-			new WorkingSet().AddValue(Sage.AOF.Constants.Session, session, WorkingSetScope.Management);
-			CurrentConnectionInfo.SetAccountingInfo(company);
+				"INSERT INTO PJM_MASTER__JOB VALUES ('J100')" })
+			{
+				CompanyData.Query(company, sql);
+			}
 			_desktop = new DesktopForm();
 			_desktop.Show();
 			Application.DoEvents();
