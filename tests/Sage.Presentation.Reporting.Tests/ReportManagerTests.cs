@@ -30,12 +30,10 @@ namespace Sage.Presentation.Reporting.Tests
 		public void MakeCompanyAndDesktop()
 		{
 			string root = Path.Combine(Path.GetTempPath(), "SPR" + Guid.NewGuid().ToString("N").Substring(0, 8));
-			_company = Path.Combine(root, "Company1");
+			// The desktop's company: its data folder (SAGE_DATA_FOLDER).
+			_company = root;
 			Directory.CreateDirectory(_company);
 			Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", root);
-			ELNETIASession session = new ELNETIASession(_company, "ann", "");
-			ConnectionProvider.EstablishCompanyConnections(session);
-			new WorkingSet().AddValue(Constants.Session, session, WorkingSetScope.Management);
 			Execute("CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)",
 				"INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2'), ('GL', 'Budget', 'Reports', 'budget.rpt', 0, 'a3')");
 			_desktop = new DesktopForm();

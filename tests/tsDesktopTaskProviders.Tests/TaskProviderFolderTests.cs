@@ -40,11 +40,9 @@ namespace Sage.UI.Desktop.Tests
 			MnuFiles.Write(Path.Combine(_reports, "AP.mnu"), new[] { "Aging", "", "ap/aging.rpt" }, new[] { "Checks", "", "ap/checks.rpt" }, new[] { "1099s", "Forms", "ap/1099.rpt" });
 			MnuFiles.Write(Path.Combine(_reports, "JC.mnu"), new[] { "Job Status", "", "jc/status.rpt" });
 
-			_company = Path.Combine(root, "Company1");
+			// The desktop's company: its data folder (SAGE_DATA_FOLDER).
+			_company = root;
 			Directory.CreateDirectory(_company);
-			ELNETIASession session = new ELNETIASession(_company, "ann", "");
-			ConnectionProvider.EstablishCompanyConnections(session);
-			new WorkingSet().AddValue(Constants.Session, session, WorkingSetScope.Management);
 			Execute("CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)",
 				"INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2')");
 
