@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
+using Sage.Business.ELNETIA.Tests;
 using Sage.AOF;
 using Sage.Data.ELNETIA;
 using Sage.Desktop;
@@ -23,7 +24,7 @@ namespace Sage.Presentation.Reporting.Tests
 	public class ReportManagerTests
 	{
 		private DesktopForm _desktop;
-		private string _company;
+		private AccountingConnectionInfo _company;
 		private int _menuChanges;
 
 		[OneTimeSetUp]
@@ -31,11 +32,11 @@ namespace Sage.Presentation.Reporting.Tests
 		{
 			string root = Path.Combine(Path.GetTempPath(), "SPR" + Guid.NewGuid().ToString("N").Substring(0, 8));
 			// The desktop's company: its data folder (SAGE_DATA_FOLDER).
-			_company = root;
-			Directory.CreateDirectory(_company);
+			Directory.CreateDirectory(root);
+			_company = new AccountingConnectionInfo(root, "ann", "");
 			Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", root);
-			Execute("CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)",
-				"INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2'), ('GL', 'Budget', 'Reports', 'budget.rpt', 0, 'a3')");
+			CompanyData.Query(_company, "CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)");
+			CompanyData.Query(_company, "INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2'), ('GL', 'Budget', 'Reports', 'budget.rpt', 0, 'a3')");
 			_desktop = new DesktopForm();
 			_desktop.Show();
 			((IMessageTargetDispatchers)_desktop)["BROADCAST"].RegisterMessageTargetDelegate("ReportMenuChange", this, "OnReportMenuChange");
@@ -52,37 +53,10 @@ namespace Sage.Presentation.Reporting.Tests
 			_menuChanges++;
 		}
 
-		private void Execute(params string[] statements)
-		{
-			using (tsDbConnection connection = new tsDbConnection(new ELNETIAPervasiveConnectionInfo(_company, "ann", "").ConnectionString))
-			{
-				connection.Open();
-				foreach (string text in statements)
-				{
-					using (DbCommand command = connection.CreateCommand())
-					{
-						command.CommandText = text;
-						command.ExecuteNonQuery();
-					}
-				}
-			}
-		}
-
 		private string[] StoredReports()
 		{
-			List<string> names = new List<string>();
-			using (tsDbConnection connection = new tsDbConnection(new ELNETIAPervasiveConnectionInfo(_company, "ann", "").ConnectionString))
-			{
-				connection.Open();
-				using (DbCommand command = connection.CreateCommand())
-				{
-					command.CommandText = "SELECT GroupPath, Name FROM REPORT_MENU WHERE Application = 'AP' ORDER BY Name";
-					using (DbDataReader reader = command.ExecuteReader())
-						while (reader.Read())
-							names.Add(reader.GetString(0) + "\\" + reader.GetString(1));
-				}
-			}
-			return names.ToArray();
+			return CompanyData.Query(_company, "SELECT GroupPath, Name FROM REPORT_MENU WHERE Application = 'AP' ORDER BY Name")
+				.Rows.Cast<DataRow>().Select(row => row["GroupPath"] + "\\" + row["Name"]).ToArray();
 		}
 
 		private static IEnumerable<Control> All(Control parent)

@@ -1,10 +1,10 @@
 using System;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
+using Sage.Business.ELNETIA.Tests;
 using Sage.AOF;
 using Sage.Configuration;
 using Sage.Data.ELNETIA;
@@ -26,7 +26,7 @@ namespace Sage.UI.Desktop.Tests
 			"<TaskInfo Application='tspath://accounting/AP.EXE' SolvinorTaskID='6010' Description='Report: {{0}}'><SecurityInfo /></TaskInfo></TaskElement>";
 		private DesktopForm _desktop;
 		private string _reports;
-		private string _company;
+		private AccountingConnectionInfo _company;
 
 		[OneTimeSetUp]
 		public void StartDesktop()
@@ -41,10 +41,10 @@ namespace Sage.UI.Desktop.Tests
 			MnuFiles.Write(Path.Combine(_reports, "JC.mnu"), new[] { "Job Status", "", "jc/status.rpt" });
 
 			// The desktop's company: its data folder (SAGE_DATA_FOLDER).
-			_company = root;
-			Directory.CreateDirectory(_company);
-			Execute("CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)",
-				"INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2')");
+			Directory.CreateDirectory(root);
+			_company = new AccountingConnectionInfo(root, "ann", "");
+			CompanyData.Query(_company, "CREATE TABLE REPORT_MENU (ReportMenuId INTEGER PRIMARY KEY, Application TEXT, Name TEXT, GroupPath TEXT, FilePath TEXT, GroupOrder INT, ActivityId TEXT)");
+			CompanyData.Query(_company, "INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Aging', 'Reports', 'aging.rpt', 0, 'a1'), ('AP', 'Vendors', 'Reports\\Lists', 'vendors.rpt', 0, 'a2')");
 
 			_desktop = new DesktopForm();
 			_desktop.Show();
@@ -55,22 +55,6 @@ namespace Sage.UI.Desktop.Tests
 		public void CloseDesktop()
 		{
 			_desktop.Close();
-		}
-
-		private void Execute(params string[] statements)
-		{
-			using (tsDbConnection connection = new tsDbConnection(new ELNETIAPervasiveConnectionInfo(_company, "ann", "").ConnectionString))
-			{
-				connection.Open();
-				foreach (string text in statements)
-				{
-					using (DbCommand command = connection.CreateCommand())
-					{
-						command.CommandText = text;
-						command.ExecuteNonQuery();
-					}
-				}
-			}
 		}
 
 		/// <summary>The one element of a folder that the desktop makes from the element's task XML.</summary>
@@ -154,7 +138,7 @@ namespace Sage.UI.Desktop.Tests
 			Assert.That(Names(reports), Is.EqualTo(new[] { "Aging", "Lists\\" }));
 			Assert.That(Names(Sub(reports, "Lists")), Is.EqualTo(new[] { "Vendors" }));
 
-			Execute("INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Checks', 'Reports', 'checks.rpt', 1, 'a3')");
+			CompanyData.Query(_company, "INSERT INTO REPORT_MENU (Application, Name, GroupPath, FilePath, GroupOrder, ActivityId) VALUES ('AP', 'Checks', 'Reports', 'checks.rpt', 1, 'a3')");
 			string changed = new MessageTypeDescriptor("ReportMenuChange").Xml;
 			int withoutForm = Refreshes(reports, () => _desktop.BroadcastMessageBoard.SendMessage(changed, null));
 			int fromForm = Refreshes(reports, () => _desktop.BroadcastMessageBoard.SendMessage(changed, _desktop));
