@@ -45,8 +45,8 @@ namespace Sage.Data.ELNETIA
 		}
 
 		/// <summary>
-		/// A SQL select "SELECT Key, A, B FROM T ..." has its writes on T, of the columns it names; the
-		/// first column is the row's key. A select of other columns (*) gets none.
+		/// A SQL select "SELECT A, B, C FROM T ..." has its writes on T, of the columns it names, keyed on
+		/// T's primary key (on the first column where T has none). A select of other columns (*) gets none.
 		/// </summary>
 		private static void BuildSqlUpdateCommands(IDbDataAdapter adapter)
 		{
@@ -57,23 +57,29 @@ namespace Sage.Data.ELNETIA
 			}
 			string[] columns = Regex.Split(select.Groups[1].Value.Trim(), @"\s*,\s*");
 			string table = select.Groups[2].Value;
-			string key = columns[0];
+			IDbDataAdapter schema = new tsDbDataAdapter((DbCommand)CreateWriteCommand(adapter.SelectCommand, select.Value + " WHERE 0 = 1"));
+			string[] key = Array.ConvertAll(schema.FillSchema(new DataSet(), SchemaType.Source)[0].PrimaryKey, column => column.ColumnName);
+			if (key.Length == 0)
+			{
+				key = new string[] { columns[0] };
+			}
 			string[] assignments = Array.ConvertAll(columns, column => column + " = @" + column);
-			adapter.InsertCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("INSERT INTO {0} ({1}) VALUES (@{2})", table, string.Join(", ", columns), string.Join(", @", columns)), columns, null);
-			adapter.UpdateCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("UPDATE {0} SET {1} WHERE {2} = @Original_{2}", table, string.Join(", ", assignments), key), columns, key);
-			adapter.DeleteCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("DELETE FROM {0} WHERE {1} = @Original_{1}", table, key), new string[0], key);
+			string where = string.Join(" AND ", Array.ConvertAll(key, column => column + " = @Original_" + column));
+			adapter.InsertCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("INSERT INTO {0} ({1}) VALUES (@{2})", table, string.Join(", ", columns), string.Join(", @", columns)), columns, new string[0]);
+			adapter.UpdateCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("UPDATE {0} SET {1} WHERE {2}", table, string.Join(", ", assignments), where), columns, key);
+			adapter.DeleteCommand = SqlWriteCommand(adapter.SelectCommand, string.Format("DELETE FROM {0} WHERE {1}", table, where), new string[0], key);
 		}
 
-		private static IDbCommand SqlWriteCommand(IDbCommand selectCommand, string text, string[] columns, string key)
+		private static IDbCommand SqlWriteCommand(IDbCommand selectCommand, string text, string[] columns, string[] key)
 		{
 			IDbCommand command = CreateWriteCommand(selectCommand, text);
 			foreach (string column in columns)
 			{
 				AddParameter(command, "@" + column, column, DataRowVersion.Current);
 			}
-			if (key != null)
+			foreach (string column in key)
 			{
-				AddParameter(command, "@Original_" + key, key, DataRowVersion.Original);
+				AddParameter(command, "@Original_" + column, column, DataRowVersion.Original);
 			}
 			return command;
 		}

@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using NUnit.Framework;
+using Sage.Business.AOF.Services;
 
 namespace Sage.Data.ELNETIA.Tests
 {
@@ -102,6 +104,29 @@ namespace Sage.Data.ELNETIA.Tests
 
 			Assert.AreEqual(1, table.Rows.Count);
 			Assert.AreEqual("x", table.Rows[0]["Alias"]);
+		}
+
+		[Test]
+		public void RemovedAttachmentLeavesAnotherItemsAttachment()
+		{
+			tsDbConnection data = CompanyData.Open();
+			AttachmentsService service = new AttachmentsService(new AccountingConnectionInfo(data.Database, "ann", "pw"));
+			DataTable customers = new DataTable("AR_CUSTOMER");
+			customers.PrimaryKey = new[] { customers.Columns.Add("ID") };
+			foreach (DataRow customer in new[] { customers.Rows.Add("C-100"), customers.Rows.Add("C-200") })
+			{
+				DataSet added = service.GetAttachments(customer);
+				AttachmentsService.AddNewAttachment(false, customer, added.Tables[0], "Offer.docx", "", "/docs/" + customer["ID"] + ".docx", DateTime.Now, "ann");
+				service.UpdateAttachments(customer, added);
+			}
+
+			// Removed as 062's attachments dialog saves a removal.
+			DataSet removed = service.GetAttachments(customers.Rows[0]);
+			removed.Tables[0].Rows[0].Delete();
+			service.UpdateAttachments(customers.Rows[0], removed);
+
+			Assert.AreEqual(0, service.GetAttachments(customers.Rows[0]).Tables[0].Rows.Count);
+			Assert.AreEqual(1, service.GetAttachments(customers.Rows[1]).Tables[0].Rows.Count, "C-200's attachment stays");
 		}
 	}
 }
