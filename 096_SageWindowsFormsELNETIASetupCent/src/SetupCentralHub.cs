@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Sage.AOF;
@@ -80,6 +81,14 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 				}
 				row.TaskState = _config.GetSetupTaskState(ids[i]);
 				row.Dock = DockStyle.Top;
+				// Mono's LinkLabel puts the link area of a centred text lower than the text, which it clips to that area:
+				// the row's title, description and Done? showed cut off and took no click. Each draws its text at its top,
+				// one line high in the middle of the row.
+				foreach (LinkLabel link in row.Controls["_ContentPanel"].Controls.OfType<LinkLabel>())
+				{
+					link.TextAlign = ContentAlignment.TopLeft;
+					link.SetBounds(link.Left, (link.Height - link.Font.Height) / 2, link.Width, link.Font.Height);
+				}
 				row.TaskClicked += delegate(object sender, SetupCentralTaskClickedEventArgs args)
 				{
 					if (TaskClicked != null)

@@ -63,9 +63,15 @@ namespace Sage.Windows.Forms.DataMaintenanceControl.Tests
 		{
 			DataGridView view = (DataGridView)grid.Controls[0];
 			System.Drawing.Rectangle cell = view.GetCellDisplayRectangle(view.Columns[column].Index, rowIndex - 1, false);
+			Click(view, new System.Drawing.Point(cell.X + 5, cell.Y + 5));
+		}
+
+		/// <summary>Clicks the control at a point of its client area.</summary>
+		public static void Click(Control control, System.Drawing.Point point)
+		{
 			IntPtr display = XOpenDisplay(IntPtr.Zero);
-			Send(display, view.Handle, ButtonPress, 1, 0, cell.X + 5, cell.Y + 5);
-			Send(display, view.Handle, ButtonRelease, 1, 0, cell.X + 5, cell.Y + 5);
+			Send(display, control.Handle, ButtonPress, 1, 0, point.X, point.Y);
+			Send(display, control.Handle, ButtonRelease, 1, 0, point.X, point.Y);
 			XCloseDisplay(display);
 			Pump();
 		}

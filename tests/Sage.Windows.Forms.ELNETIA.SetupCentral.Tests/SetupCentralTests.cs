@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -16,6 +17,8 @@ using Sage.Business.ELNETIA.Tests;
 using Sage.Data.ELNETIA;
 using Sage.Desktop;
 using Sage.UI.AppShell;
+using Sage.Windows.Forms.DataMaintenanceControl.Tests;
+using Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard;
 using Sage.Windows.Forms.ELNETIA.SetupCentral.WizardPages;
 
 namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
@@ -112,6 +115,57 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 
 				Assert.That(frame.Controls.OfType<WelcomePagesWizard>().Single().Visible, Is.True);
 				Assert.That(ELNETIASessionFactory.GetELNETIASession().Company, Is.EqualTo("Acme"));
+			});
+		}
+
+		/// <summary>The rows of a picture of the label, drawn on white, that hold ink within the width of its text.</summary>
+		private static int InkRows(Label label, Action<Bitmap> draw)
+		{
+			using (Bitmap picture = new Bitmap(label.Width, label.Height))
+			{
+				using (Graphics graphics = Graphics.FromImage(picture))
+					graphics.Clear(Color.White);
+				draw(picture);
+				return Enumerable.Range(0, label.Height).Count(y => Enumerable.Range(0, label.PreferredWidth).Any(x => picture.GetPixel(x, y).GetBrightness() < 0.8));
+			}
+		}
+
+		[Test]
+		public void TheHubsRowsShowWholeBelowTheCaptionAndAClickOnATitleOpensItsTaskOrOnDoneRecordsIt()
+		{
+			ConfigurationService config = new ConfigurationService();
+			config.SetupCentralState = SetupState.First_Time;
+			config.SetSetupTaskState("BeginningBalances", SetupTaskState.InProgress);
+			WithDesktop(desktop =>
+			{
+				SetupCentralTask(desktop).Execute();
+				Application.DoEvents();
+				SetupCentralFrame frame = Application.OpenForms.OfType<SetupCentralFrame>().Last();
+				SetupCentralHub hub = frame.Controls.OfType<SetupCentralHub>().Single();
+				// The focus is on Finish Later, so no focus frame is drawn around the title.
+				hub.Controls.OfType<Button>().Single().Focus();
+				Panel tasks = hub.Controls.OfType<Panel>().Single();
+				Control row = tasks.Controls.OfType<SetupCentralHubTask>().Single(r => r.TaskID == "BeginningBalances");
+				LinkLabel title = (LinkLabel)row.Controls.Find("_ApplicationLink", true).Single();
+
+				// The title lies in the task panel below the caption, and its text shows whole: as many rows of ink as the text drawn plainly.
+				Rectangle shown = hub.RectangleToClient(title.RectangleToScreen(title.ClientRectangle));
+				Assert.That(tasks.Bounds.Contains(shown) && shown.Top >= hub.Controls.OfType<Label>().Single().Bottom, Is.True);
+				int textRows = InkRows(title, picture =>
+				{
+					using (Graphics graphics = Graphics.FromImage(picture))
+					using (Brush brush = new SolidBrush(title.LinkColor))
+						graphics.DrawString(title.Text, title.Font, brush, 0, 0);
+				});
+				Assert.That(InkRows(title, picture => title.DrawToBitmap(picture, title.ClientRectangle)), Is.EqualTo(textRows).Within(1));
+
+				Control done = row.Controls.Find("_DoneLink", true).Single();
+				UserInput.Click(done, new Point(done.Width / 2, done.Height / 2));
+				Assert.That(config.GetSetupTaskState("BeginningBalances"), Is.EqualTo(SetupTaskState.Completed));
+
+				UserInput.Click(title, new Point(title.Width / 4, title.Height / 2));
+				Assert.That(frame.Controls.OfType<BBWizardHost>().Count(host => host.Visible), Is.EqualTo(1));
+				Assert.That(hub.Visible, Is.False);
 			});
 		}
 
