@@ -7,6 +7,7 @@ using AdminUI.Services;
 using AdminUI.ViewModels;
 using AdminUI.ViewModels.ConsoleProgress;
 using NUnit.Framework;
+using Sage.BISQL;
 using Sage.SystemWrapper;
 using ScheduleTasks;
 
@@ -48,6 +49,16 @@ namespace SystemAdministrator.Tests
 		public void RemoveInstallation()
 		{
 			_installation.Dispose();
+		}
+
+		[Test]
+		public void AtTheStart_TheSavedReplicationServerGivesTheCompanyRepository()
+		{
+			new ReplicationServer(_services.Environment.AccountingAppDataFolder).SetReplicationServerName(@"SQLHOST\SAGE300");
+
+			var main = new MainViewModel(_services);
+
+			Assert.IsInstanceOf<CompanyRepository>(main.CompanyRepo);
 		}
 
 		[Test]

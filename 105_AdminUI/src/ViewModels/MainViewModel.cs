@@ -40,7 +40,16 @@ namespace AdminUI.ViewModels
             using (Server server = services.Replication.GetReplicationServer())
             {
                 if (server != null)
+                {
+                    // App subscribes to DatabaseChanged after this, so its handler's work is done here (pages left empty when unreachable).
                     ConfigurationDatabase = server.GetConfigurationDatabase();
+                    CompanyRepo = new CompanyRepository(ConfigurationDatabase);
+                    if (server.IsConnectionPossible(5))
+                    {
+                        DatabaseSettingsViewModel.ReloadCompanies();
+                        ReplicatorViewModel.ReloadCompanies();
+                    }
+                }
             }
         }
 

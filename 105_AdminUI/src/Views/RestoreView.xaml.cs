@@ -24,11 +24,10 @@ namespace AdminUI.Views
         {
             var model = (RestoreViewModel)DataContext;
             var options = new RestoreOptions { RestoreGlobal = true, Companies = ReadCompanies(model.BackupFilePath) };
-            var progressView = new ConsoleProgressView
-            {
-                DataContext = new RestoreProgressViewModel(model.MainViewModel.Services.Restore, model.BackupFilePath, options),
-            };
-            progressView.ShowDialog();
+            var progress = new RestoreProgressViewModel(model.MainViewModel.Services.Restore, model.BackupFilePath, options);
+            model.MainViewModel.ShowProgress(progress);
+            if (progress.Error != null)
+                model.MainViewModel.Services.System.Windows.MessageBox.ShowError(progress.Error.Message, Properties.Resources.MainWindowTitle);
         }
 
         private static CompanyRestoreOptions[] ReadCompanies(string backupFile)
