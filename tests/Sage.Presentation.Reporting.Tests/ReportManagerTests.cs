@@ -141,9 +141,20 @@ namespace Sage.Presentation.Reporting.Tests
 					dialog.Close();
 				}
 			};
+			// Mono fires no timer again while its Tick runs, so a second one closes an error message box until
+			// the test ends: a fault then fails the test instead of waiting.
+			System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+			closer.Tick += delegate
+			{
+				Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+				if (message != null)
+					message.Close();
+			};
+			closer.Start();
 			timer.Start();
 			task.Execute();
 			timer.Dispose();
+			closer.Dispose();
 
 			Assert.IsNull(failure, failure == null ? null : failure.ToString());
 			Assert.That(trees[0], Is.EqualTo(new[] { "Reports", "Reports\\Aging", "Reports\\Lists", "Reports\\Lists\\Vendors" }));
