@@ -45,15 +45,16 @@ namespace FileShareMonitor.Tests
 
         private static void RunUntil(Form1 form, Button start, string rateBox)
         {
+            var rate = Get<TextBox>(form, rateBox);
+            // The first rate shown stops the run from within: a worker that reports faster than the form draws
+            // would keep DoEvents from returning.
+            rate.TextChanged += (sender, e) =>
+            {
+                if (rate.Text != "")
+                    start.PerformClick();
+            };
             start.PerformClick();
             var until = DateTime.Now.AddSeconds(20);
-            while (Get<TextBox>(form, rateBox).Text == "" && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            start.PerformClick();
-            until = DateTime.Now.AddSeconds(20);
             while (!start.Text.StartsWith("Start") && DateTime.Now < until)
             {
                 Application.DoEvents();
