@@ -157,7 +157,7 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 					using (Brush brush = new SolidBrush(title.LinkColor))
 						graphics.DrawString(title.Text, title.Font, brush, 0, 0);
 				});
-				Assert.That(InkRows(title, picture => title.DrawToBitmap(picture, title.ClientRectangle)), Is.EqualTo(textRows).Within(1),
+				Assert.That(InkRows(title, picture => title.DrawToBitmap(picture, title.ClientRectangle)), Is.EqualTo(textRows).Within(1), () =>
 					string.Format("title at {0}, client area {1}, text width {2}, enabled {3}, focused {4}, colour {5}",
 						title.Bounds, title.ClientRectangle, title.PreferredWidth, title.Enabled, title.Focused, title.LinkColor));
 
