@@ -83,11 +83,12 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 				row.Dock = DockStyle.Top;
 				// Mono's LinkLabel puts the link area of a centred text lower than the text, which it clips to that area:
 				// the row's title, description and Done? showed cut off and took no click. Each draws its text at its top,
-				// one line high in the middle of the row.
+				// one line high in the middle of the row: the line as the label measures it, which can be taller than
+				// Font.Height (a label too low for its line draws nothing).
 				foreach (LinkLabel link in row.Controls["_ContentPanel"].Controls.OfType<LinkLabel>())
 				{
 					link.TextAlign = ContentAlignment.TopLeft;
-					link.SetBounds(link.Left, (link.Height - link.Font.Height) / 2, link.Width, link.Font.Height);
+					link.SetBounds(link.Left, (link.Height - link.PreferredHeight) / 2, link.Width, link.PreferredHeight);
 				}
 				row.TaskClicked += delegate(object sender, SetupCentralTaskClickedEventArgs args)
 				{
