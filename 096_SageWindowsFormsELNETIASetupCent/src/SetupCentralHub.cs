@@ -88,7 +88,8 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 				foreach (LinkLabel link in row.Controls["_ContentPanel"].Controls.OfType<LinkLabel>())
 				{
 					link.TextAlign = ContentAlignment.TopLeft;
-					link.SetBounds(link.Left, (link.Height - link.PreferredHeight) / 2, link.Width, link.PreferredHeight);
+					int lineHeight = link.PreferredHeight;
+					link.SetBounds(link.Left, (link.Height - lineHeight) / 2, link.Width, lineHeight);
 				}
 				row.TaskClicked += delegate(object sender, SetupCentralTaskClickedEventArgs args)
 				{
