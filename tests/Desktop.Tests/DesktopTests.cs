@@ -61,7 +61,8 @@ namespace Sage.Desktop.Tests
 			Directory.CreateDirectory(folder);
 			log = Path.Combine(folder, name + ".log");
 			string program = Path.Combine(folder, name);
-			File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > '" + log + "'\n");
+			// The log appears whole (written aside, then renamed), so a test that sees it can read its text.
+			File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > '" + log + ".part' && mv '" + log + ".part' '" + log + "'\n");
 			Process.Start("chmod", "+x '" + program + "'").WaitForExit();
 			return program;
 		}
