@@ -265,7 +265,12 @@ namespace Sage.ExtensionMethods
                 memory.Position = 0;
 
                 using (var gzip = new GZipStream(memory, CompressionMode.Decompress)) {
-                    gzip.Read(temp, 0, temp.Length);
+                    var offset = 0;
+                    int read;
+
+                    while (offset < temp.Length && (read = gzip.Read(temp, offset, temp.Length - offset)) > 0) {
+                        offset += read;
+                    }
                 }
 
                 return Encoding.UTF8.GetString(temp);
