@@ -41,17 +41,27 @@ namespace Sage.LiveCode.CodeSpace
             }
             
             double result = 0;
+            int count = 0;
             if (dataTable.Rows.Count > 0)
             {
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    double test = (double)Convert.ChangeType(dataRow[fieldName], typeof(System.Double));
+                    object value = dataRow[fieldName];
+                    if (value == DBNull.Value)
+                    {
+                        continue;
+                    }
+                    double test = (value is char) ? (double)(char)value : (double)Convert.ChangeType(value, typeof(System.Double));
                     result += test;
+                    count++;
                 }
 
-                // For example, the values 2, 4 and 9 give 15 / 3 = 5. The row check above avoids
-                // dividing by zero.
-                result = result / dataTable.Rows.Count;
+                // For example, the values 2, null, 4 and 9 give 15 / 3 = 5: a null value is left
+                // out of the sum and the count. The count check avoids dividing by zero.
+                if (count > 0)
+                {
+                    result = result / count;
+                }
             }
 
             UpdateDataSetWithValue(dataSet, "AVG_RESULTS", typeof(Double), result);
@@ -89,7 +99,12 @@ namespace Sage.LiveCode.CodeSpace
 
             foreach (DataRow dataRow in dataTable.Rows)
             {
-                double test = (double)Convert.ChangeType(dataRow[fieldName], typeof(System.Double));
+                object value = dataRow[fieldName];
+                if (value == DBNull.Value)
+                {
+                    continue;
+                }
+                double test = (value is char) ? (double)(char)value : (double)Convert.ChangeType(value, typeof(System.Double));
                 result += test;
             }
 
