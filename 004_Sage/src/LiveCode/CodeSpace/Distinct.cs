@@ -33,6 +33,8 @@ namespace Sage.LiveCode.CodeSpace
 
                 // Key:String  Value:DataRow
                 Hashtable hashTable = new Hashtable();
+                // Unique rows in their original order.
+                ArrayList uniqueRows = new ArrayList();
 
                 foreach (DataRow row in dataTable.Rows)
                 {
@@ -47,7 +49,10 @@ namespace Sage.LiveCode.CodeSpace
 
                     // Only the first row seen for each key is kept.
                     if (hashTable.Contains(key) == false)
+                    {
                         hashTable.Add(key, row);							// add the unique row
+                        uniqueRows.Add(row);
+                    }
                 }
 
                 DataTable newDataTable = new DataTable(dataTable.TableName);	// return datatable
@@ -55,8 +60,8 @@ namespace Sage.LiveCode.CodeSpace
                 // column types.
                 newDataTable = dataTable.Clone();
 
-                // iterate through the hashtable, add each unique row to the new datable.
-                foreach (DataRow row in hashTable.Values)
+                // iterate through the unique rows in order, add each unique row to the new datable.
+                foreach (DataRow row in uniqueRows)
                     newDataTable.Rows.Add(row.ItemArray);
 
                 DataSet newDataSet1 = new DataSet();
