@@ -84,8 +84,8 @@ namespace FileShareMonitor
                 // Enum.GetNames orders FileAccess by value, so index 0 is Read, 1 is Write and 2
                 // is ReadWrite. Reading needs Read or ReadWrite.
                 this.StartContRead.Enabled = this.ReadOne.Enabled = isValidFile && (this.AccessMode.SelectedIndex == 0 || this.AccessMode.SelectedIndex == 2);
-                // Rewriting needs Write or ReadWrite.
-                this.StartContWrite.Enabled = this.WriteOne.Enabled = isValidFile && (this.AccessMode.SelectedIndex == 1 || this.AccessMode.SelectedIndex == 2);
+                // Rewriting reads each block before writing it back, so it needs ReadWrite.
+                this.StartContWrite.Enabled = this.WriteOne.Enabled = isValidFile && this.AccessMode.SelectedIndex == 2;
             }
             else
             {

@@ -105,7 +105,7 @@ namespace FileShareMonitor.Tests
             using (var form = this.Open("Write"))
             {
                 Assert.That(Get<Button>(form, "StartContRead").Enabled, Is.False);
-                Assert.That(Get<Button>(form, "StartContWrite").Enabled, Is.True);
+                Assert.That(Get<Button>(form, "StartContWrite").Enabled, Is.False);
 
                 Get<ComboBox>(form, "AccessMode").SelectedItem = "Read";
                 Assert.That(Get<Button>(form, "StartContRead").Enabled, Is.True);
