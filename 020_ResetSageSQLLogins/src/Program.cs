@@ -30,7 +30,13 @@ namespace ResetSageSQLLogins
 
         static int Main(string[] args)
         {
-            Console.Clear();
+            try
+            {
+                Console.Clear();
+            }
+            catch (IOException)
+            {
+            }
             Console.ResetColor();
 
             if (args.Length != 3)

@@ -140,9 +140,8 @@ namespace Sage.EvdaLia
         private static void PrintCsvTable(IReader result)
         {
             StringBuilder sb = new StringBuilder();
-            // The header row lists column names joined by commas, with no quoting, so a name
-            // containing a comma shifts the columns.
-            sb.AppendLine(string.Join(",", Enumerable.Range(0, result.FieldCount).Select(result.ColumnName).ToList()));
+            // The header row lists column names joined by commas, quoted as the values are below.
+            sb.AppendLine(string.Join(",", Enumerable.Range(0, result.FieldCount).Select(result.ColumnName).Select(n => n.Contains(",") || n.Contains("\"") ? "\"" + n.Replace("\"", "\"\"") + "\"" : n).ToList()));
 
             // One array is reused for every row; each column is overwritten on every pass, so no
             // value carries over from the row before.

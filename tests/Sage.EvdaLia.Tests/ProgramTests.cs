@@ -69,6 +69,16 @@ namespace Sage.EvdaLia.Tests
 		}
 
 		[Test]
+		public void CsvTable_QuotesDoubled_LoneLineBreaksFlattened()
+		{
+			string output = PrintCsv(new TableReader(new[] { "a", "say \"b\"" },
+				new object[] { "a,\"b\"", "x\ny\rz" }));
+
+			string nl = Environment.NewLine;
+			Assert.AreEqual("a,\"say \"\"b\"\"\"" + nl + "\"a,\"\"b\"\"\",x y z" + nl, output);
+		}
+
+		[Test]
 		public void MissingRequiredArguments_PrintsUsageAndNeverConnects()
 		{
 			string output = Run(() => Program.Main(new[] { "-S", "localhost,1" }));
