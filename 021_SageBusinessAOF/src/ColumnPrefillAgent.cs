@@ -101,10 +101,16 @@ namespace Sage.Business.AOF
 			if (_columnNames.Contains(e.Column.ColumnName))
 			{
 				_prefilling = true;
-				// If Prefill throws, the flag below is never reset and every later change on this
-				// table is ignored.
-				_prefillService.Prefill(this.workingSet as TaskSession, e.Row, e.Column);
-				_prefilling = false;
+				// The flag below is reset even if Prefill throws, so later changes on this
+				// table still prefill.
+				try
+				{
+					_prefillService.Prefill(this.workingSet as TaskSession, e.Row, e.Column);
+				}
+				finally
+				{
+					_prefilling = false;
+				}
 			}
 		}
 		#endregion
