@@ -510,7 +510,7 @@ namespace Sage.Business.AOF
 			else
 			{
 				string fullEdit = _dataToken.Emit(env);
-				return string.Format("{0}.Row{2} += delegate(object sender, DataRowChangeEventArgs e) {{try{{{1}}}catch(Exception){{}}}}", fullEdit, val
+				return string.Format("{0}.Row{2} += delegate(object sender, DataRowChangeEventArgs e) {{try{{{1};}}catch(Exception){{}}}};", fullEdit, val
 					, InitCaps(this._changeType.ToString()));
 			}
 		}
@@ -775,7 +775,7 @@ namespace Sage.Business.AOF
 			}
 
 			if (this.HasColumn && queryed && RValue(env))
-				retVal += string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
+				retVal = string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
 			else if (this.HasColumn)
 				retVal += string.Format(".{0}", this.columnName);
 			return retVal;
@@ -851,7 +851,7 @@ namespace Sage.Business.AOF
 			}
 
 			if (this.HasColumn && queryed && RValue(env))
-				retVal += string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
+				retVal = string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
 			else if (this.HasColumn)
 				retVal += string.Format(".{0}", this.columnName);
 			return retVal;
@@ -911,7 +911,7 @@ namespace Sage.Business.AOF
 			}
 
 			if (this.HasColumn && queryed && RValue(env))
-				retVal += string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
+				retVal = string.Format("({2}){1}.{0}", columnName, retVal, GetColumnType(env, columnName));
 			else if (this.HasColumn)
 				retVal += string.Format(".{0}", this.columnName);
 			return retVal;

@@ -149,6 +149,17 @@ namespace Sage.Business.AOF.Tests
 		}
 
 		[Test]
+		public void FormulaAgent_RowChanged_CallsService()
+		{
+			DataTable table = Lines();
+			System.Collections.ArrayList log = new System.Collections.ArrayList();
+			new FormulaAgent().Activate(Session(table, "Lines", table, "Log", log, "CommandList", new[] { "On wsT(Lines) changed, wsS(Log).Add({ct.Qty})" }));
+
+			table.Rows[0]["Qty"] = 3m;
+			CollectionAssert.AreEqual(new object[] { 3m }, log);
+		}
+
+		[Test]
 		public void FormulaAgent_CommandWithoutOnClause_IsIllegalSyntax()
 		{
 			Exception refused = Assert.Throws<Exception>(() =>
