@@ -23,8 +23,9 @@ namespace Sage.Business.AOF
             {
                 foreach (int ordinal in columnOrdinals)
                 {
-                    // The cast throws on DBNull. A null date stops the loop partway, and rows
-                    // already visited stay converted.
+                    // A null date is left as it is.
+                    if (row.IsNull(ordinal))
+                        continue;
                     DateTime time = (DateTime)row[ordinal];
                     // ToUniversalTime treats a value of Unspecified kind as local time. A value
                     // that is already Utc comes back unchanged.
@@ -53,6 +54,8 @@ namespace Sage.Business.AOF
             {
                 foreach (int ordinal in columnOrdinals)
                 {
+                    if (row.IsNull(ordinal))
+                        continue;
                     DateTime time = (DateTime)row[ordinal];
                     row[ordinal] = time.ToLocalTime();
                 }
