@@ -55,8 +55,8 @@ namespace Sage.Business.ELNETIA.ElectronicFundsTransfer
         private CMMasterRepository _cmMasterRepository
         {
             // The repository is created once; if opening the data file or session throws, the
-            // exception is swallowed and the half-initialised repository is still returned and
-            // kept.
+            // half-initialised repository is discarded, the data file closed and the exception
+            // passed on, so the next use tries again.
             get
             {
                 if (_repository == null)
@@ -69,7 +69,9 @@ namespace Sage.Business.ELNETIA.ElectronicFundsTransfer
                     }
                     catch (Exception)
                     {
-
+                        _repository = null;
+                        closeFiles();
+                        throw;
                     }
                 }
                 return _repository;
