@@ -94,6 +94,8 @@ namespace Sage.Business.ELNETIA
 				// Counters and journal sections are not reset here. A second Move on the same
 				// instance adds to the earlier figures and lines.
 				this._moveData = new MoveMetaData(moveData);
+				this._destinationDataAccessor = null;
+				this._sourceDataAccessor = null;
 				this._atLeastOneRecordWasMoved = false;
 
 				// We start up assuming validation failures won't occur, then are flagged if 1 does.
@@ -646,8 +648,7 @@ namespace Sage.Business.ELNETIA
 			get 
 			{
 				// The accessor is created on first use from the connection of the current
-				// _moveData. It is kept for the lifetime of this instance, and later Move calls
-				// reuse it.
+				// _moveData. It is kept until the next Move call, which creates a new one.
 				if (this._destinationDataAccessor == null)
 				{
 					this._destinationDataAccessor = new DataAccessor(this._moveData.DestinationConnection);
@@ -665,8 +666,7 @@ namespace Sage.Business.ELNETIA
 			get 
 			{
 				// The accessor is created on first use from the connection of the current
-				// _moveData. It is kept for the lifetime of this instance, and later Move calls
-				// reuse it.
+				// _moveData. It is kept until the next Move call, which creates a new one.
 				if (this._sourceDataAccessor == null)
 				{
 					this._sourceDataAccessor = new DataAccessor(this._moveData.SourceConnection);

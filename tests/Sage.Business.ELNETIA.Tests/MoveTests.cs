@@ -105,6 +105,18 @@ namespace Sage.Business.ELNETIA.Tests
 		}
 
 		[Test]
+		public void ASecondMoveReadsAndWritesItsOwnDatabases()
+		{
+			AccountingConnectionInfo source, destination, secondSource, secondDestination;
+			MoveService service = new MoveService();
+			Assert.IsTrue(service.Move(Data(MoveXml, out source, out destination)));
+
+			Assert.IsTrue(service.Move(Data(MoveXml, out secondSource, out secondDestination)));
+			Assert.AreEqual(0, CompanyData.Query(secondSource, "SELECT * FROM CTL_TS_INTERFACES").Rows.Count);
+			Assert.AreEqual(2, CompanyData.Query(secondDestination, "SELECT * FROM CTL_TS_INTERFACES").Rows.Count);
+		}
+
+		[Test]
 		public void BadMoveXmlIsRefused()
 		{
 			AccountingConnectionInfo source, destination;
