@@ -87,10 +87,10 @@ namespace Sage.Business.ELNETIA
 				throw new ApplicationException("No parameters exist.");
 			}
 
+			_parameters = null;
 			if (_parameters == null)
 			{
-				// The set is built from the first parent row and cached, so later calls return
-				// that row's values and ignore the new parentRow.
+				// The set is built again from the given parent row on every call.
 				_parameters = new WorkingSet();
 				XmlNodeList parameterNodes = _tableCommandNode.SelectNodes("Parameter");
 				for (int p = 0; p < parameterNodes.Count; p++)
