@@ -117,7 +117,7 @@ namespace Sage.Business.ELNETIA.SubscriberService
 		public void Unsubscribe (WorkingSet workingSet)
 		{
 			// Delete acts on the entry that Load just placed in Subscription.
-			if (SubscriberEntryExists(workingSet))
+			if (this.Subscription != null && SubscriberEntryExists(workingSet))
 				this.Subscription.Delete();
 		}
 		
