@@ -50,9 +50,11 @@ namespace Sage.Business.MINOVIO.SMTPSend
 				// is sent and nothing is traced except the end line.
 				if(sendToAddresses != null || cCAddresses != null)
 				{ 
+					SmtpClient smtClient = null;
+					MailMessage theMessageL = null;
 					try 
 					{ 
-						SmtpClient smtClient = new SmtpClient(serverName, port); 
+						smtClient = new SmtpClient(serverName, port); 
 						MailAddress fromTheAddressL = new MailAddress(fromAddress); 
 						// A non-empty password switches to explicit credentials with accountName;
 						// otherwise the Windows identity of the process is used.
@@ -66,7 +68,7 @@ namespace Sage.Business.MINOVIO.SMTPSend
 							smtClient.UseDefaultCredentials = true; 
 						} 
 						smtClient.DeliveryMethod = SmtpDeliveryMethod.Network; 
-						MailMessage theMessageL = new MailMessage(); 
+						theMessageL = new MailMessage(); 
 						if(sendToAddresses != null) 
 						{ 
 							for (int i = 0; i < sendToAddresses.Length; i++) 
@@ -153,6 +155,19 @@ namespace Sage.Business.MINOVIO.SMTPSend
 						Sage.Business.MINOVIO.SMTPSend.Logger.Error(e.Message); 
 						Sage.Diagnostics.EventLogger.LogException(e); 
 					} 
+					finally
+					{
+						// Disposing the message also releases its attachment files.
+						if (theMessageL != null)
+						{
+							theMessageL.Dispose();
+						}
+						IDisposable disposableClientL = smtClient as IDisposable;
+						if (disposableClientL != null)
+						{
+							disposableClientL.Dispose();
+						}
+					}
 				}
 			} 
 			else 
