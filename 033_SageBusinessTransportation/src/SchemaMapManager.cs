@@ -29,16 +29,10 @@ namespace Sage.Business.Transportation
 
         public static Targets ReadFromXml(string xml)
         {
-            MemoryStream stream = new MemoryStream();
-            // StreamWriter defaults to UTF-8, so the text is re-encoded before the reader parses
-            // it.
-            StreamWriter writer = new StreamWriter(stream);
-            writer.Write(xml);
-            writer.Flush();
-            stream.Seek(0, SeekOrigin.Begin);
-
+            // The text is parsed as text, so an encoding named in its declaration does not decode
+            // it again.
             XmlSerializer serializer = new XmlSerializer(typeof(Targets));
-            XmlTextReader reader = new XmlTextReader(stream);
+            XmlTextReader reader = new XmlTextReader(new StringReader(xml));
             reader.XmlResolver = null;
             Targets returnVal = serializer.Deserialize(reader) as Targets;
             reader.Close();
@@ -67,7 +61,7 @@ namespace Sage.Business.Transportation
             // Rewind after serializing so ReadToEnd returns the whole document; the writer is
             // closed only after reading, because closing it first would close the stream.
             stream.Seek(0, SeekOrigin.Begin);
-            StreamReader reader = new StreamReader(stream);
+            StreamReader reader = new StreamReader(stream, System.Text.Encoding.Default);
             string returnVal = reader.ReadToEnd();
             writer.Close();
             return returnVal;
