@@ -159,7 +159,7 @@ namespace Sage.CodeBuilder
                 //Build the exceptions
                 for( int i = 0; i < m_exceptionTypes.Count; i++ )
                 {
-                    string exStr = String.Format( "/// <exception=\"{0}\">{1}</exception>", m_exceptionTypes[i], m_exceptionComments[i] );
+                    string exStr = String.Format( "/// <exception cref=\"{0}\">{1}</exception>", m_exceptionTypes[i], m_exceptionComments[i] );
 
                     strCol.Add( exStr + System.Environment.NewLine );
                 }
