@@ -77,8 +77,16 @@ namespace Sage.ELNETIA.CoreProxy.Reporting
                 {
                     return 0;
                 }
-                NumberReportUsagesDictionary[report] = NumberReportUsagesDictionary[report] - 1;
-                return NumberReportUsagesDictionary[report];
+                var count = NumberReportUsagesDictionary[report] - 1;
+                if (count == 0)
+                {
+                    NumberReportUsagesDictionary.Remove(report);
+                }
+                else
+                {
+                    NumberReportUsagesDictionary[report] = count;
+                }
+                return count;
             }
         }
 
@@ -92,8 +100,8 @@ namespace Sage.ELNETIA.CoreProxy.Reporting
             // happens.
             if (report != null)
             {
-                // The dictionary entry is not removed here, so a further close of the same report
-                // takes the count below zero and leaves the report untouched.
+                // The dictionary entry is removed when the count reaches zero, so a further close
+                // of the same report finds no entry and gets 0.
                 var numReportUsages = DecrementUsageCount(report);
 
                 // Only the last release closes the report. Example: CreateObject gives 1 and a
