@@ -1078,12 +1078,22 @@ namespace UpgradeCrystalReports
             // Check mode turns overwrite off, so reports are loaded and saved without replacing
             // the originals. The user's setting is saved first and restored in
             // FinishCheckCrystalReports.
+            List<string> listReportFilenames;
+            try
+            {
+                listReportFilenames = GetReportFilenames();
+            }
+            catch (Exception ex)
+            {
+                _log.WriteLine(string.Format("Exception error encountered:  '{0}'", ex.Message), true, Color.Red);
+                return;
+            }
             _bOldOverwriteReportFiles = OverwriteReportFiles;
             OverwriteReportFiles = false;
             _log.SilentMode = true;
             buttonCheckReports.Enabled = false;
             UpgradeCompleted += FinishCheckCrystalReports;
-            UpgradeCrystalReports(GetReportFilenames(), 5, true, true, false);
+            UpgradeCrystalReports(listReportFilenames, 5, true, true, false);
         }
         private void FinishCheckCrystalReports()
         {
@@ -1353,11 +1363,16 @@ namespace UpgradeCrystalReports
                         using (ProxyManager proxyManager = new ProxyManager())
                         {
                             ICrystalReportUpgrader upgrader = factory.CreateCrystalReportUpgrader(proxyManager);
-                            // When the out-of-process proxy cannot start, the item returns true.
-                            // That file then counts as neither an error nor a statistics entry.
+                            // When the out-of-process proxy cannot start, the item returns false
+                            // and counts as an error.
                             if (!proxyManager.EnsureProxyRunning())
                             {
-                                return true;
+                                _logBroadcaster.WriteLine(string.Format("Could not start upgrade process for '{0}'", strInnerReportFilename), true, Color.Red);
+                                lock (_lock)
+                                {
+                                    _nNumberErrors++;
+                                }
+                                return false;
                             }
                             bool bSuccess = upgrader.UpgradeCrystalReport(strInnerReportFilename, OverwriteReportFiles, nNumberTries);
                             // Statistics and log output come back as XML from the upgrader and are
@@ -1426,6 +1441,14 @@ namespace UpgradeCrystalReports
                 {
                     if (task.IsCompleted)
                     {
+                        if (task.IsFaulted)
+                        {
+                            lock (_lock)
+                            {
+                                _nNumberErrors++;
+                            }
+                            _logBroadcaster.WriteLine(string.Format("Exception error encountered:  '{0}'", task.Exception.GetBaseException().Message), true, Color.Red);
+                        }
                         _taskList.Remove(task);
                         bRemoved = true;
                         task.Dispose();
