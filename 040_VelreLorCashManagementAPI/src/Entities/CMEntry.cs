@@ -100,15 +100,14 @@ namespace VelreLor.CashManagement_API.Entities
         /// </summary>
         public double Amount
         {
-            // Each line is truncated toward zero to whole cents before summing. For example,
-            // 10.999 becomes 1099 cents, and 0.29 can become 28 cents because of binary floating
-            // point.
+            // Each line is rounded to whole cents before summing. For example, 10.999 becomes
+            // 1100 cents, and 0.29 becomes 29 cents.
             get
             {
                 // round to two decimal places
                 long iAmt = 0;
                 foreach (var t in CashEntryDetails)
-                    iAmt += (long)(t.Amount * 100d);
+                    iAmt += (long)Math.Round(t.Amount * 100d, MidpointRounding.AwayFromZero);
 
                 return iAmt / 100d;
             }
