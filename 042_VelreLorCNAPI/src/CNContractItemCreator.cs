@@ -336,6 +336,7 @@ namespace VelreLor.CN_API
 
             using (var dataConnectionProvider = new DataConnectionProvider(m_username, m_password, m_datafolder))
             {
+                dataConnectionProvider.EstablishConnection();
                 try
                 {
                     // The file opener is created only so that custom descriptions can be resolved,

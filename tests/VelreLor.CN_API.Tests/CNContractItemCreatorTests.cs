@@ -78,6 +78,12 @@ namespace VelreLor.CN_API.Tests
 		}
 
 		[Test]
+		public void StatusIsNamedWithoutASessionOfTheCaller()
+		{
+			Assert.AreEqual("Released", _creator.GetStatusName(CNContractItemCreator.CN_STATUS_RELEASED));
+		}
+
+		[Test]
 		public void StatusAndBillingTypeCodesAreNamed()
 		{
 			using (DataConnectionProvider caller = new DataConnectionProvider("ann", CompanyFolder.Password("pw"), _folder))
