@@ -399,18 +399,19 @@ namespace VelreLor.CommittedCost_API
 
                 if(m_goldSuite == null)
                 {
-                    m_goldSuite = new GSM.SuiteManager();
-                    ((OF.IObjectFactory)m_goldSuite).DeveloperID = SOLVINOR_DEV_ID;
+                    GSM.IGoldSuiteManager goldSuite = new GSM.SuiteManager();
+                    ((OF.IObjectFactory)goldSuite).DeveloperID = SOLVINOR_DEV_ID;
 
                     DC.CurrentConnectionInfo.SetAccountingInfo(new DC.AccountingConnectionInfo(session.CompanyDataFolder, session.UserName, session.Password));
                     // The data connection is created through the suite's own factory, so that the
                     // suite and the accounting session point at the same database.
-                    TDC.IDataConnection mgd = (TDC.IDataConnection)((OF.IObjectFactory)m_goldSuite.FactoryManager).CreateObjectEx(typeof(Interop.tsGoldDataConnection.DataConnectionClass).GUID, typeof(TDC.IDataConnection).GUID);
+                    TDC.IDataConnection mgd = (TDC.IDataConnection)((OF.IObjectFactory)goldSuite.FactoryManager).CreateObjectEx(typeof(Interop.tsGoldDataConnection.DataConnectionClass).GUID, typeof(TDC.IDataConnection).GUID);
                     AccountingConnectionInfo accountingConnInfo = (AccountingConnectionInfo)CurrentConnectionInfo.GetAccountingInfo();
                     mgd.Connect(accountingConnInfo.Database);
-                    m_goldSuite.DataConnection = mgd;
-                    m_goldSuite.InitializeSecurity();
+                    goldSuite.DataConnection = mgd;
+                    goldSuite.InitializeSecurity();
                     ((TDC.IConnectionActivate)mgd).Activate();
+                    m_goldSuite = goldSuite;
 
                     // This only releases the local wrapper, after the suite has been given the
                     // connection.
