@@ -164,8 +164,8 @@ namespace VelreLor.WordDocumentPlugin.TableRelationshipFunctions
 			Int32 nTableFieldIndex,
 			ref Int32 rnFieldType,
 			ref Int32 rnFieldLength,
-			ref String rstrFieldName,
-			ref String rstrFieldDescription,
+			[MarshalAs(UnmanagedType.BStr)] ref String rstrFieldName,
+			[MarshalAs(UnmanagedType.BStr)] ref String rstrFieldDescription,
 			ref Int32 rnFieldNumber);
 		/// <summary>Gets the current database schema version from the table relationships interface which
 		/// refers to the highest database schema that is supported by the table relationships interface</summary>
