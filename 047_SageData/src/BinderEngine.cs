@@ -495,7 +495,7 @@ namespace Sage.Data
                     cmd2.CommandText = "GetAlphaListItemsByTableAndField";
                     cmd2.CommandType = CommandType.StoredProcedure;
                     cmd2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@TableName", tableName));
-                    cmd2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@FieldName", colname));
+                    cmd2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@FieldName", showTableExpressions ? colname.Substring(tableName.Length + 1) : colname));
                     // List items are always fetched with the en-us language code.
                     cmd2.Parameters.Add(new System.Data.SqlClient.SqlParameter("@LanguageCode", "en-us"));
                     DataSet listData = new DataSet();
@@ -602,11 +602,12 @@ namespace Sage.Data
             command.CommandType = CommandType.Text;
 
             // KeyInfo asks the provider for key column details in the schema table; the reader is
-            // never closed, so the connection stays busy until it is collected.
+            // closed once the schema table has been read.
             IDataReader queryReader = command.ExecuteReader(CommandBehavior.KeyInfo);
             DataTable schemaTable;
 
             schemaTable = queryReader.GetSchemaTable();
+            queryReader.Close();
             return schemaTable;
         }
 #endregion
