@@ -36,8 +36,10 @@ namespace Sage.Data.Pervasive
 		
 			foreach(string primaryKeyField in primaryKeyCollection)
 			{
-				// A key name with no matching column adds a null entry to the key array.
-				primaryKeys.Add(dataTable.Columns[primaryKeyField]);
+				// A key name with no matching column leaves the table without a primary key.
+				DataColumn keyColumn = dataTable.Columns[primaryKeyField];
+				if (keyColumn == null) { primaryKeys.Clear(); break; }
+				primaryKeys.Add(keyColumn);
 			}
 
 			dataTable.PrimaryKey = primaryKeys.ToArray();
@@ -53,6 +55,9 @@ namespace Sage.Data.Pervasive
 				// An entry that is not an IDataField gives null here, and reading ColumnName from
 				// it throws.
 				IDataField metaDataField = allMetaDataFields[i] as IDataField;
+
+				if (!dataTable.Columns.Contains(metaDataField.ColumnName))
+					continue;
 
 				dataTable.Columns[metaDataField.ColumnName].AllowDBNull = metaDataField.AllowDBNull;
 
@@ -122,7 +127,7 @@ namespace Sage.Data.Pervasive
 
 						// Each key is matched to its parameter by SourceColumn and compared as a
 						// quoted literal, so embedded single quotes are doubled. Date keys arrive
-						// as yyyy-MM-dd text, which drops any time part.
+						// as yyyy-MM-dd HH:mm:ss.fff text, which keeps the time part.
 						commandText += keys[i] + " = '" + this._GetKeyValue(keys[i].ToString(), args.Command.Parameters).Replace("'", "''") + "'";
 					}
 						
@@ -137,10 +142,10 @@ namespace Sage.Data.Pervasive
 			{
 				if(parameters[i].SourceColumn == keyColumn)
 				{
-                    // DateTime values are written as dates only, so two rows that differ only by
-                    // time of day get the same key text.
+                    // DateTime values are written with their time of day, so rows that differ
+                    // only by time get different key text.
                     if (parameters[i].DbType == DbType.DateTime)
-                        return ((DateTime)Convert.ChangeType(parameters[i].Value, typeof(DateTime))).ToString("yyyy-MM-dd");
+                        return ((DateTime)Convert.ChangeType(parameters[i].Value, typeof(DateTime))).ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     else
                         return parameters[i].Value.ToString();
 				}

@@ -89,6 +89,36 @@ namespace Sage.Data.Pervasive.Tests
 		}
 
 		[Test]
+		public void FillOfSomeColumnsSetsTheirsAndLeavesTheKeyOff()
+		{
+			DataAccessProvider provider = new DataAccessor(_connection).Provider;
+			provider.FillSchemaInfo = true;
+			DataSet data = new DataSet();
+			DataTable vendor = data.Tables.Add("Vendor");
+			vendor.Columns.Add("Code", typeof(string));
+			vendor.Columns.Add("Name", typeof(string));
+
+			IDbConnection connection = provider.GetConnection();
+			try
+			{
+				IDbCommand select = connection.CreateCommand();
+				provider.ApplyCommandInfo(select, "SELECT Code, Name FROM Vendor");
+				IDbDataAdapter adapter = provider.GetDataAdapter(select, false);
+				adapter.TableMappings.Add("Table", "Vendor");
+				provider.Fill(data, adapter);
+			}
+			finally
+			{
+				provider.ReleaseConnection(connection);
+			}
+
+			Assert.AreEqual(2, vendor.Rows.Count);
+			CollectionAssert.IsEmpty(vendor.PrimaryKey, "Branch, half of the key, was not read");
+			Assert.IsFalse(vendor.Columns["Name"].AllowDBNull);
+			Assert.AreEqual(30, vendor.Columns["Name"].MaxLength);
+		}
+
+		[Test]
 		public void LoaderFindsFieldsInAnyCaseAndGivesNullForAnUnknownTableOrField()
 		{
 			MetaDataLoader loader = new MetaDataLoader();
