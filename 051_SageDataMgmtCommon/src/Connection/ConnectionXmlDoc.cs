@@ -187,7 +187,7 @@ namespace Sage.DataMgmtCommon.Connection
 
 		public void Close()
 		{
-			Close();
+			Clear();
 		}
 
 		/// <summary>
