@@ -223,7 +223,8 @@ namespace Sage.Instrumenting.Class
 		/// </summary>
 		void Watcher_EventArrived(object sender, EventArrivedEventArgs e)
 		{
-			if (e.NewEvent.Properties["TargetInstance"] != null)
+			ManagementBaseObject target = e.NewEvent.Properties["TargetInstance"]?.Value as ManagementBaseObject;
+			if (target != null && string.Equals(target["DeviceID"] as string, DeviceID, StringComparison.OrdinalIgnoreCase))
 			{
 				FireDeviceChanged();
 			}
