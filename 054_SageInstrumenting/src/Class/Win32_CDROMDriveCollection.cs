@@ -24,11 +24,11 @@ namespace Sage.Instrumenting.Class
 		}
 
 		/// <summary>
-		/// The value is stored as given. Only the SelectedDriveLetter setter normalizes it.
+		/// The value is normalized to a drive letter, as the SelectedDriveLetter setter does.
 		/// </summary>
 		public Win32_CDROMDriveCollection(string pathOrDriveLetter)
 		{
-			m_selectedDriveLetter = pathOrDriveLetter;
+			m_selectedDriveLetter = InstrumentingIOFuncts.GetDriveLetter(pathOrDriveLetter);
 		}
 		#endregion
 
