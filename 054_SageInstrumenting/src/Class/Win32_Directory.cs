@@ -25,7 +25,7 @@ namespace Sage.Instrumenting.Class
             FileListDirectory = 0,
             FileWriteData = 1,
             FileAddFile = 1,
-            FileAppendData = 1 << 1,
+            FileAppendData = 1 << 2,
             FileAddSubDirectory = 1 << 2,
             FileReadExtAttrs = 1 << 3,
             FileWriteExtAttrs = 1 << 4,
