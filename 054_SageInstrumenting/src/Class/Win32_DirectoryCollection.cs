@@ -33,12 +33,16 @@ namespace Sage.Instrumenting.Class
             get
             {
                 // With the parameterless constructor the path is null, and the clause becomes Name
-                // = '', which matches no folder rather than all folders.
+                // IS NOT NULL, which matches all folders.
                 string path = this.m_fullPathToRemoteFolder == null
                     ? null
                     : this.m_fullPathToRemoteFolder.Replace("'", "\\'");
                 // A path given with single backslashes goes into the query unchanged, so callers
                 // must pass it already escaped in the form the query expects.
+                if (path == null)
+                {
+                    return "Name IS NOT NULL";
+                }
                 return String.Format("Name = '{0}'", path);
             }
         }
