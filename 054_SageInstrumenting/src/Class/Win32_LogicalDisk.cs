@@ -511,9 +511,9 @@ namespace Sage.Instrumenting.Class
                 CheckIsCDRom(this.Name))
             {
 
-                // Passing true adds the colon, so the alias becomes, for example, "driveD:". The
-                // open command below then adds a second colon after the drive.
-                string drive = GetDriveLetter(true);
+                // Passing false omits the colon, so the alias becomes, for example, "driveD". The
+                // open command below then adds the colon after the drive.
+                string drive = GetDriveLetter(false);
                 // The alias names the opened device in later commands. It is never closed here, so
                 // a later open with the same alias may fail while the earlier one stays open.
                 string alias = String.Format("drive{0}", drive);
@@ -542,7 +542,7 @@ namespace Sage.Instrumenting.Class
 
                 // Same alias scheme as Eject, so an alias left open by Eject can make this open
                 // fail. The door command still uses that existing alias.
-                string drive = GetDriveLetter(true);
+                string drive = GetDriveLetter(false);
                 string alias = String.Format("drive{0}", drive);
 
                 // open device
@@ -582,11 +582,10 @@ namespace Sage.Instrumenting.Class
                 eventQuery.WithinInterval =
                     new System.TimeSpan(0, 0, 3);
 
-                // Matches every disk of this disk's drive type, not just this disk. Any drive of
-                // the same type that changes fires this disk's event. Drives without a volume
+                // Matches only this disk, by its drive type and device ID. Drives without a volume
                 // name, such as an empty tray, are skipped.
                 eventQuery.Condition =
-                    String.Format("TargetInstance ISA 'Win32_LogicalDisk' and TargetInstance.DriveType = {0} and TargetInstance.VolumeName != null", (uint)DriveType);
+                    String.Format("TargetInstance ISA 'Win32_LogicalDisk' and TargetInstance.DriveType = {0} and TargetInstance.DeviceID = '{1}' and TargetInstance.VolumeName != null", (uint)DriveType, DeviceID);
 
 
                 // Reuses the scope of the object this instance was built from, so remote machines
