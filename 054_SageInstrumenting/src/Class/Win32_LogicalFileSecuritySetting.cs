@@ -83,14 +83,13 @@ namespace Sage.Instrumenting.Class
                 = new object[]{
                     result
                 };
-            ManagementBaseObject baseObject =
-                this.InvokeMethod("GetSecurityDescriptor", paramList, out returnCode) as ManagementBaseObject;
+            object baseObject =
+                this.InvokeMethod("GetSecurityDescriptor", paramList, out returnCode);
             if (baseObject != null)
             {
-                // Throws if the returned object has no Descriptor property, because the indexer on
-                // Properties does not return null for unknown names.
+                // The descriptor is handed back through the output slot of the parameter list.
                 descriptor =
-                    baseObject.Properties["Descriptor"].Value as ManagementBaseObject;
+                    paramList[0] as ManagementBaseObject;
                 return true;
             }
             else
