@@ -43,8 +43,9 @@ namespace Sage.Instrumenting.Class
         {
             get
             {
-                // With the parameterless constructor, this yields Path = '', which matches no
-                // settings rather than all of them, despite that constructor's summary.
+                // With the parameterless constructor, every setting is matched.
+                if (m_fullPath == null)
+                    return "Path IS NOT NULL";
                 string path = m_fullPath == null ? null : m_fullPath.Replace("'", "\\'");
                 return String.Format("Path = '{0}'", path);
             }
