@@ -383,9 +383,8 @@ namespace Sage.Instrumenting.Class
 		{
 			checkDeleteStatus();
 
-			// m_supportedAccessMask is never assigned in this class, so it stays 0 unless set
-			// elsewhere.
-			return IsSupported(m_supportedAccessMask, maskToCheck);
+			// Tests against the access mask that the share's GetAccessMask method returns.
+			return IsSupported(GetAccessMask(), maskToCheck);
 		}
 
 		/// <summary>
