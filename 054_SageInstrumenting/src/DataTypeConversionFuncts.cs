@@ -117,8 +117,8 @@ namespace Sage.Instrumenting
             try
             {
                 // Type.GetType only resolves full framework names, so C# keywords like "int" or
-                // "bool" give null and fall back to object; "System.DateTime" resolves.
-                type = Type.GetType(strTypeValue) ?? typeof(object);
+                // "bool" are mapped to those names first; "System.DateTime" resolves as is.
+                type = Type.GetType(ToFrameworkName(strTypeValue)) ?? typeof(object);
             }
             catch (Exception e)
             {
@@ -126,6 +126,30 @@ namespace Sage.Instrumenting
                 ErrorTrace.WriteLine(null, msg);
             }
             return type;
+        }
+
+        private static string ToFrameworkName(string name)
+        {
+            bool isArray = name.EndsWith("[]");
+            string baseName = isArray ? name.Substring(0, name.Length - 2) : name;
+            switch (baseName)
+            {
+                case "bool": baseName = "System.Boolean"; break;
+                case "char": baseName = "System.Char"; break;
+                case "object": baseName = "System.Object"; break;
+                case "float": baseName = "System.Single"; break;
+                case "double": baseName = "System.Double"; break;
+                case "string": baseName = "System.String"; break;
+                case "short": baseName = "System.Int16"; break;
+                case "int": baseName = "System.Int32"; break;
+                case "long": baseName = "System.Int64"; break;
+                case "sbyte": baseName = "System.SByte"; break;
+                case "ushort": baseName = "System.UInt16"; break;
+                case "uint": baseName = "System.UInt32"; break;
+                case "ulong": baseName = "System.UInt64"; break;
+                case "byte": baseName = "System.Byte"; break;
+            }
+            return isArray ? baseName + "[]" : baseName;
         }
     }
 }
