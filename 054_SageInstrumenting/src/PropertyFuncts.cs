@@ -95,7 +95,14 @@ namespace Sage.Instrumenting
                         // still runs; a null pd throws there and is swallowed.
                         if (pd != null && !IsReadOnlyProperty(pd))
                         {
-                            pd.Value = obj.Value;
+                            if (pd.Type == CimType.DateTime && obj.Value is DateTime)
+                            {
+                                pd.Value = ManagementDateTimeConverter.ToDmtfDateTime((DateTime)obj.Value);
+                            }
+                            else
+                            {
+                                pd.Value = obj.Value;
+                            }
                         }
                         mo.SetPropertyValue(pd.Name, pd.Value);
                     }
@@ -113,7 +120,7 @@ namespace Sage.Instrumenting
         /// <returns>true if the property is read-only, false otherwise.</returns>
         internal static bool IsReadOnlyProperty(PropertyData data)
         {
-            // A property is writable only with a "write" qualifier and no "read" or "key"
+            // A property is writable only with a "write" qualifier and no "key"
             // qualifier.
             bool isWriteable = false;
             bool isReadOnly = false;
@@ -125,13 +132,13 @@ namespace Sage.Instrumenting
                 {
                     isWriteable = true;
                 }
-                else if (qType == m_readableQualifierName || qType == m_keyQualifierName)
+                else if (qType == m_keyQualifierName)
                 {
                     isReadOnly = true;
                 }
             }
 
-            // For example, qualifiers {read, write} give true, {write} gives false, and none gives
+            // For example, qualifiers {read, write} give false, {write} gives false, and none gives
             // true.
             if (isReadOnly || !isWriteable)
             {
