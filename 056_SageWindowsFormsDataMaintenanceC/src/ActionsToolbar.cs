@@ -108,6 +108,10 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
                 _lstRawEntityActions = e.RawEntityActionsCollection;
                 _lstCustomToolItems = e.CustomToolStripItems;
 
+                UnregisterEvents();
+                _referenceTable.Clear();
+                tseCommands.Items.Clear();
+
                 GenerateUI();
             }
         }
@@ -161,14 +165,14 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
         private void CreateParentButton(Sage.Windows.Forms.EntityActions.ActionDisplayProperty adp, Sage.Windows.Forms.EntityActions.EntityAction ea)
         {
             ToolStripDropDownButton parentButton = null;
-            // Groups are matched by their visible Text. A group whose display style hides its text
-            // never matches, so each of its actions would create a new drop-down.
+            // Groups are matched by their Name, which is set to the group name whatever the
+            // display style, so all actions naming a group share one drop-down.
             foreach (object ctrl in tseCommands.Items)
             {
                 ToolStripDropDownButton ddButton = ctrl as ToolStripDropDownButton;
                 if (ddButton == null)
                     continue;
-                if (ddButton.Text == adp.ParentGroup)
+                if (ddButton.Name == adp.ParentGroup)
                 {
                     parentButton = ddButton;
                     break;
@@ -213,8 +217,7 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
             tsItem.Name = (bParent) ? adp.ParentGroup : adp.ActionName;
             if (!bParent)
             {
-                // Dictionary.Add throws if the same action is built twice, for example when
-                // CreateUIElementsFromActions runs a second time without clearing the table.
+                // Dictionary.Add throws if the same action is built twice in one build.
                 _referenceTable.Add(ea, tsItem);
             }
             tsItem.AutoToolTip = false;
