@@ -111,6 +111,13 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
                 this.Controls.Remove(_navLinks[sDicKey]);
                 _navLinks.Remove(sDicKey);
             }
+            if (!_navLinks.ContainsValue(_currentControl))
+            {
+                foreach (var remaining in _navLinks.Values)
+                {
+                    _currentControl = remaining;
+                }
+            }
             // Once no crumbs remain, all child controls are cleared, not only crumbs.
             if (_navLinks.Count < 1)
             {
