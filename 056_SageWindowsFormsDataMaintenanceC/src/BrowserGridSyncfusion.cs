@@ -697,7 +697,7 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
 							// Column Error does not matter for Left Part of grid.
 							foreach (string item in cName)
 							{
-								_facilities.AddToMenu(item, GridSelectionState.MultipleRows, cmItem, adp.AddSeparator, adp.ParentGroup);
+								_facilities.AddToMenu(item, GridSelectionState.AnyRows, cmItem, adp.AddSeparator, adp.ParentGroup);
 							}
 						}
 						else
