@@ -114,9 +114,9 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
 
         public Collection<ColumnDisplayConfiguration> GetDynamicColumnDisplayConfigurationCollection(DataTable table)
         {
-            // This is the same collection instance as ColumnDisplayConfigurationCollection, not a
-            // copy, so each call appends the table's column configurations to it again.
-            Collection<ColumnDisplayConfiguration> collection = _lstColumnConfig;
+            // This is a copy of ColumnDisplayConfigurationCollection, so the table's column
+            // configurations are added to the copy only.
+            Collection<ColumnDisplayConfiguration> collection = new Collection<ColumnDisplayConfiguration>(new System.Collections.Generic.List<ColumnDisplayConfiguration>(_lstColumnConfig));
             if (table != null)
             {
                 foreach (DataColumn column in table.Columns)
