@@ -502,6 +502,8 @@ namespace Sage.Windows.Forms.DataMaintenanceControl
 			if ((!_bFilter) && (!_bSearch))
 			{
 				pnlFilterSearch.Visible = false;
+				DisposeFilterControls();
+				_ucFilterSearch = null;
 				return;
 			}
 

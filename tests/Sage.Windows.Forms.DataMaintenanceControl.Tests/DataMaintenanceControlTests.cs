@@ -91,7 +91,7 @@ namespace Sage.Windows.Forms.DataMaintenanceControl.Tests
 			Tool("Invoices").PerformClick();
 			Application.DoEvents();
 			CollectionAssert.AreEquivalent(new[] { "B-200", "B-201" }, Column("INVOICE"));
-			Assert.IsFalse(_dmc.TheFilterAndSearchControl.Visible, "the invoices have no filter bar");
+			Assert.IsNull(_dmc.TheFilterAndSearchControl, "the invoices have no filter bar");
 
 			LinkLabel[] crumbs = All(_dmc).OfType<SingleBreadCrumbControl>().Where(c => c.Visible).Select(c => c.LinkControl).ToArray();
 			Assert.AreEqual(2, crumbs.Length);
