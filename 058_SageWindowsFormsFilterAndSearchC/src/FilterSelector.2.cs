@@ -198,8 +198,9 @@ namespace Sage.Windows.Forms.FilterAndSearchControls
         if (!bFoundIt)
         {
           // Falls back to the first item: the unfiltered entry when it is allowed, otherwise the
-          // first filter by name. The list must not be empty here.
-          comboBox1.SelectedIndex = 0;
+          // first filter by name. An empty list leaves nothing selected.
+          if (comboBox1.Items.Count > 0)
+            comboBox1.SelectedIndex = 0;
         }
         // Picking the item that is already selected raises no SelectedIndexChanged, so this call
         // also applies a pending re-query flag.

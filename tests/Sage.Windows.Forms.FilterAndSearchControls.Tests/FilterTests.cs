@@ -77,6 +77,20 @@ namespace Sage.Windows.Forms.FilterAndSearchControls.Tests
 		}
 
 		[Test]
+		public void ReferenceWithoutFiltersThatMustBeFiltered_ShowsAllRows()
+		{
+			Sql(_session.CoreConnection.ConnectionString, "INSERT INTO QYM_MASTER_FILTER_REFERENCE VALUES ('R2', 'Idle vendors', 'Idle vendor filters', 'vendors', 0, '', 0)");
+			List<string> shown = null;
+			using (Form form = new Form())
+			{
+				FilterSelector selector = Selector(form, rows => shown = rows, "Idle vendors");
+				selector.Initialize();
+				Assert.AreEqual("-1", selector.SelectedFilter);
+				CollectionAssert.AreEquivalent(new[] { "Acme Supply", "Birch Lumber", "Cole Paving" }, shown);
+			}
+		}
+
+		[Test]
 		public void ManageFilters_AddsCopiesAndDeletes_AndRefusesA21stTerm()
 		{
 			string refusal = null;
@@ -150,11 +164,11 @@ namespace Sage.Windows.Forms.FilterAndSearchControls.Tests
 			StringAssert.Contains("cannot be deleted", refusal);
 		}
 
-		private FilterSelector Selector(Form form, Action<List<string>> shown)
+		private FilterSelector Selector(Form form, Action<List<string>> shown, string reference = "Vendors")
 		{
 			QueryBuilder query = new QueryBuilder(null, "Vendors", "All", null, null);
 			query.EntityRefreshed += (s, e) => shown(e.View.Cast<System.Data.DataRowView>().Select(r => (string)r["VNAME"]).ToList());
-			FilterSelector selector = new FilterSelector { FilterReferenceName = "Vendors", QueryBuilder = query, TaskSession = new TaskSession(), PersistenceBucketName = _bucket };
+			FilterSelector selector = new FilterSelector { FilterReferenceName = reference, QueryBuilder = query, TaskSession = new TaskSession(), PersistenceBucketName = _bucket };
 			form.Controls.Add(selector);
 			return selector;
 		}
