@@ -428,7 +428,7 @@ namespace Sage.Windows.Forms.FilterAndSearchControls
         {
             // Cancelling Validating keeps focus in the name box while the name is blank or
             // duplicated.
-            e.Cancel = !this.ValidateAndGetChanges_FilterName();
+            e.Cancel = _currentFilter != null && !this.ValidateAndGetChanges_FilterName();
         }
 
         private void comboBoxSource_SelectionChangeCommitted(object sender, EventArgs e)
