@@ -500,6 +500,9 @@ namespace Sage.Windows.Forms.FilterAndSearchControls
 			this._filterCriteriaTerm.ComparisonOperatorId = (int) EnumUtils<ComparisonOperator>.GetEnum(this.comboBoxComparisonOperator.Text);
 			Control c1After = ControlForValue1();
 			Control c2After = ControlForValue2();
+			// A value 1 control kept across a change to or from a range keeps its entry.
+			if (c1Orig != null && c1Orig == c1After && c2Orig != c2After && c1Orig.Visible)
+				this._filterCriteriaTerm.Value1 = GetControlValue(c1Orig);
 			if (c1Orig != c1After)
 				this._filterCriteriaTerm.Value1 = DefaultForValue1();
 			if (c2Orig != c2After)
