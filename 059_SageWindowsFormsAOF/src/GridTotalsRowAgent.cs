@@ -121,6 +121,7 @@ namespace Sage.Windows.Forms.AOF
 					// The index is refreshed right before calculating so the calculation reads the
 					// column at its current position.
 					totals.GridColumnIndex = colIndex;
+					totals.GridReference = this.GridReference;
 					totalsGrid[1, colIndex].CellValue = totals.Calculate();
 				}
 			}
@@ -211,8 +212,8 @@ namespace Sage.Windows.Forms.AOF
 
 			foreach (GridCalculationBase totalCalc in _TotalsInfo.Values)
 			{
-				// Calculations registered after activation do not get this reference and fail on
-				// their first Calculate call.
+				// Calculations registered after activation get this reference in CalculateTotal
+				// before their first Calculate call.
 				totalCalc.GridReference = this.GridReference;
 			}
 

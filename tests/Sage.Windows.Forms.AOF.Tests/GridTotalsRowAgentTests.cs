@@ -86,6 +86,17 @@ namespace Sage.Windows.Forms.AOF.Tests
 		}
 
 		[Test]
+		public void CalculationAddedAfterActivation_TotalsItsColumnOnTheNextEdit()
+		{
+			GridTotalsRowAgent agent = Activate("Vendor");
+			agent.ColumnWiseTotalsInfo.Add("Amount", new GridColumnSummation());
+
+			_grid.Model[2, GridUtility.GetColumnIndex(_grid, "Amount")].CellValue = 10m;
+
+			Assert.AreEqual(14.75m, Total("Amount"));
+		}
+
+		[Test]
 		public void EmptyGrid_GetsNoTotalsRow()
 		{
 			_table.Rows.Clear();
