@@ -180,13 +180,17 @@ namespace JallaNor.NotesAndAttachments
 			{
 				// Only a concurrency violation wrapped in DataUpdateException is handled here. If
 				// the user answers Yes, the cache is overwritten with server data and the update
-				// is not retried in this method. If the user answers No, the exception is
-				// swallowed rather than re-thrown.
+				// is retried. If the user answers No, the exception is re-thrown.
 				if (ex.InnerException != null && ex.InnerException is DBConcurrencyException)
 				{
 					// Answering No leaves _dsAttachmentsCache holding the stale local edits.
 					if (MessageBoxHelper.Show(this, Resources.MsgAttachmentsConcurrencyViolation, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+					{
 						NotesAndAttachmentsHelper.CopyDataSet(_attachmentsService.GetAttachments(_drMinovioItem), _dsAttachmentsCache);
+						UpdateAttachments();
+					}
+					else
+						throw;
 				}
 				else
 					// There's nothing we can do at this point; let the exception
@@ -302,7 +306,7 @@ namespace JallaNor.NotesAndAttachments
 
 		/// <summary>
 		/// Returns true only when the user confirmed and the rows were marked deleted. The
-		/// RowsDeleting handler cancels the grid's own delete whenever this returns false.
+		/// RowsDeleting handler always cancels the grid's own delete, as the rows are deleted here.
 		/// </summary>
 		private bool DeleteSelectedAttachments()
 		{
@@ -593,11 +597,17 @@ namespace JallaNor.NotesAndAttachments
 			IntPtr result = Shell32.SHGetFileInfo(fullPathForFile, 0, ref info, Marshal.SizeOf(info), flags);
 			if (result != IntPtr.Zero)
 			{
-				Icon icon = Icon.FromHandle(info.hIcon);
-				return icon.ToBitmap();
+				Bitmap bitmap;
+				using (Icon icon = Icon.FromHandle(info.hIcon))
+					bitmap = icon.ToBitmap();
+				DestroyIcon(info.hIcon);
+				return bitmap;
 			}
 			return null;
 		}
+
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
 
 		/// <summary>
 		/// Common method to check if a file exists at a given path.
@@ -677,8 +687,8 @@ namespace JallaNor.NotesAndAttachments
 
 		private void gridAttachments_OnRowDeleting(object sender, Syncfusion.Windows.Forms.Grid.GridRowRangeEventArgs e)
 		{
-			if (!DeleteSelectedAttachments())
-				e.Cancel = true;
+			DeleteSelectedAttachments();
+			e.Cancel = true;
 		}
 
         private void On_FormClosing(object sender, FormClosingEventArgs e)
