@@ -918,14 +918,20 @@ namespace Sage.ServiceHost
                     }
                     else
                     {
-                        // This returns null when DNS gives only IPv6 addresses, and then
-                        // ipAddress.ToString() throws NullReferenceException.
+                        // This returns null when DNS gives only IPv6 addresses, and then no
+                        // address is pinged.
                         IPAddress ipAddress = this.GetIPv4AddressFromIPHostEntry(ipHostEntry);
 
                         // A null fallback also differs from any resolved address, so the first
                         // successful resolution always writes and commits the fallback when a
                         // locator is given.
-                        if (ipAddress.ToString() != fallbackIpAddress)
+                        if (ipAddress == null)
+                        {
+                            InfoTrace.WriteLine(this, "serverName '{0}' resolved to no IPv4 address", serverName);
+                            serverNameUsageRecommendation = ServerNameUsageRecommendation.UseServerName;
+                            addressToPing = string.Empty;
+                        }
+                        else if (ipAddress.ToString() != fallbackIpAddress)
                         {
                             InfoTrace.WriteLine(this, "fallback IP address '{0}' is different from resolved address '{1}';  recommending use server name;  update fallback IP address", fallbackIpAddress, ipAddress.ToString());
                             if (serverModeHostLocator != null)
