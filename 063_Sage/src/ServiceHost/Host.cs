@@ -109,7 +109,10 @@ namespace Sage.ServiceHost
     {
       lock (_syncRoot)
       {
-        _controller.DoPause();
+        if (_controller != null)
+        {
+          _controller.DoPause();
+        }
       }
     }
 
@@ -117,7 +120,10 @@ namespace Sage.ServiceHost
     {
       lock (_syncRoot)
       {
-        _controller.DoContinue();
+        if (_controller != null)
+        {
+          _controller.DoContinue();
+        }
       }
     }
 
@@ -125,7 +131,10 @@ namespace Sage.ServiceHost
     {
       lock (_syncRoot)
       {
-        _controller.DoStop();
+        if (_controller != null)
+        {
+          _controller.DoStop();
+        }
       }
     }
 
@@ -133,7 +142,10 @@ namespace Sage.ServiceHost
     {
       lock (_syncRoot)
       {
-        _controller.DoShutdown();
+        if (_controller != null)
+        {
+          _controller.DoShutdown();
+        }
       }
     }
 
@@ -618,12 +630,19 @@ namespace Sage.ServiceHost
     {
       // Build command-line to be used to elevate into administrator mode
       StringBuilder arg = new StringBuilder();
-      // Arguments are rejoined with single spaces and no quoting, so an argument containing spaces
-      // reaches the child split in two. The first element is the program path, which no switch
+      // Arguments are rejoined with single spaces, and an argument containing spaces is quoted so
+      // it reaches the child whole. The first element is the program path, which no switch
       // matches.
       foreach (string argument in arguments)
       {
-        arg.AppendFormat("{0} ", argument);
+        if (argument.IndexOfAny(new char[] { ' ', '\t' }) != -1)
+        {
+          arg.AppendFormat("\"{0}\" ", argument + new string('\\', argument.Length - argument.TrimEnd('\\').Length));
+        }
+        else
+        {
+          arg.AppendFormat("{0} ", argument);
+        }
       }
 
       ProcessStartInfo newInstanceStartInfo = new ProcessStartInfo(Assembly.GetExecutingAssembly().Location, arg.ToString());
