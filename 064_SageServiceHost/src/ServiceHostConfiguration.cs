@@ -391,6 +391,9 @@ namespace Sage.ServiceHost
                     idx, hostIPAddresses[idx].ToString());
             }
 
+            // A new host starts with the default recommendation until it is tested again.
+            _serverNameUsageRecommendation = ServerNameUsageRecommendation.UsePrimaryServerName;
+
             if (_serverModeHostLocator.IsServerModeHostRegistered)
             {
                 // Store off the non-null value.
@@ -455,13 +458,19 @@ namespace Sage.ServiceHost
         /// </summary>
         private void OnServerConnectionStateTimerIntervalElapsed(object state)
         {
-            // The timer keeps firing until it is disposed. A tick after Dispose throws here
+            // The timer keeps firing until it is disposed. A tick after Dispose returns here
             // instead of testing.
-            VerifyNotDisposed();
+            lock (_syncRoot)
+            {
+                if (_disposed)
+                {
+                    return;
+                }
 
-            // Emulate another call to IServiceHostConfiguration.ServerConnectionState, since the state
-            // is tested after each interval.
-            DetermineServerConnectionState();
+                // Emulate another call to IServiceHostConfiguration.ServerConnectionState, since the state
+                // is tested after each interval.
+                DetermineServerConnectionState();
+            }
         }
 
         /// <summary>
