@@ -82,13 +82,14 @@ namespace Sage.ServiceHost.Verification.Internal
       sProcess.StartInfo.Arguments = "/install";
       sProcess.StartInfo.CreateNoWindow = true;
       sProcess.StartInfo.UseShellExecute = false;
-      // Redirected streams need UseShellExecute false; standard error is redirected but never
-      // read.
+      // Redirected streams need UseShellExecute false; standard error is redirected and read
+      // asynchronously.
       sProcess.StartInfo.RedirectStandardInput = true;
       sProcess.StartInfo.RedirectStandardOutput = true;
       sProcess.StartInfo.RedirectStandardError = true;
 
       sProcess.Start();
+      sProcess.BeginErrorReadLine();
 
       // Output is read to the end before waiting so a full pipe cannot block the child before it
       // exits.
