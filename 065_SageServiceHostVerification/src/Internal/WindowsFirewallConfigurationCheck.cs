@@ -267,7 +267,7 @@ namespace Sage.ServiceHost.Verification.Internal
             try
             {
                 serviceAuthorizedApplication =
-                    currentProfile.AuthorizedApplications.Item(ServiceConstants.ServiceExeFilePath);
+                    currentProfile?.AuthorizedApplications.Item(ServiceConstants.ServiceExeFilePath);
             }
             catch (FileNotFoundException)
             {
