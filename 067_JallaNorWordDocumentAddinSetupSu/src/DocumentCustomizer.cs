@@ -86,6 +86,13 @@ namespace JallaNor.WordDocumentAddinSetupSupport
                     lstErrors.Add(string.Format("Document '{0}':  {1}", strDocument, ex.Message));
                 }
             }
+
+            if (lstErrors.Count > 0)
+            {
+                // Report every document that could not be customized once all have been tried.
+                throw new ApplicationException(string.Format("Customization failed for one or more documents:\n{0}\n{1}",
+                    string.Join("\n", lstErrors.ToArray()), strLogMessage));
+            }
         }
         #endregion
         #endregion

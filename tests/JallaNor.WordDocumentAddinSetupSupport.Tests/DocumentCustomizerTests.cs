@@ -63,6 +63,18 @@ namespace JallaNor.WordDocumentAddinSetupSupport.Tests
 		}
 
 		[Test]
+		public void CustomizeDocuments_WithADocumentThatCannotBeOpened_CustomizesTheRestAndThrows()
+		{
+			string document = NewDocument("memo.docx");
+			File.WriteAllText(Path.Combine(_folder, "broken.docx"), "not a document");
+
+			ApplicationException e = Assert.Throws<ApplicationException>(() => new DocumentCustomizer().CustomizeDocuments("/opt/addin/WordAddin.vsto", "WordAddin.dll", _folder));
+
+			StringAssert.Contains("broken.docx", e.Message);
+			Assert.That(DocumentHelper.GetAbsoluteDeploymentManifestURL(document), Is.EqualTo("/opt/addin/WordAddin.vsto"));
+		}
+
+		[Test]
 		public void CustomizeDocuments_WithoutADocumentDirectory_Throws()
 		{
 			Assert.Throws<ApplicationException>(() => new DocumentCustomizer().CustomizeDocuments("/a.vsto", "WordAddin.dll", ""));
