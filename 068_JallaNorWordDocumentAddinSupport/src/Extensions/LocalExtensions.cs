@@ -110,14 +110,14 @@ namespace JallaNor.WordDocumentAddinSupport.Extensions
       /// <returns></returns>
       public static string GetExtension(this string strFilename)
       {
-         // Text with no dot is returned whole, for example "short extra" stays "short extra". With
-         // a dot, Path.GetExtension takes the text after the last dot, for example "a.doc x" gives
-         // "doc x".
+         // Text with no dot gives its first word, for example "short extra" gives "short". With
+         // a dot, Path.GetExtension takes the text after the last dot and its first word is kept,
+         // for example "a.doc x" gives "doc".
          if (strFilename.IndexOf('.') == -1)
          {
-            return strFilename;
+            return strFilename.Split(' ')[0];
          }
-         return Path.GetExtension(strFilename).TrimStart(new char[] { '.' });
+         return Path.GetExtension(strFilename).TrimStart(new char[] { '.' }).Split(' ')[0];
       }
 
       /// <summary>
@@ -137,8 +137,8 @@ namespace JallaNor.WordDocumentAddinSupport.Extensions
          }
 
          string strResult = "";
-         // Two spaces in a row give an empty word, and Substring(0, 1) on it throws.
-         string[] arrStrings = strSource.Split(' ');
+         // Two spaces in a row are treated as one; empty words are dropped.
+         string[] arrStrings = strSource.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
          bool bFirstWord = true;
 
          foreach (string strCurrentString in arrStrings)
