@@ -445,7 +445,7 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                 // Single() throws when no run control has this tag or more than one does. The
                 // catch then falls back to block and then cell controls, so duplicate tags leave
                 // the control untouched.
-                SdtRun sdtRun = mainPart.Document.Body.Descendants<SdtRun>().Where((SdtRun s) => { return (string)s.SdtProperties.GetFirstChild<Tag>().Val == strKey; }).Single();
+                SdtRun sdtRun = mainPart.Document.Body.Descendants<SdtRun>().Where((SdtRun s) => { return (string)s.SdtProperties?.GetFirstChild<Tag>()?.Val == strKey; }).Single();
                 SdtContentRun content = sdtRun.Descendants<SdtContentRun>().FirstOrDefault();
 
                 ReplaceSDTControlWithText(sdtRun, content, strText);
@@ -456,7 +456,7 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                 // Look for block (paragraph) control...
                 try
                 {
-                    SdtBlock sdtBlock = mainPart.Document.Body.Descendants<SdtBlock>().Where((SdtBlock s) => { return (string)s.SdtProperties.GetFirstChild<Tag>().Val == strKey; }).Single();
+                    SdtBlock sdtBlock = mainPart.Document.Body.Descendants<SdtBlock>().Where((SdtBlock s) => { return (string)s.SdtProperties?.GetFirstChild<Tag>()?.Val == strKey; }).Single();
                     SdtContentBlock content = sdtBlock.Descendants<SdtContentBlock>().FirstOrDefault();
 
                     ReplaceSDTControlWithText(sdtBlock, content, strText);
@@ -467,7 +467,7 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                     // Look for cell (table cell) control...
                     try
                     {
-                        SdtCell sdtCell = mainPart.Document.Body.Descendants<SdtCell>().Where((SdtCell s) => { return (string)s.SdtProperties.GetFirstChild<Tag>().Val == strKey; }).Single();
+                        SdtCell sdtCell = mainPart.Document.Body.Descendants<SdtCell>().Where((SdtCell s) => { return (string)s.SdtProperties?.GetFirstChild<Tag>()?.Val == strKey; }).Single();
                         SdtContentCell content = sdtCell.Descendants<SdtContentCell>().FirstOrDefault();
 
                         ReplaceSDTControlWithText(sdtCell, content, strText);
@@ -506,7 +506,7 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                 try
                 {
                     // First, try to find a block (paragraph) control containing a table...
-                    table = mainPart.Document.Body.Descendants<SdtBlock>().Where((SdtBlock s) => { return (string)s.SdtProperties.GetFirstChild<Tag>().Val == strKey; }).Single().Descendants<Table>().Single();
+                    table = mainPart.Document.Body.Descendants<SdtBlock>().Where((SdtBlock s) => { return (string)s.SdtProperties?.GetFirstChild<Tag>()?.Val == strKey; }).Single().Descendants<Table>().Single();
                 }
                 catch
                 {
@@ -514,7 +514,7 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                     table = mainPart.Document.Body.Descendants<Table>().Where((Table t) =>
                     {
                         SdtRow sdtRow = t.Descendants<SdtRow>().FirstOrDefault();
-                        return (sdtRow != null) && (string)sdtRow.SdtProperties.GetFirstChild<Tag>().Val == strKey;
+                        return (sdtRow != null) && (string)sdtRow.SdtProperties?.GetFirstChild<Tag>()?.Val == strKey;
                     }).Single();
                 }
 
@@ -735,9 +735,15 @@ namespace JallaNor.WordDocumentAddinSupport.WordDocuments
                     // object model on the same package.
                     foreach (XElement element in xdoc.Descendants(w + "sdt").ToList())
                     {
-                        // Every sdt is assumed to have sdtPr, tag and val. One without a tag
-                        // throws, and the exception is not caught here.
-                        string strKey = element.Element(w + "sdtPr").Element(w + "tag").Attribute(w + "val").Value;
+                        // An sdt without sdtPr, tag or val has no key and is skipped.
+                        XElement sdtPr = element.Element(w + "sdtPr");
+                        XElement tag = (sdtPr == null) ? null : sdtPr.Element(w + "tag");
+                        XAttribute tagVal = (tag == null) ? null : tag.Attribute(w + "val");
+                        if (tagVal == null)
+                        {
+                            continue;
+                        }
+                        string strKey = tagVal.Value;
                         // Tags missing from the dictionary get a visible placeholder message
                         // instead of being left blank.
                         if (dataDictionary.ContainsKey(strKey))
