@@ -122,7 +122,7 @@ namespace Sage.Messaging.Service
             _controller.ResultOfLastServerRequest = ServerRequestResult.Succeeded;
           }
         }
-        catch (NullReferenceException exception)
+        catch (Exception exception)
         {
           response = new ErrorResponse(GetType().FullName, exception).Xml;
           if (IsWorkstationModeServerProxy)
@@ -159,7 +159,7 @@ namespace Sage.Messaging.Service
             _controller.ResultOfLastServerRequest = ServerRequestResult.Succeeded;
           }
         }
-        catch (NullReferenceException exception)
+        catch (Exception exception)
         {
           if (responseSink != null)
           {
