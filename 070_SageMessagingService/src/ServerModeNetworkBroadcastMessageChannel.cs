@@ -132,6 +132,8 @@ internal class ServerModeNetworkBroadcastMessageChannel : MarshalByRefObject, IM
 						ErrorTrace.WriteLine(this,
 									"Unhandled exception during SendMessage to {0}:  \n{1}",
 									machineName, ex.ToString());
+						response = (new Sage.Messaging.ErrorResponse()
+										{ Message = ex.Message }).Xml;
 					}
 					
 					if (MessageResponse.IsMessageResponseCollection(response))
