@@ -60,6 +60,12 @@ namespace Sage.Parser.Tests
 		}
 
 		[Test]
+		public void EmptyArgumentIsRejected()
+		{
+			Assert.AreEqual(ParseStatus.InvalidArgSyntax, Parser(new Args(), "-a", "").Parse());
+		}
+
+		[Test]
 		public void UnknownBadValueAndMissingDependencyAreRejected()
 		{
 			Assert.AreEqual(ParseStatus.UnrecognizedParameter, Parser(new Args(), "/zzz").Parse());

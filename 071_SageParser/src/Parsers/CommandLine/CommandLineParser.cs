@@ -67,9 +67,9 @@ namespace Sage.Parser.Parsers.CommandLine
 				{
 					break;
 				}
-				// An empty argument has no first character, so this index throws before any syntax
-				// check runs.
-				char firstChar = commandLineParameter[0];
+				// An empty argument has no first character, so it falls through to the syntax
+				// check below.
+				char firstChar = commandLineParameter.Length > 0 ? commandLineParameter[0] : '\0';
 				if ((firstChar == m_argDelim1) || (firstChar == m_argDelim2))
 				{
 					process = processArg(commandLineParameter);
