@@ -122,7 +122,19 @@ namespace Sage.Presentation.Reporting {
         /// </summary>
         /// <returns>Current row count</returns>
         public long RowCount() {
-            return reportTree.Nodes.Count;
+            return CountRowNodes(reportTree.Nodes);
+        }
+
+        private long CountRowNodes(TreeNodeAdvCollection nodes) {
+            long count = 0;
+            for(int i = 0; i < nodes.Count; i++) {
+                TreeNodeAdv node = nodes[i];
+                if(node.Tag is DataRow) {
+                    count++;
+                }
+                count += CountRowNodes(node.Nodes);
+            }
+            return count;
         }
 
         /// <summary>
