@@ -94,6 +94,8 @@ namespace Sage.MINOVIO.IxteDex
 
             checkingForUpdates = true;
             eUpdateCheckResult result;
+            try
+            {
 
             string executablePath = System.IO.Path.Combine(_bratalinLocation, "BratalinForms.exe");
             ValidateExecutablePath(executablePath);
@@ -126,7 +128,11 @@ namespace Sage.MINOVIO.IxteDex
                 result = eUpdateCheckResult.Failure;
             }
 
-            checkingForUpdates = false;
+            }
+            finally
+            {
+                checkingForUpdates = false;
+            }
 
             return result;
         }

@@ -82,6 +82,13 @@ namespace Sage.MINOVIO.IxteDex.Tests
         }
 
         [Test]
+        public void CheckForUpdates_RunsAgainAfterACheckThatFailed()
+        {
+            Assert.Throws<FileNotFoundException>(() => new ProgramLauncher(Path.Combine(_root, "nowhere"), "V").CheckForUpdates());
+            Assert.AreEqual(eUpdateCheckResult.NoUpdate, new ProgramLauncher(Setup.pathToBratalinApp, Setup.VENDOR_CODE).CheckForUpdates());
+        }
+
+        [Test]
         public void ProgramLauncher_RejectsMissingVendorCodeAndMissingViewer()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => new ProgramLauncher(_viewerFolder, ""));
