@@ -324,9 +324,9 @@ namespace Sage.MINOVIO.IxteDex
                                                         // Non-US entries get one key per report folder. The
                                                         // subfolder directly under the GUID folder is
                                                         // appended, so GUID\X\Drafts gives the ID followed
-                                                        // by "X".
+                                                        // by "X"; GUID\Drafts gives the ID alone.
                                                         string tempFolder = savedReportsExistFolder.Replace(currentGUIDFolder + "\\", "");
-                                                        tempFolder = tempFolder.Remove(tempFolder.IndexOf("\\"));
+                                                        tempFolder = tempFolder.IndexOf("\\") >= 0 ? tempFolder.Remove(tempFolder.IndexOf("\\")) : "";
 
                                                         string key = fedID + tempFolder;
                                                         if (!fedIDList.ContainsKey(key))
