@@ -49,8 +49,9 @@ namespace Sage.MINOVIO.CloudIntegration.Common
             if (entity != null)
             {
                 // A string is hashed directly, because reflecting over its properties would only
-                // see Length.
-                if (entity is string)
+                // see Length. Numbers, booleans and enum values expose no properties, so they are
+                // hashed directly as well.
+                if (entity is string || entity.GetType().IsPrimitive || entity is Enum || entity is decimal)
                 {
                     hc = entity.GetHashCode();
                 }
