@@ -221,7 +221,7 @@ namespace Sage.MINOVIO.CloudIntegration.EntityPosting
         {
             // Setup runs only while m_suiteManager is null. EndBatch clears m_transManager but
             // leaves m_suiteManager set, so a second SendTransactionsToPayroll call on the same
-            // instance skips this whole block and never opens a new batch.
+            // instance skips setup and only creates a new transaction manager and opens a new batch.
             if (m_suiteManager == null)
             {
                 m_suiteManager = new SuiteManagerClass();
@@ -361,6 +361,10 @@ namespace Sage.MINOVIO.CloudIntegration.EntityPosting
                 // Data files are opened only after every resource above has been added, so that
                 // each one is found by its abbreviation.
                 m_dfmControl.OpenDataFilesWithNoAutoUpgradeOption(3400, true);
+            }
+
+            if (m_transManager == null)
+            {
 
 
                 // The transaction manager is created last, so it works against data files that are
