@@ -54,6 +54,9 @@ namespace Sage.MINOVIO.DataFileInformationAccessor {
                 string[] tokens = line.Trim().Split(new char[] { ' ', '\t' });
                 int index = 0;
                 dataFileRecord.FileExtension = NextNonEmpty(tokens, ref index);
+                if (dataFileRecord.FileExtension == null) {
+                    continue;
+                }
                 // The abbreviation is the first two characters of the extension in upper case. An
                 // extension shorter than two characters throws here.
                 dataFileRecord.ApplicationAbbreviation = dataFileRecord.FileExtension.Substring(0, 2).ToUpper();
@@ -61,9 +64,12 @@ namespace Sage.MINOVIO.DataFileInformationAccessor {
                 int fileCodeIndex = 0;
 
                 // A line ending in separators leaves index below tokens.Length, so NextNonEmpty
-                // can run past the end here as well.
+                // can return null here as well.
                 while (index < tokens.Length) {
                     string optionOrValueName = NextNonEmpty(tokens, ref index);
+                    if (optionOrValueName == null) {
+                        break;
+                    }
                     // Options match case-insensitively. Any other word is taken as a code name and
                     // keeps its original case.
                     switch (optionOrValueName.ToUpper()) {
@@ -136,9 +142,10 @@ namespace Sage.MINOVIO.DataFileInformationAccessor {
             while (index < tokens.Length && (tokens[index] == null || tokens[index] == string.Empty)) {
                 index++;
             }
-            // If only empty tokens are left, index equals tokens.Length here and the read throws
-            // IndexOutOfRangeException. A blank line, or a line holding only an extension, fails
-            // the whole load this way.
+            // If only empty tokens are left, index equals tokens.Length here and null is returned.
+            if (index >= tokens.Length) {
+                return null;
+            }
             return tokens[index++];
         }
     }

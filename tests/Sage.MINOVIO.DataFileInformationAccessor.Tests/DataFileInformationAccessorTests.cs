@@ -22,6 +22,7 @@ namespace Sage.MINOVIO.DataFileInformationAccessor.Tests
             Directory.CreateDirectory(misc);
             File.WriteAllLines(Path.Combine(misc, "TS.NAM"), new[] {
                 "glx  GL_ACCOUNT\tnamed DLL_REQ Master History",
+                "",
                 "arc AR_CUSTOMER GLOBAL A B NO_SEC C D E F",
             });
             _accessor = new DataFileInformationAccessorWrapper();
