@@ -57,7 +57,16 @@ namespace Sage.ExcelIntegrator
 
 				// Version is a dotted string such as "16.0"; everything from the last dot on is
 				// cut, leaving "16".
-				string excelApplicationVersion = ExcelObject.Version;
+				string excelApplicationVersion;
+				try
+				{
+					excelApplicationVersion = ExcelObject.Version;
+				}
+				finally
+				{
+					ExcelObject.Quit();
+					Marshal.ReleaseComObject(ExcelObject);
+				}
 
 				int lastDotPosition = excelApplicationVersion.LastIndexOf('.');
 				//Remove minor version and build revision  from excel version as we are only interested in major version of the application
