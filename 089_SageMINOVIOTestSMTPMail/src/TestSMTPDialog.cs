@@ -86,9 +86,16 @@ namespace Sage.MINOVIO.TestSMTPMail
             this.Cursor = System.Windows.Input.Cursors.Wait;
             
             this.ServerName = txtSMTPServerName.Text;
-            // Non-numeric or empty port text throws here, before Send runs, so none of the send
-            // error handlers catch it and the wait cursor stays set.
-            this.Port = Convert.ToInt32(txtSMTPServerPort.Text);
+            // Non-numeric or empty port text is reported here, before Send runs, and the cursor
+            // is restored.
+            int port;
+            if (!int.TryParse(txtSMTPServerPort.Text, out port))
+            {
+                System.Windows.MessageBox.Show("SMTP Server Port must be a number");
+                this.Cursor = oldCursor;
+                return;
+            }
+            this.Port = port;
             this.AccountName = txtUserName.Text;
             this.Password = txtPassword.Password;
             this.FromAddress = String.IsNullOrEmpty(txtFromAddress.Text) ? string.Format("DoNotReply@{0}", GetDomain(this.ServerName)) : txtFromAddress.Text;
@@ -161,8 +168,8 @@ namespace Sage.MINOVIO.TestSMTPMail
                     // an implicit TLS connection.
                     smtpClient.EnableSsl = this.UseTLS;
 
-                    // MailAddress throws FormatException on a malformed address, and none of the
-                    // catch blocks below handle that.
+                    // MailAddress throws FormatException on a malformed address, which is
+                    // reported by the catch blocks below.
                     var toAddress = new MailAddress(this.ToAddress);
 
                     var message = new MailMessage(fromAddress, toAddress);
@@ -173,6 +180,11 @@ namespace Sage.MINOVIO.TestSMTPMail
 
                     // The message and the client are not disposed after sending.
                     smtpClient.Send(message);
+                }
+                catch (FormatException ex)
+                {
+                    Trace.WriteLine(string.Format("From or To email address is not in a recognized format. Exception: {0}", ex));
+                    System.Windows.MessageBox.Show(string.Format("From or To email address is not in a recognized format. Exception: {0}", ex));
                 }
                 catch (ArgumentNullException ex)
                 {
