@@ -29,8 +29,8 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                // Throws if no control has been set yet, since the panel starts empty.
-                return pnlLozenges.Controls[0];
+                // Returns null if no control has been set yet, since the panel starts empty.
+                return pnlLozenges.Controls.Count > 0 ? pnlLozenges.Controls[0] : null;
             }
             set
             {
