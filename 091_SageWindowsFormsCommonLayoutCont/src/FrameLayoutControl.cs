@@ -21,9 +21,9 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                // Throws if no content control has been set; the cast yields null when the child
+                // Returns null if no content control has been set; the cast yields null when the child
                 // is not a UserControl.
-                return pnlContentArea.Controls[0] as UserControl;
+                return pnlContentArea.Controls.Count > 0 ? pnlContentArea.Controls[0] as UserControl : null;
             }
             set 
             {
@@ -47,9 +47,8 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                // Throws while the panel is empty, as with the other area getters except the
-                // status bar.
-                return pnlNavigationBarArea.Controls[0] as UserControl;
+                // Returns null while the panel is empty, as with the other area getters.
+                return pnlNavigationBarArea.Controls.Count > 0 ? pnlNavigationBarArea.Controls[0] as UserControl : null;
             }
             set
             {
@@ -73,7 +72,7 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                return pnlFrameControlArea.Controls[0] as UserControl;
+                return pnlFrameControlArea.Controls.Count > 0 ? pnlFrameControlArea.Controls[0] as UserControl : null;
             }
             set
             {
@@ -110,7 +109,7 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                return pnlDescriptionArea.Controls[0] as UserControl; 
+                return pnlDescriptionArea.Controls.Count > 0 ? pnlDescriptionArea.Controls[0] as UserControl : null; 
             }
             set
             {
@@ -129,7 +128,7 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         { 
             get
             {
-                return pnlHeaderArea.Controls[0] as UserControl;
+                return pnlHeaderArea.Controls.Count > 0 ? pnlHeaderArea.Controls[0] as UserControl : null;
             }
 
             set
@@ -148,7 +147,7 @@ namespace Sage.Windows.Forms.CommonLayoutControls
         {
             get
             {
-                // Unlike the other getters, an empty status bar panel returns null instead of
+                // As with the other getters, an empty status bar panel returns null instead of
                 // throwing.
                 if (pnlStatusBar.Controls.Count > 0)
                 {
