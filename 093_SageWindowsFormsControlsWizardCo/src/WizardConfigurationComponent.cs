@@ -1086,8 +1086,11 @@ namespace Sage.Windows.Forms.Controls.WizardComponent
 		{
             // Moving focus to the command buttons before switching pages lets the current page
             // lose focus before it is deactivated.
-            _refFrameControls.Focus();
-            _refFrameControls.Select();
+            if(_refFrameControls != null)
+            {
+                _refFrameControls.Focus();
+                _refFrameControls.Select();
+            }
 			if(nLinkIndex >= 0)
 			{
 				int		elementIndex	= InterpretedWizardElementIndex(nLinkIndex);
