@@ -31,7 +31,7 @@ namespace Sage.Windows.Forms.Controls.WizardComponent
 		public WizardStatusStorage(string sAbbr, string sConfigPath) 
 		{
 			_setupAbbr = sAbbr;
-			_userName =  SystemInformation.UserName;
+			_userName =  XmlConvert.EncodeLocalName(SystemInformation.UserName);
 			_sFileName = sConfigPath;
 
 			if(!File.Exists(_sFileName))
