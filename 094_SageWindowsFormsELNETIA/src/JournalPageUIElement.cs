@@ -282,8 +282,10 @@ namespace Sage.Windows.Forms.ELNETIA
 
     private void BrowseBtn_Click(object sender, EventArgs e)
     {
-      this.saveFileDialog.ShowDialog(this);
-      this.fileTxt.Text = this.saveFileDialog.FileName;
+      if (this.saveFileDialog.ShowDialog(this) == DialogResult.OK)
+      {
+        this.fileTxt.Text = this.saveFileDialog.FileName;
+      }
     }
 
     private void SelectPrinterBtn_Click(object sender, EventArgs e)
