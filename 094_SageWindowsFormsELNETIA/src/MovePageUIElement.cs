@@ -226,6 +226,9 @@ namespace Sage.Windows.Forms.ELNETIA
             progressBar.Maximum = PROGRESS_MAX;
             progressBar.Value = 0;
 
+            // A cancel recorded by an earlier move does not carry over to this one.
+            _moveStatus = MoveStatus.CompletedUnsuccessfully;
+
             if (_thread != null)
             {
                 _thread.Dispose();
@@ -323,6 +326,9 @@ namespace Sage.Windows.Forms.ELNETIA
 			    {
 				    Cursor.Current = Cursors.WaitCursor;
                     cancelMoveBtn.Enabled = false;
+                    // Set before the thread stops, because the timer callback can run inside the
+                    // DoEvents loop. OnTimeElapsed keeps it unless the move reported success.
+                    _moveStatus = MoveStatus.CancelledByUser;
 				    _thread.Cancel();
                     // Pumps messages until the thread stops so the page keeps repainting. The wait
                     // cursor is set again on each pass because message handling can reset it.
@@ -332,9 +338,6 @@ namespace Sage.Windows.Forms.ELNETIA
                         Cursor.Current = Cursors.WaitCursor;
                     }
                     Cursor.Current = Cursors.Default;
-                    // Set after the thread has stopped. OnTimeElapsed keeps it unless the move
-                    // reported success.
-                    _moveStatus = MoveStatus.CancelledByUser; 
 			    }
             }
         }
