@@ -628,8 +628,8 @@ namespace Sage.Windows.Forms.ELNETIA
 					_criteriaSummaryDataView = reviewPage.CriteriaSummaryGridData(out summaryDescription,out reviewPageGridColumns);
 					if (null != summaryDescription)
 					{
-						// This label is set from the count thread, not from the UI thread.
-						this.CriteriaSummaryGridHdrLbl.Text = summaryDescription;
+						// The label update is posted to the UI thread from the count thread.
+						this.BeginInvoke(new MethodInvoker(delegate { this.CriteriaSummaryGridHdrLbl.Text = summaryDescription; }));
 					}
 					this._reviewPageGridColumns = reviewPageGridColumns;
 					if (null != _criteriaSummaryDataView)
@@ -877,6 +877,7 @@ namespace Sage.Windows.Forms.ELNETIA
 
 				// Set up column headers for Review Page grid.
 				this.CriteriaSummaryDataBoundGrid.Binder.InternalColumns.Clear();
+				this.CriteriaSummaryDataBoundGrid.GridBoundColumns.Clear();
 				// Each key is the grid's mapping name and its first value is the header text. A
 				// null collection leaves the grid without any bound columns.
 				if (null != this._reviewPageGridColumns)
