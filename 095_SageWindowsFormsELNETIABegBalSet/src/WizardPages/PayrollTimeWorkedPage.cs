@@ -78,7 +78,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
 		{
 			// On later activations the grid is rebound to a fresh table, because leaving the page
 			// clears the cached data set and the next read of PRData fetches it again.
-			if (!((bool)_wSet.GetValue("PreviewMode")) && WasActivatedOnce)
+			if (!((bool)_wSet.GetValue("PreviewMode")) && WasActivatedOnce && PRData != null)
 			{
 				_employeeTimeWorkedGrid.EmployeeStatesTable = PRData.Tables["PREmployeeStates"];
 			}
