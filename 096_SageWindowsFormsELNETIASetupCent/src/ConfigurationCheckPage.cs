@@ -174,7 +174,7 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
                     string errorTitle = orderedErrorsAndWarnings[i];
                     // The description is looked up by the title text that AddWarning used as the
                     // key.
-                    string errorDescription = errorsAndWarnings[errorTitle].ToString();
+                    string errorDescription = errorsAndWarnings[errorTitle] != null ? errorsAndWarnings[errorTitle].ToString() : null;
 
                     if (errorDescription != null)
                     {
