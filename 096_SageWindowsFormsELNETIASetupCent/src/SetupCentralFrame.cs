@@ -591,7 +591,7 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral
 
          if (node != null)
          {
-            XmlNodeList dependencyList = node.SelectNodes("//Dependencies/Dependency");
+            XmlNodeList dependencyList = node.SelectNodes(".//Dependencies/Dependency");
 
             if (dependencyList != null)
             {

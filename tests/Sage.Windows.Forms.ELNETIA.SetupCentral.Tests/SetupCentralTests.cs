@@ -172,6 +172,41 @@ namespace Sage.Windows.Forms.ELNETIA.SetupCentral.Tests
 		}
 
 		[Test]
+		public void ATaskWithoutDependenciesOpensForRealWhenAnotherTasksDependencyIsIncomplete()
+		{
+			string tasks = Path.Combine(ConfigurationService.SetupCentralSupportingFilesFolder, "SetupCentralTasks.xml");
+			string shipped = File.ReadAllText(tasks);
+			System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+			document.LoadXml(shipped);
+			// Go Live waits for Payroll, which is not done; Beginning Balances waits for nothing.
+			document.SelectSingleNode("//Task[@ID='GoLive']").InnerXml = "<Dependencies><Dependency ID=\"Payroll\" /></Dependencies>";
+			document.Save(tasks);
+			ConfigurationService config = new ConfigurationService();
+			config.SetupCentralState = SetupState.First_Time;
+			config.SetSetupTaskState("BeginningBalances", SetupTaskState.NotStarted);
+			try
+			{
+				WithDesktop(desktop =>
+				{
+					SetupCentralTask(desktop).Execute();
+					Application.DoEvents();
+					SetupCentralHub hub = Application.OpenForms.OfType<SetupCentralFrame>().Last().Controls.OfType<SetupCentralHub>().Single();
+					Control title = hub.Controls.OfType<Panel>().Single().Controls.OfType<SetupCentralHubTask>()
+						.Single(r => r.TaskID == "BeginningBalances").Controls.Find("_ApplicationLink", true).Single();
+
+					List<string> dialogs = AnswerDialogs(() => UserInput.Click(title, new Point(title.Width / 4, title.Height / 2)));
+
+					Assert.That(dialogs, Is.Empty);
+					Assert.That(config.GetSetupTaskState("BeginningBalances"), Is.EqualTo(SetupTaskState.InProgress));
+				});
+			}
+			finally
+			{
+				File.WriteAllText(tasks, shipped);
+			}
+		}
+
+		[Test]
 		public void WithNoCompanyInTheDesktopsDataFolderSetupCentralDoesNotOpenAndSaysWhy()
 		{
 			string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "SetupCentral." + Guid.NewGuid().ToString("N"))).FullName;

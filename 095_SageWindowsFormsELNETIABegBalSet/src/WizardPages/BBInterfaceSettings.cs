@@ -88,9 +88,7 @@ namespace Sage.Windows.Forms.ELNETIA.BegBal.SetupWizard.WizardPages
                 XmlNode taskNode = _cs.GetTaskConfiguration(taskID);
                 if (taskNode != null)
                 {
-                    // The XPath starts with "//", so it searches the whole document that holds
-                    // taskNode, not just this task's subtree.
-                    XmlNodeList intFcNodes = taskNode.SelectNodes("//InterfaceSettings/BegBal/ActivateInterface");
+                    XmlNodeList intFcNodes = taskNode.SelectNodes(".//InterfaceSettings/BegBal/ActivateInterface");
                     if (intFcNodes != null)
                     {
                         foreach (XmlNode node in intFcNodes)
