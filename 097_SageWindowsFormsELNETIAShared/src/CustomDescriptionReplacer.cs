@@ -167,13 +167,13 @@ namespace Sage.Windows.Forms.ELNETIA.Shared
             c.Text = Formatter.ReplaceDescriptions(c.Text);
             
             // replace all the child controls's descriptions if an only if the control 
-            // is a container control
+            // has child controls
             // 
-            if( c is ContainerControl )
+            if( c.HasChildren )
             {
-                // Only ContainerControl children are visited; controls inside plain containers
-                // such as Panel or GroupBox are not descended into.
-                ContainerControl cc = c as ContainerControl;
+                // Children of any container are visited, including plain containers
+                // such as Panel or GroupBox.
+                Control cc = c;
                 if (cc != null)
                 {
                     foreach (Control ctrl in cc.Controls)
