@@ -263,8 +263,8 @@ namespace Sage.Windows.Forms.ELNETIA.Shared
       }
 
       // Searches the unfiltered table, so rows hidden from the grid by filtering can still be
-      // resolved by value. A non-string value makes the cast throw.
-      return FindExactMatch((string)value, DefaultValueMember, UnfilteredGridDataSource);
+      // resolved by value. A non-string value is compared by its string form.
+      return FindExactMatch(value.ToString(), DefaultValueMember, UnfilteredGridDataSource);
     }
 
     /// <summary>
