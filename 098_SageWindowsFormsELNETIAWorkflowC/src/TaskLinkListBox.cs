@@ -70,9 +70,8 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
 								currentLinkLabel.Click += new EventHandler(currentLinkLabel_Click);
 								currentLinkLabel.Enabled = currentLink.Enabled;
 
-                                // The label location is taken relative to the label itself, not
-                                // its parent, so the popup point may be offset. It is captured
-                                // once at load time.
+                                // This screen point is provisional; it is captured again from
+                                // each label's final position once the layout below is done.
                                 if (currentLink is HtmlHelpLinkItem)
                                 {
                                     ((HtmlHelpLinkItem)currentLink).ScreenLocation = currentLinkLabel.PointToScreen(currentLinkLabel.Location);
@@ -80,6 +79,14 @@ namespace Sage.Windows.Forms.ELNETIA.WorkflowCenters
                             }
 						}
 						_LayoutTaskLinkListBox();
+
+						foreach (LinkLabel laidOutLabel in _GetLinkLabelControls())
+						{
+							if (laidOutLabel.Tag is HtmlHelpLinkItem)
+							{
+								((HtmlHelpLinkItem)laidOutLabel.Tag).ScreenLocation = laidOutLabel.PointToScreen(Point.Empty);
+							}
+						}
 				}
 				else
 				{
