@@ -204,7 +204,7 @@ namespace Sage.Windows.Forms.DataMgmt.Balloon
             // for each call and freed once the synchronous SendMessage returns.
             IntPtr toolinfoPtr;
             toolinfoPtr = Marshal.AllocHGlobal(Marshal.SizeOf(m_toolInfo));
-            Marshal.StructureToPtr(m_toolInfo, toolinfoPtr, true);
+            Marshal.StructureToPtr(m_toolInfo, toolinfoPtr, false);
 
             // Zero deactivates tracking; any nonzero wParam activates it.
             IntPtr show = new IntPtr(0);
@@ -273,7 +273,7 @@ namespace Sage.Windows.Forms.DataMgmt.Balloon
 
             IntPtr toolinfoPtr;
             toolinfoPtr = Marshal.AllocHGlobal(Marshal.SizeOf(m_toolInfo));
-            Marshal.StructureToPtr(m_toolInfo, toolinfoPtr, true);
+            Marshal.StructureToPtr(m_toolInfo, toolinfoPtr, false);
 
              
             //TTM_ADDTOOLW - Adds a tool (for example, its bounding rectangle) to the list maintained by the tooltip control
