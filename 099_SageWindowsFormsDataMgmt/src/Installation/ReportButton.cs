@@ -70,7 +70,7 @@ namespace Sage.Windows.Forms.DataMgmt.Installation
                 arrow = this.m_disabledArrowImage;
 
             // Top right of button
-            Point xy = new Point(e.ClipRectangle.Right - arrow.Width - 8, e.ClipRectangle.Top + 4);
+            Point xy = new Point(this.ClientRectangle.Right - arrow.Width - 8, this.ClientRectangle.Top + 4);
 
             e.Graphics.DrawImage(arrow, xy);
         }
