@@ -21,6 +21,8 @@ namespace Sage.Windows.Forms.DataMgmt.Utils
 
 		static Form m_childForm = null;
 
+		static ManualResetEvent m_handleReady = new ManualResetEvent(false);
+
 
 		/// <summary>
 		/// Every public entry point returns early when there is no dialog or its Form is null, so
@@ -58,7 +60,10 @@ namespace Sage.Windows.Forms.DataMgmt.Utils
 			//Set Apartment state
 			m_thread.SetApartmentState(ApartmentState.STA);
 			// Start the thread
+			m_handleReady.Reset();
 			m_thread.Start();
+			// Wait until the dialog thread owns the form handle so later calls marshal correctly.
+			m_handleReady.WaitOne();
 
 			return true;
 		}
@@ -78,7 +83,21 @@ namespace Sage.Windows.Forms.DataMgmt.Utils
 		/// </summary>
 		private static void ShowThreadedForm()
 		{
-			if (!CheckThreadedDlgObj())
+			bool ready = false;
+			try
+			{
+				ready = CheckThreadedDlgObj();
+				if (ready)
+				{
+					IntPtr handle = m_threadedDlg.Form.Handle;
+				}
+			}
+			finally
+			{
+				m_handleReady.Set();
+			}
+
+			if (!ready)
 				return ;
 
 			m_threadedDlg.Form.ShowDialog();
