@@ -298,6 +298,8 @@ namespace Sage.JalroBex.Replicator
                             else
                             {
                                 Program.WriteRedLine(" Failed! Destination table could not be created.\n");
+                                Table_Setting.EnqueueChangeNotication(tableSetting.FileName.ToUpperInvariant(), DateTime.UtcNow.AddMinutes(5));
+                                return success;
                             }
                         }
                     }
