@@ -77,6 +77,8 @@ namespace Sage.JalroBex.Replicator
                                             // Blocks until a change notice arrives. Each notice is
                                             // then matched against the configuration database.
                                             var item = Program.PervasiveFileChangeQueue.Take();
+                                            try
+                                            {
 
                                             Log.Information($"CQ => Change queue request detected for “{item.Filename}”");
 
@@ -110,6 +112,12 @@ namespace Sage.JalroBex.Replicator
                                             else
                                             {
                                                 Log.Information($"CQ => No rows to enqueue for “{item.Filename}”.");
+                                            }
+                                            }
+                                            catch
+                                            {
+                                                Program.PervasiveFileChangeQueue.Add(item);
+                                                throw;
                                             }
 
                                             // Backoff resets only after an item is fully handled.
@@ -157,6 +165,8 @@ namespace Sage.JalroBex.Replicator
                                         while (true)
                                         {
                                             var item = Program.PervasiveFileChangeQueue.Take();
+                                            try
+                                            {
 
                                             Log.Information($"CQ => Change queue request detected for “{item.Filename}”");
 
@@ -177,6 +187,12 @@ namespace Sage.JalroBex.Replicator
                                             else
                                             {
                                                 Log.Information($"CQ => No rows to enqueue for “{item.Filename}”.");
+                                            }
+                                            }
+                                            catch
+                                            {
+                                                Program.PervasiveFileChangeQueue.Add(item);
+                                                throw;
                                             }
                                         }
                                     }
