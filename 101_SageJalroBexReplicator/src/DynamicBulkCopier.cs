@@ -512,6 +512,7 @@ SELECT @RBT;
 					}
 					// Record where we are
 					tableSetting.LastReplication = replicationDateTime;
+					success = true;
 				}
 				catch (Exception ex) {
 					const int retryInMinutes = 5;
