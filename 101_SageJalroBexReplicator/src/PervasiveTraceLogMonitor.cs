@@ -111,6 +111,8 @@ namespace Sage.JalroBex.Replicator
 						}
 						Thread.CurrentThread.Priority = threadPriority;
 
+						fileName = DiagnosticLogFileName;
+
 
 						if (!File.Exists(fileName))
 						{
@@ -193,8 +195,8 @@ namespace Sage.JalroBex.Replicator
 
 								// At end of file, once no line has been added for longer than
 								// TraceLogClearIdleTime (default 1000 ms), the log is truncated so
-								// it does not grow without bound. The stopwatch is reset only by a
-								// truncation.
+								// it does not grow without bound. The stopwatch is reset by each
+								// added line and by a truncation.
 								if (b == -1)
 								{
 									// We're waiting around for new lines to show up.
@@ -202,6 +204,7 @@ namespace Sage.JalroBex.Replicator
 									{
 										fs.Seek(0, SeekOrigin.Begin);
 										fs.SetLength(0);
+										line = string.Empty;
 										sw.Restart();
 									}
 									Thread.Sleep(500);
@@ -218,6 +221,7 @@ namespace Sage.JalroBex.Replicator
 											{
 												readLines.Add(line);
 												line = string.Empty;
+												sw.Restart();
 											}
 											break;
 
@@ -348,7 +352,7 @@ namespace Sage.JalroBex.Replicator
 
 					if (File.Exists(fileName))
 					{
-						string extension = Path.GetExtension(fileName);
+						string extension = Path.GetExtension(fileName).ToUpperInvariant();
 
 						if ((extension.StartsWith(".^")) || (extension == ".MKD") || (extension == ".DAT"))
 						{
@@ -383,7 +387,7 @@ namespace Sage.JalroBex.Replicator
 
 					if (cursorsToFiles.TryGetValue(cursorId, out fileName) && File.Exists(fileName))
 					{
-						string extension = Path.GetExtension(fileName);
+						string extension = Path.GetExtension(fileName).ToUpperInvariant();
 
 						if ((extension.StartsWith(".^")) || (extension == ".MKD") || (extension == ".DAT"))
 						{
