@@ -107,9 +107,9 @@ namespace Sage.JalroBex.Replicator
 								{
 									FileInfo fileInfo = new FileInfo(currentLogFile);
 
-									// A creation time after the last seen write marks a new
-									// segment, so the offsets restart from zero.
-									if (fileInfo.CreationTimeUtc > prevLastWriteTime)
+									// A creation time after the last seen write, or a different
+									// segment name, marks a new segment, so the offsets restart from zero.
+									if (fileInfo.CreationTimeUtc > prevLastWriteTime || !prevFile.Equals(currentLogFile, StringComparison.OrdinalIgnoreCase))
 									{
 										// Reset the counters because it is a new file.
 										prevFile = string.Empty;
@@ -200,6 +200,11 @@ namespace Sage.JalroBex.Replicator
 
 							transactionLogDirectoryCache = System.Environment.ExpandEnvironmentVariables(@"%ProgramData%\Actian\PSQL\Transaction Logs");
 						}
+
+						if (string.IsNullOrEmpty(transactionLogDirectoryCache))
+						{
+							transactionLogDirectoryCache = System.Environment.ExpandEnvironmentVariables(@"%ProgramData%\Actian\PSQL\Transaction Logs");
+						}
 					}
 					return transactionLogDirectoryCache;
 				}
@@ -245,9 +250,9 @@ namespace Sage.JalroBex.Replicator
 					if (i >= 4)
 					{
 						byte b0 = bytes[i - 3];
-						byte b1 = bytes[i - 2];
-						byte b2 = bytes[i - 1];
-						byte b3 = bytes[i];
+						char b1 = char.ToUpperInvariant((char)bytes[i - 2]);
+						char b2 = char.ToUpperInvariant((char)bytes[i - 1]);
+						char b3 = char.ToUpperInvariant((char)bytes[i]);
 
 						// Did this transaction come from a .MKD, .DAT or segment file.
 						if (b0 == '.' && b1 == 'M' && b2 == 'K' && b3 == 'D' || (b0 == '.' && b1 == '^' && (b2 >= '0' && b2 <= '9') && (b3 >= '0' && b3 <= '9') || (b0 == '.' && b1 == 'D' && b2 == 'A' && b3 == 'T')))
