@@ -65,7 +65,7 @@ namespace Sage.JalroBex.Replicator.Queue.Redis
 			var createServiceInfo =
 				new ProcessStartInfo("sc.exe")
 				{
-					Arguments = $"create \"{serviceName}\" binPath= \"{fileName} {args}\" DisplayName= \"{displayName}\" start= auto",
+					Arguments = $"create \"{serviceName}\" binPath= \"\\\"{fileName}\\\" {args}\" DisplayName= \"{displayName}\" start= auto",
 					CreateNoWindow = true,
 					WindowStyle = ProcessWindowStyle.Hidden,
 					RedirectStandardError = true,
