@@ -150,10 +150,11 @@ namespace Sage.JalroBex.Replicator
 									{
 										if (destConnection == null)
 											destConnection = databaseNoCacheCheck.CreateConnection();
-										// Only a result of 0 drops the entry and counts a delete;
+										// Only a result of 0 or 1 drops the entry and counts a delete;
 										// any other count is logged and the entry stays, so the
 										// row is tried again next pass.
-										if (DeleteIndividualRow(kvp.Key, destConnection, tableSetting) == 0) // 0 rows affected because the row was already deleted.
+										int rowsDeleted = DeleteIndividualRow(kvp.Key, destConnection, tableSetting);
+										if (rowsDeleted == 1 || rowsDeleted == 0) // 1 row deleted, or 0 rows affected because the row was already deleted.
 										{
 											idsToRemove.Add(kvp.Key);
 											deleteCount++;
