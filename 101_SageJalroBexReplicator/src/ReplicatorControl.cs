@@ -62,7 +62,18 @@ namespace Sage.JalroBex.Replicator
             process.Start();
 
             // output the process id
-            File.WriteAllText(@"F:\Downloads\ProcessConsole_PID.txt", process.Id.ToString());
+            try
+            {
+                File.WriteAllText(@"F:\Downloads\ProcessConsole_PID.txt", process.Id.ToString());
+            }
+            catch (IOException e)
+            {
+                Console.WriteLine(e.Message);
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                Console.WriteLine(e.Message);
+            }
             Console.WriteLine("The new process ID is {0}", process.Id);
         }
 
