@@ -47,6 +47,10 @@ namespace Sage.JalroBex.Replicator
                         ReplicateTable(this.Server, this.Database_Setting, this.Table_Setting);
 
                     }
+                    catch (Exception ex)
+                    {
+                        Log.Information($"TP => Table: “{item.Table}”   replication failed: {ex}");
+                    }
                     finally
                     {
                         // The Release is in the finally block so that a failed replication still
