@@ -153,14 +153,13 @@ namespace Sage.EvdaLia
                     // Every value is turned into text with ToString, so the output follows the
                     // current culture for numbers and dates.
                     csvRow[col] = result.GetValue(col).ToString();
-                    // Only Environment.NewLine is replaced, so each record stays on one line when
-                    // that sequence is used; a lone line-feed or carriage return inside a value is
-                    // left in place.
-                    csvRow[col] = csvRow[col].Replace(Environment.NewLine, " ");
-                    // Only values containing a comma are quoted, and quotes already in the value
-                    // are not doubled, so a value such as a,"b" gives "a,"b"".
-                    if (csvRow[col].Contains(","))
-                        csvRow[col] = "\"" + csvRow[col] + "\"";
+                    // Line breaks of any kind are replaced by a space, so each record stays on
+                    // one line.
+                    csvRow[col] = csvRow[col].Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
+                    // Values containing a comma or a quote are quoted, and quotes already in the
+                    // value are doubled, so a value such as a,"b" gives "a,""b""".
+                    if (csvRow[col].Contains(",") || csvRow[col].Contains("\""))
+                        csvRow[col] = "\"" + csvRow[col].Replace("\"", "\"\"") + "\"";
                 }
                 sb.AppendLine(string.Join(",", csvRow));
             }
