@@ -256,7 +256,7 @@ namespace STOPEPAsynchPlugin
             {
                 //Application name of default web browser
                 if (checkType == BrowserCheckType.Default)
-                    ret = key.GetValue("").ToString();
+                    ret = key.GetValue("", string.Empty).ToString();
                 else if (checkType == BrowserCheckType.Installed)
                 {
                     //Get the file version for all installed browsers
@@ -275,7 +275,7 @@ namespace STOPEPAsynchPlugin
                         //Internet Explorer may not have open command subkey
                         if (key1 != null)
                         {
-                            string rKey = key1.GetValue("").ToString();
+                            string rKey = key1.GetValue("", string.Empty).ToString();
                             //this value is wrapped in double quotes whereas file is not
                             rKey = rKey.Replace("\"", "");
                             try

@@ -202,6 +202,24 @@ namespace STOPEPAsynchPlugin.Tests
 		}
 
 		[Test]
+		public void BrowsersRegisteredWithoutADefaultValueAreStillReported()
+		{
+			const string browsers = @"Software\Clients\StartMenuInternet";
+			Registry.CurrentUser.CreateSubKey(browsers + @"\browser\shell\open\command").Dispose();
+			try
+			{
+				PEPData pd = new PEPData();
+				Assert.IsTrue(new SimpleMessagePlugin("x").SupplementData(pd));
+				Assert.AreEqual("", pd.CustomEnvironmentFields["DefaultWebBrowser"]);
+				Assert.AreEqual("browser: Unknown; ", pd.CustomEnvironmentFields["InstalledWebBrowsers"]);
+			}
+			finally
+			{
+				Registry.CurrentUser.DeleteSubKeyTree(browsers + @"\browser", false);
+			}
+		}
+
+		[Test]
 		public void WorkstationTakesRegistrationFromTheServerAndDropsANonNumericId()
 		{
 			SetInfo("InstallType", "Workstation");
