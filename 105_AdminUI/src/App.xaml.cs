@@ -109,6 +109,7 @@ namespace AdminUI
 
                 // Only the first matching subcommand runs. If none matches, nothing runs and the
                 // process still shuts down.
+                var exitCode = 0;
                 try
                 {
                     parser.Parse(e.Args);
@@ -143,10 +144,11 @@ namespace AdminUI
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    exitCode = 1;
                 }
 
-                // Reached on success and on failure alike, so the exit code is always 0.
-                Shutdown(0);
+                // Reached on success and on failure alike; a failed command gives a non-zero exit code.
+                Shutdown(exitCode);
             }
             else
             {
@@ -298,7 +300,7 @@ namespace AdminUI
             // The polling loop below prints a dot every 500 ms until the task finishes.
             var task = Task.Run(() =>
             {
-                SqlServerService.ResetLogins(sqlInstance, Thread.CurrentPrincipal.Identity.Name, string.Empty);
+                SqlServerService.ResetLogins(sqlInstance, WindowsIdentity.GetCurrent().Name, string.Empty);
             });
 
             while (!task.IsCompleted)
