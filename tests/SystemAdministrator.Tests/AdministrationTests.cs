@@ -76,6 +76,27 @@ namespace SystemAdministrator.Tests
 		}
 
 		[Test]
+		public void APartialBackupKeepsTheCompanysControlFileAndLeavesOutOtherFiles()
+		{
+			string company = _installation.AddCompany("Acme");
+			File.WriteAllText(Path.Combine(company, "backup.txt"), "Partial");
+			File.WriteAllText(Path.Combine(company, "notes.txt"), "notes");
+			string backups = Path.Combine(_installation.Root, "Backups");
+			Directory.CreateDirectory(backups);
+			var backup = new BackupService(_system, _replication, _environment);
+			backup.SaveSettings(new BackupSettings { BackupFolder = backups });
+
+			backup.Backup(true);
+
+			using (ZipArchive archive = ZipFile.OpenRead(Directory.GetFiles(backups, "backup*.zip").Single()))
+			{
+				string[] entries = archive.Entries.Select(e => e.FullName.Replace('\\', '/')).ToArray();
+				Assert.Contains("CompanyData/Acme/TS.CTL", entries);
+				Assert.IsFalse(entries.Contains("CompanyData/Acme/notes.txt"));
+			}
+		}
+
+		[Test]
 		public void RestoreBringsBackTheCompanyFoldersOfABackup()
 		{
 			string company = _installation.AddCompany("Acme");

@@ -53,6 +53,10 @@ namespace AdminUI.Services
             // Resets the flag from any earlier run. Every Add step checks it and stops adding once
             // it is set.
             _isCanceled = false;
+            _zipFilePath = null;
+            _infoFile = null;
+            _excludedFilesLog = null;
+            _tempFolder = null;
             var settings = LoadSettings();
             _databaseMappings = new DatabaseMappings();
 
@@ -820,9 +824,9 @@ namespace AdminUI.Services
 
         private bool IsValidCompanyDataFile(string fileName)
         {
-            // The input keeps its leading backslash, so the "no backslash" and exact-name tests
-            // below match only when the path was passed without it.
-            var file = fileName.ToUpperInvariant();
+            // The input may keep its leading separator, so it is trimmed before the "no backslash"
+            // and exact-name tests below.
+            var file = fileName.TrimStart('\\', '/').ToUpperInvariant();
 
             if (file.Contains("PVDATA") && HasExtension(file, new string[] { "MKD", "DCT" }))
             {
