@@ -56,13 +56,13 @@ namespace AdminUI.Services
         private void RunProcess(string argument)
         {
             // Redirection needs UseShellExecute false; stdout is echoed line by line, while stderr
-            // is redirected but never read.
+            // is not redirected and goes to the inherited error stream.
             var startInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(RegistryPaths.SharedDirectoryPath, _dashboardConsole))
             {
                 Arguments = argument,
                 CreateNoWindow = true,
                 WindowStyle = ProcessWindowStyle.Hidden,
-                RedirectStandardError = true,
+                RedirectStandardError = false,
                 RedirectStandardOutput = true,
                 UseShellExecute = false
             };
