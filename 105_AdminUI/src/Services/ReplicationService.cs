@@ -49,9 +49,9 @@ namespace AdminUI.Services
 
             using (var currUser = WindowsIdentity.GetCurrent())
             {
-                // Under the SYSTEM account the server is resolved through the secured account
-                // lookup by name; a blank name leaves the result null.
-                if (currUser.Name == "NT AUTHORITY\\SYSTEM")
+                // Under the SYSTEM account (its name looked up from its SID, so localized) the server
+                // is resolved through the secured account lookup by name; a blank name leaves it null.
+                if (currUser.Name == new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null).Translate(typeof(NTAccount)).Value)
                 {
                    
                     string serverName = _replicationServer.GetReplicationServerName();
@@ -115,10 +115,8 @@ namespace AdminUI.Services
                     pausedTasks.Add(scheduleTask);
                 }
 
-                // These calls are not wrapped like EndScheduledTask, so an end or disable failure
-                // here stops the loop and throws.
-                scheduleTask.EndTask();
-                scheduleTask.Disable();
+                // End and disable failures are not fatal, so the loop carries on with the next task.
+                EndAndDisableScheduledTask(scheduleTask);
             }
 
             return pausedTasks;
