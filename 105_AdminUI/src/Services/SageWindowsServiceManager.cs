@@ -55,9 +55,9 @@ namespace AdminUI.Services
                     string.Format(CultureInfo.InvariantCulture, Resources.WindowsServiceStarting, _serviceName));
                 using (var svc = new ServiceController(_serviceName))
                 {
-                    // Only a service that is not Running gets a start request. The method returns
+                    // Only a service that is Stopped gets a start request. The method returns
                     // right after the request and does not wait for Running.
-                    if (svc.Status != ServiceControllerStatus.Running)
+                    if (svc.Status == ServiceControllerStatus.Stopped)
                     {
                         if (args == null)
                         {
