@@ -197,7 +197,7 @@ namespace AdminUI.Services
             }
 
             // Several changes cost one restart instead of one each.
-            if (restartServices)
+            if (restartServices && server.IsServerLocal())
             {
                 server.StopLocalSQLService();
                 server.StartLocalSQLService();
