@@ -67,7 +67,7 @@ namespace AdminUI.ViewModels.ConsoleProgress
                 _replicationService.StartReplicate(_company);
 
                 // Wait for the company database to exist. We poll until it does.
-                while (database == null)
+                while (database == null && !IsCanceled)
                 {
                     try
                     {
@@ -82,9 +82,8 @@ namespace AdminUI.ViewModels.ConsoleProgress
                 Console.WriteLine(@"Found database " + _company.DatabaseName);
                 Console.WriteLine(@"Waiting for version " + requiredVersion.ToString());
 
-                // The loop ends only on an exact match; a version above the required one never
-                // matches and waits until cancel.
-                while (lastVersionSeen != requiredVersion)
+                // The loop ends once the required version or a newer one is seen, or on cancel.
+                while (lastVersionSeen < requiredVersion)
                 {
                     try
                     {
