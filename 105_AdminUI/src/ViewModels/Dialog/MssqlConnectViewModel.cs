@@ -489,6 +489,7 @@ namespace AdminUI.ViewModels.Dialog
                 // Shutdown is requested whether or not the user agreed to clean up, so an old
                 // database is never used.
                 System.Windows.Application.Current.Shutdown(-1);
+                return false;
             }
 
             if (server.RequireUpgradeConfigurationDatabase())
