@@ -73,10 +73,10 @@ namespace Sage.UI.Desktop
 			{
 				if(_timer == null)
 				{
-					// With a due time of 0, the callback is queued to the thread pool straight
-					// away. _interval is the repeat period and applies only while the timer still
+					// The callback is queued to the thread pool once _interval has elapsed.
+					// _interval is also the repeat period and applies only while the timer still
 					// exists.
-					_timer = new Timer(new TimerCallback(TimerFired), null, 0 , _interval);
+					_timer = new Timer(new TimerCallback(TimerFired), null, _interval , _interval);
 				}
 			}
 		}
@@ -141,10 +141,10 @@ namespace Sage.UI.Desktop
 		/// <param name="o">arg0 to the callback we provided, state object</param>
 		private void TimerFired(object o)
 		{
+			//loose the timer first so a later event starts a new window
+			DestroyTimer();
 			//figure out which event to fire
 			PopExecuteAndClearEvent();
-			//loose the timer on exit
-			DestroyTimer();
 		}
 		
 		/// <summary>
