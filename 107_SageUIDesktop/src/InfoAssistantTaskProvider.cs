@@ -825,11 +825,17 @@ namespace Sage.UI.Desktop
                         _subTaskElements.Add(task);
                     }
                     // we have a new subMenu and it will contain reports or further submenus, process it
-                    else if (subMenu.IndexOf(this._subMenu) == 0)
+                    else if (subMenu.IndexOf(this._subMenu + "\\") == 0)
                     {
                         // are we at leaf level in terms of the submenu?  subMenu would be a.\b.\c, 
                         // this submenus name would be b.\c we chop the b off and see if we add this subfolder
                         string subcheck = subMenu.Substring(this._subMenu.Length + 1);
+                        int sep = subcheck.IndexOf('\\');
+                        if (sep >= 0)
+                        {
+                            subcheck = subcheck.Substring(0, sep);
+                            subMenu = this._subMenu + "\\" + subcheck;
+                        }
                         // Checking the shared list stops several reports in the same sub folder
                         // from creating duplicate folders.
                         if (!subcheck.Contains("\\") && !this._subMenusProcessed.Contains(subMenu))
