@@ -505,6 +505,7 @@ namespace Sage.ApplicationServices.UI.Desktop
             taskInfoElement.Attributes.Append(GetIsSizable(taskDocument));
             taskInfoElement.Attributes.Append(GetProcessCacheFlag(taskDocument));
             taskInfoElement.Attributes.Append(GetCacheTimeOutMinutes(taskDocument));
+            taskInfoElement.Attributes.Append(GetUsePassThruFlag(taskDocument));
         }
 
         private void SetReportIcons()
@@ -1323,6 +1324,17 @@ namespace Sage.ApplicationServices.UI.Desktop
         {
             XmlAttribute attr = taskDocument.CreateAttribute(_cacheTimeoutMinutesAttribute);
             attr.Value = System.Convert.ToString(_cacheTimeoutMinutes);
+            return attr;
+        }
+
+        /// <summary>
+        /// Get the xml attribute value for the use pass thru option attribute.
+        /// </summary>
+        /// <returns>XmlAttribute instance containing the required data.</returns>
+        private XmlAttribute GetUsePassThruFlag(XmlDocument taskDocument)
+        {
+            XmlAttribute attr = taskDocument.CreateAttribute(_usePassThruAttribute);
+            attr.Value = System.Convert.ToString(_usePassThru);
             return attr;
         }
 
