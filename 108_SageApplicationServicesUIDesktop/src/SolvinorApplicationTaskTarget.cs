@@ -28,11 +28,10 @@ namespace Sage.ApplicationServices.UI.Desktop
         private IAppShell _appshell;
         private readonly SingleInstanceTask _task;
         /// <summary>
-        /// The timer is static, so it is shared by every instance of this class: arming it for one
-        /// task disposes any timer armed for another, and only the most recently armed target gets
-        /// its cached process released on timeout.
+        /// The timer belongs to this instance, so each target's cached process is released on its
+        /// own timeout, independently of other tasks.
         /// </summary>
-        private static System.Threading.Timer _inactiveProcessTimer;
+        private System.Threading.Timer _inactiveProcessTimer;
         private static List<String> _ABAccessibilityCompaniesChecked = new List<String>();
         private bool _preventModelessDisablingDesktop;
 
@@ -340,8 +339,8 @@ namespace Sage.ApplicationServices.UI.Desktop
 
         private void InitializeInactiveProcessTimer()
         {
-            // The old timer is disposed before a new one is created, so at most one static timer
-            // is ever pending.
+            // The old timer is disposed before a new one is created, so at most one timer per
+            // target is ever pending.
             this.ReleaseInactiveProcessTimer();
 
             lock (this)
