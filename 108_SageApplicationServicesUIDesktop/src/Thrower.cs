@@ -16,7 +16,7 @@ namespace Sage.ApplicationServices.UI.Desktop
 
 			string tempstr = string.Format("{0}\nStackTrace:\n{1}",e.Message,e.StackTrace);
 
-			LogError("tsDesktopTasks",tempstr);
+			LogError(tempstr,"tsDesktopTasks");
 			// "throw e" rethrows the same object, so the stack trace it carries from here on
 			// starts at this line.
 			throw e;
