@@ -55,8 +55,9 @@ namespace Sage.Desktop
             try
             {
                 XmlNodeList fileExistss = doc.SelectNodes("//TaskPolicy[@Type='Sage.UI.AppShell.FileExistsPolicy']");
-                foreach (XmlNode fileExists in fileExistss)
+                for (int i = fileExistss.Count - 1; i >= 0; i--)
                 {
+                    XmlNode fileExists = fileExistss[i];
                     XmlNode parent = fileExists.ParentNode;
                     if (parent != null)
                     {
