@@ -166,6 +166,10 @@ namespace Sage.ApplicationServices.UI
                     sr.ReturnParams.Add(new ReturnParam(DialogReturnParamStrings.RETURN_VALUE, XmlStringEscape.Escape(datafolder), string.Empty));
                     returnVal = sr.Xml;
                 }
+                else
+                {
+                    returnVal = EnterpriseMessageResponse.MakeCancelDlgResponse(TargetID);
+                }
             }
             catch (Exception e)
             {
