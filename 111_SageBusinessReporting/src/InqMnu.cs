@@ -792,7 +792,8 @@ namespace Sage.Business.Reporting
                         if (!listSelections.Exists(s => string.Equals(s.FileExtension, strTableFilenameExtension, StringComparison.InvariantCultureIgnoreCase)))
                         {
                             ReportFileSelection fs = GetReportTableSelectionInfo(strTableFilenameExtension, null);
-                            listSelections.Add(fs);
+                            if (fs != null)
+                                listSelections.Add(fs);
                         }
                     }
                 }
