@@ -615,7 +615,7 @@ namespace Sage.Business.Reporting
             {
                 this.Close();
             }
-            return true;
+            return bSuccess;
         }
 
         public void Open(FileMode mode, FileAccess access)

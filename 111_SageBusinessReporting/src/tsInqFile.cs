@@ -85,8 +85,8 @@ internal class tsInqFile : tsInqMnuFile
             Close();
         }
 
-		// Always returns true, even when every attempt failed.
-		return true;
+		// Returns true only when the file was read successfully.
+		return bComplete;
 	}
 
 	public void Open(FileMode mode, FileAccess access)
