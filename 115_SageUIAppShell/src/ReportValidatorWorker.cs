@@ -114,6 +114,7 @@ namespace Sage.UI.AppShell
                 else
                     m_errorMessage = String.Format(Strings.ErrorOccuredVerifyingReportFormat, e.Message);
 
+                m_reportTask = null;
                 EventLogger.WriteMessage(@"Crystal Reports Verification", m_errorMessage, MessageType.Error);
             }
             finally
