@@ -29,14 +29,14 @@ namespace Sage.UI.AppShell
 			
 			try
 			{
-				// A failed parse is only logged and not rethrown, which leaves an empty document
-				// that makes every later GetInfo call throw.
+				// A failed parse is logged and rethrown so the caller sees the load error.
 				themeDocument.Load(themeFile);
 			}
 			catch (Exception e)
 			{
 				string msg = string.Format(Strings.ErrorLoadingFormat, themeFile,e.Message);
 				EventLogger.WriteMessage("Theme", msg, MessageType.Exception);
+				throw;
 			}
 		}
 		

@@ -156,8 +156,8 @@ namespace Sage.UI.AppShell
 			try 
 			{
 				newTheme.Load(themePath);
-				// The theme is cached only after Load returns, so a missing file is never cached.
-				// An XML error is logged inside Load, and that empty theme is still cached.
+				// The theme is cached only after Load returns, so a missing or unreadable file is
+				// never cached.
 				_loadedThemes.Add(themeName, newTheme);
 				return newTheme;
 			}

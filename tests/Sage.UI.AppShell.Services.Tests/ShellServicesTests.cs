@@ -67,6 +67,18 @@ namespace Sage.UI.AppShell.Tests
 		}
 
 		[Test]
+		public void UnreadableThemeIsRefusedAndNotKept()
+		{
+			File.WriteAllText(Path.Combine(_folder, "Green.vtf"), "<Theme><Menu BackColor=\"Red\"/>");
+			ThemeManager manager = new ThemeManager();
+			manager.ThemeFolder = _folder;
+
+			Assert.Throws<InvalidOperationException>(() => manager.GetTheme("Green"));
+			File.WriteAllText(Path.Combine(_folder, "Green.vtf"), "<Theme><Menu BackColor=\"Red\"/></Theme>");
+			Assert.AreEqual(Color.Red.ToArgb(), new MenuTheme(manager.GetTheme("Green")).BackColor.ToArgb());
+		}
+
+		[Test]
 		public void MissingThemeOrFolderIsRefused()
 		{
 			ThemeManager manager = new ThemeManager();
