@@ -263,7 +263,7 @@ namespace Sage.UI.AppShell
 				}
 
 				// init policy from xml
-				XmlNode policyInfoNode = xmlNode.SelectSingleNode("//PolicyInfo");
+				XmlNode policyInfoNode = xmlNode.SelectSingleNode("PolicyInfo");
 				if (policyInfoNode != null)
 				{
 					policy.InitializeFromXml(_appshell, policyInfoNode.OuterXml);
