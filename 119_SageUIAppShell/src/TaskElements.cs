@@ -29,12 +29,14 @@ namespace Sage.UI.AppShell
 		public int Add(ITaskElement item)
 		{
 			int index = this.InnerList.Add(item);
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
 			return index;
 		}
 
 		public void Insert(int index, ITaskElement item)
 		{
 			this.InnerList.Insert(index, item);
+			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
 		}
 
 		/// <summary>
@@ -42,7 +44,12 @@ namespace Sage.UI.AppShell
 		/// </summary>
 		public void Remove(ITaskElement item)
 		{
+			int index = this.InnerList.IndexOf(item);
 			this.InnerList.Remove(item);
+			if (index >= 0)
+			{
+				OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
+			}
 		}
 
 		public ITaskElement TaskElement(int index)
