@@ -349,9 +349,8 @@ namespace Sage.UI.AppShell
 
 		protected virtual bool VerifyApplicationNameAndArgs()
 		{
-			// Only existing files pass here, so a folder target is refused at launch even though
-			// IsRunnable accepts it.
-			return (Process != null && Process.Length > 0 && File.Exists(Process));
+			// Existing files and existing folders pass here, matching what IsRunnable accepts.
+			return (Process != null && Process.Length > 0 && (File.Exists(Process) || Directory.Exists(Process)));
         }
 
 		protected virtual ProcessStartInfo CreateTaskInstanceStartInfo()
@@ -452,7 +451,7 @@ namespace Sage.UI.AppShell
 			{
 				// The backing field is set directly, so the length limit in the Arguments setter
 				// is not applied on load.
-				_arguments = taskNode.Attributes.GetNamedItem(ArgumentsAttributeName).Value;
+				_arguments = PathRegistrar.ResolveUrl(taskNode.Attributes.GetNamedItem(ArgumentsAttributeName).Value);
 			}
 		}
 	
