@@ -22,7 +22,10 @@ namespace Sage.UI.AppShell
 
 		public void Refresh()
 		{
-			this.WebBrowserForm.Refresh();
+			if (this.WebBrowserForm != null)
+			{
+				this.WebBrowserForm.Refresh();
+			}
 		}
 
 		public void Initialize(IAppShell iAppShell)
