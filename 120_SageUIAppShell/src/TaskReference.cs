@@ -457,6 +457,14 @@ namespace Sage.UI.AppShell
                 idAttribute.Value = _id;
                 taskInfo.Attributes.Append(idAttribute);
 
+                XmlAttribute topLevelAttribute = xmlDoc.CreateAttribute("IsTopLevelMenuItem");
+                topLevelAttribute.Value = IsTopLevelMenuItem ? "true" : "false";
+                taskInfo.Attributes.Append(topLevelAttribute);
+
+                XmlAttribute primaryAttribute = xmlDoc.CreateAttribute("IsPrimaryApplication");
+                primaryAttribute.Value = IsPrimaryApplication ? "true" : "false";
+                taskInfo.Attributes.Append(primaryAttribute);
+
                 if (!(_nameProvider is ReferencedTaskNameProvider))
                 {
                     if (Name != null && Name.Length > 0)
