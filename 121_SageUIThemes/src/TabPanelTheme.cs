@@ -62,8 +62,7 @@ namespace Sage.UI.Themes
 		{
 			get
 			{
-				// Window is the default for both the active tab and the tab text, so without a
-				// theme they share one colour.
+				// Window is the default for the active tab when no theme colour is given.
 				return GetThemeColor(System.Drawing.KnownColor.Window, "//TabPanel/@ActiveTabColor");
 			}
 		}
@@ -75,7 +74,7 @@ namespace Sage.UI.Themes
 		{
 			get
 			{
-				return GetThemeColor(System.Drawing.KnownColor.Window, "//TabPanel/@TabForeColor");
+				return GetThemeColor(System.Drawing.KnownColor.ControlText, "//TabPanel/@TabForeColor");
 			}
 		}
 
