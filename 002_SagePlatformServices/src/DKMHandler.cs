@@ -31,100 +31,98 @@ namespace Sage.PlatformServices {
     }
 
     private static bool IsEstimatingRunning() {
-      return DKMHandler.FindWindowWin32("PrecisionFrame", (string)null) != 0;
+      return DKMHandler.FindWindowWin32("PrecisionFrame", null) != 0;
     }
 
     [STAThread]
     private static void Main(string[] args) {
       if (args.Length == 0) {
-        int num = (int)MessageBox.Show("usage: DKMHandler.exe <file>.dkm");
+        MessageBox.Show("usage: DKMHandler.exe <file>.dkm");
       } else {
         FileInfo fileInfo = new FileInfo(args[0]);
-        StreamReader streamReader = (StreamReader)null;
+        StreamReader streamReader = null;
         try {
           streamReader = fileInfo.OpenText();
         } catch (Exception ex) {
-          string message = string.Format("Fail to open DKM file {0}: {1}.", (object)args[0], (object)ex.Message);
+          string message = string.Format("Fail to open DKM file {0}: {1}.", args[0], ex.Message);
           DKMHandler.ShowError(message);
           return;
         }
-        string str1 = "";
-        string str2 = "";
-        string str3;
-        while ((str3 = streamReader.ReadLine()) != null) {
-          string[] strArray = str3.Split('=');
-          if (strArray.Length == 0) {
-            string error = string.Format("Invalid DKM file {0}.", (object)args[0]);
+        string desktopId = "";
+        string filePath = "";
+        string line;
+        while ((line = streamReader.ReadLine()) != null) {
+          string[] nameAndValue = line.Split('=');
+          if (nameAndValue.Length == 0) {
+            string error = string.Format("Invalid DKM file {0}.", args[0]);
             DKMHandler.ShowError(error);
             return;
           }
-          string str4 = strArray[0].Trim().ToUpper();
-          if (str4.Equals("DESKTOPID")) {
-            str1 = strArray[1].Trim();
-          } else if (str4.Equals("FILEPATH")) {
-            str2 = strArray[1].Trim();
+          string name = nameAndValue[0].Trim().ToUpper();
+          if (name.Equals("DESKTOPID")) {
+            desktopId = nameAndValue[1].Trim();
+          } else if (name.Equals("FILEPATH")) {
+            filePath = nameAndValue[1].Trim();
           }
         }
         streamReader.Close();
-        if (DKMHandler.ValidateEstimate(str2)) {
-          if (str1.Length > 0) {
+        if (DKMHandler.ValidateEstimate(filePath)) {
+          if (desktopId.Length > 0) {
             AppShellInstanceProxy appShellInstanceProxy = new AppShellInstanceProxy();
             try {
-              appShellInstanceProxy.Connect(str1);
+              appShellInstanceProxy.Connect(desktopId);
             } catch (ApplicationException ex) {
-              string message = string.Format("Fail to connect to Desktop instance {0}: {1}", (object)str1, (object)ex.Message);
+              string message = string.Format("Fail to connect to Desktop instance {0}: {1}", desktopId, ex.Message);
               DKMHandler.ShowError(message);
               return;
             }
-            string extendedXml = "<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsDesktopTasks\"\n Type=\"Sage.ApplicationServices.UI.Desktop.NoChainTask\">\n<TaskInfo ID=\"" + DKMHandler.getTaskId() + "\" ShortName=\" Estimate\"   Application=\"tspath://estimating/pewinext.exe\"   Arguments=\"" + SecurityElement.Escape(str2) + "\" LongName=\"Estimate\"/>\n</TaskElement>";
+            string extendedXml = "<TaskElement ActivationType=\"DOT_NET\" Assembly=\"tsDesktopTasks\"\n Type=\"Sage.ApplicationServices.UI.Desktop.NoChainTask\">\n<TaskInfo ID=\"" + DKMHandler.getTaskId() + "\" ShortName=\" Estimate\"   Application=\"tspath://estimating/pewinext.exe\"   Arguments=\"" + SecurityElement.Escape(filePath) + "\" LongName=\"Estimate\"/>\n</TaskElement>";
             MessageTypeDescriptor xml = new MessageTypeDescriptor("EXECUTE_TASK");
             xml.ExtendedXml = extendedXml;
-            appShellInstanceProxy.SendShellMessage(xml.Xml, (object)null);
+            appShellInstanceProxy.SendShellMessage(xml.Xml, null);
           } else {
             Process process = new Process();
             process.StartInfo = new ProcessStartInfo("peWinExt.exe");
-            process.StartInfo.Arguments = " \"" + str2 + "\"";
+            process.StartInfo.Arguments = " \"" + filePath + "\"";
             process.Start();
             process.WaitForInputIdle();
           }
-          bool flag = false;
-          short num = 0;
-          int millisecondsTimeout;
+          bool running = false;
+          short attempts = 0;
           do {
-            flag = DKMHandler.IsEstimatingRunning();
-            ++num;
-            millisecondsTimeout = (int)num * 1000;
-            Thread.Sleep(millisecondsTimeout);
-          } while (!flag && (int)num < 6);
-          if (!flag) {
+            running = DKMHandler.IsEstimatingRunning();
+            ++attempts;
+            Thread.Sleep(attempts * 1000);
+          } while (!running && attempts < 6);
+          if (!running) {
             string error = "Fail to launch estimate process, check estimate installation.";
             DKMHandler.ShowError(error);
           } else
-            DKMHandler.ShellExecute(IntPtr.Zero, "open", "\"" + str2 + "\"", (string)null, (string)null, Win32Const.SW_SHOW);
+            DKMHandler.ShellExecute(IntPtr.Zero, "open", "\"" + filePath + "\"", null, null, Win32Const.SW_SHOW);
         }
       }
     }
 
     protected static bool ValidateEstimate(string estimate) {
-      bool flag = true;
+      bool valid = true;
       string error = "";
       estimate = estimate.Trim();
       if (estimate.Length <= 0)
         error = "Estimate file path is not defined for the link on report design.";
       else if (!estimate.ToUpper().EndsWith(".PEE"))
-        error = string.Format("File {0} is not an estimate file.The extension should be .pee", (object)estimate);
+        error = string.Format("File {0} is not an estimate file.The extension should be .pee", estimate);
       else if (!File.Exists(estimate))
-        error = string.Format("File not found: {0}", (object)estimate.Replace("\\\\", "\\"));
+        error = string.Format("File not found: {0}", estimate.Replace("\\\\", "\\"));
       if (error.Length > 0) {
         DKMHandler.ShowError(error);
-        flag = false;
+        valid = false;
       }
-      return flag;
+      return valid;
     }
 
     protected static void ShowError(string error) {
       EventLogger.WriteMessage("DKMHandler", error, MessageType.Error);
-      int num = (int)MessageBox.Show(error, "Sage Solvinor Office Desktop");
+      MessageBox.Show(error, "Sage Solvinor Office Desktop");
     }
   }
 }
