@@ -141,7 +141,7 @@ namespace Sage.EvdaLia
         {
             StringBuilder sb = new StringBuilder();
             // The header row lists column names joined by commas, quoted as the values are below.
-            sb.AppendLine(string.Join(",", Enumerable.Range(0, result.FieldCount).Select(result.ColumnName).Select(n => n.Contains(",") || n.Contains("\"") ? "\"" + n.Replace("\"", "\"\"") + "\"" : n).ToList()));
+            sb.AppendLine(string.Join(",", Enumerable.Range(0, result.FieldCount).Select(result.ColumnName).Select(QuoteCsv).ToList()));
 
             // One array is reused for every row; each column is overwritten on every pass, so no
             // value carries over from the row before.
@@ -158,8 +158,7 @@ namespace Sage.EvdaLia
                     csvRow[col] = csvRow[col].Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
                     // Values containing a comma or a quote are quoted, and quotes already in the
                     // value are doubled, so a value such as a,"b" gives "a,""b""".
-                    if (csvRow[col].Contains(",") || csvRow[col].Contains("\""))
-                        csvRow[col] = "\"" + csvRow[col].Replace("\"", "\"\"") + "\"";
+                    csvRow[col] = QuoteCsv(csvRow[col]);
                 }
                 sb.AppendLine(string.Join(",", csvRow));
             }
@@ -167,6 +166,11 @@ namespace Sage.EvdaLia
             // The whole table is built in memory and written once at the end, so nothing prints
             // until every row has been read.
             Console.Write(sb.ToString());
+        }
+
+        private static string QuoteCsv(string value)
+        {
+            return value.Contains(",") || value.Contains("\"") ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
         }
 	}
 }
