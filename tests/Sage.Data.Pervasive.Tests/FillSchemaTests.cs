@@ -57,8 +57,6 @@ namespace Sage.Data.Pervasive.Tests
 		[Test]
 		public void FillWithSchemaInfoTakesKeysNullsAndLengthsFromTheMetadata()
 		{
-			DataAccessProvider provider = new DataAccessor(_connection).Provider;
-			provider.FillSchemaInfo = true;
 			// The provider fills a data set that already holds the table, as a typed data set does.
 			DataSet data = new DataSet();
 			DataTable vendor = data.Tables.Add("Vendor");
@@ -67,19 +65,7 @@ namespace Sage.Data.Pervasive.Tests
 			vendor.Columns.Add("Name", typeof(string));
 			vendor.Columns.Add("City", typeof(string));
 
-			IDbConnection connection = provider.GetConnection();
-			try
-			{
-				IDbCommand select = connection.CreateCommand();
-				provider.ApplyCommandInfo(select, "SELECT * FROM Vendor");
-				IDbDataAdapter adapter = provider.GetDataAdapter(select, false);
-				adapter.TableMappings.Add("Table", "Vendor");
-				provider.Fill(data, adapter);
-			}
-			finally
-			{
-				provider.ReleaseConnection(connection);
-			}
+			FillVendor(data, "SELECT * FROM Vendor");
 
 			Assert.AreEqual(2, vendor.Rows.Count);
 			Assert.AreEqual(new[] { vendor.Columns["Code"], vendor.Columns["Branch"] }, vendor.PrimaryKey);
@@ -91,18 +77,28 @@ namespace Sage.Data.Pervasive.Tests
 		[Test]
 		public void FillOfSomeColumnsSetsTheirsAndLeavesTheKeyOff()
 		{
-			DataAccessProvider provider = new DataAccessor(_connection).Provider;
-			provider.FillSchemaInfo = true;
 			DataSet data = new DataSet();
 			DataTable vendor = data.Tables.Add("Vendor");
 			vendor.Columns.Add("Code", typeof(string));
 			vendor.Columns.Add("Name", typeof(string));
 
+			FillVendor(data, "SELECT Code, Name FROM Vendor");
+
+			Assert.AreEqual(2, vendor.Rows.Count);
+			CollectionAssert.IsEmpty(vendor.PrimaryKey, "Branch, half of the key, was not read");
+			Assert.IsFalse(vendor.Columns["Name"].AllowDBNull);
+			Assert.AreEqual(30, vendor.Columns["Name"].MaxLength);
+		}
+
+		private void FillVendor(DataSet data, string selectText)
+		{
+			DataAccessProvider provider = new DataAccessor(_connection).Provider;
+			provider.FillSchemaInfo = true;
 			IDbConnection connection = provider.GetConnection();
 			try
 			{
 				IDbCommand select = connection.CreateCommand();
-				provider.ApplyCommandInfo(select, "SELECT Code, Name FROM Vendor");
+				provider.ApplyCommandInfo(select, selectText);
 				IDbDataAdapter adapter = provider.GetDataAdapter(select, false);
 				adapter.TableMappings.Add("Table", "Vendor");
 				provider.Fill(data, adapter);
@@ -111,11 +107,6 @@ namespace Sage.Data.Pervasive.Tests
 			{
 				provider.ReleaseConnection(connection);
 			}
-
-			Assert.AreEqual(2, vendor.Rows.Count);
-			CollectionAssert.IsEmpty(vendor.PrimaryKey, "Branch, half of the key, was not read");
-			Assert.IsFalse(vendor.Columns["Name"].AllowDBNull);
-			Assert.AreEqual(30, vendor.Columns["Name"].MaxLength);
 		}
 
 		[Test]
