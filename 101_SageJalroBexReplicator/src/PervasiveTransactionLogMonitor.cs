@@ -197,8 +197,6 @@ namespace Sage.JalroBex.Replicator
 						catch (Exception ex)
 						{
 							Diagnostics.Log.Exception(ex);
-
-							transactionLogDirectoryCache = System.Environment.ExpandEnvironmentVariables(@"%ProgramData%\Actian\PSQL\Transaction Logs");
 						}
 
 						if (string.IsNullOrEmpty(transactionLogDirectoryCache))
