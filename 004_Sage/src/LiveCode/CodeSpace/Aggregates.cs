@@ -51,7 +51,7 @@ namespace Sage.LiveCode.CodeSpace
                     {
                         continue;
                     }
-                    double test = (value is char) ? (double)(char)value : (double)Convert.ChangeType(value, typeof(System.Double));
+                    double test = ToDouble(value);
                     result += test;
                     count++;
                 }
@@ -104,11 +104,16 @@ namespace Sage.LiveCode.CodeSpace
                 {
                     continue;
                 }
-                double test = (value is char) ? (double)(char)value : (double)Convert.ChangeType(value, typeof(System.Double));
+                double test = ToDouble(value);
                 result += test;
             }
 
             UpdateDataSetWithValue(dataSet, "SUM_RESULTS", typeof(Double), result);
+        }
+
+        private static double ToDouble(object value)
+        {
+            return (value is char) ? (double)(char)value : (double)Convert.ChangeType(value, typeof(System.Double));
         }
 
         /// <summary>
