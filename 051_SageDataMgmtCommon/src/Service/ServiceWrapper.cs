@@ -12,9 +12,9 @@ namespace Sage.DataMgmtCommon.Service
 
 		/// <summary>
 		/// Manager access requested when opening the service control manager in
-		/// GetQueryServiceConfig.
+		/// GetQueryServiceConfig; connecting is all that OpenService needs.
 		/// </summary>
-		private const int SC_MANAGER_ALL_ACCESS = 0xF003F;
+		private const int SC_MANAGER_CONNECT = 0x0001;
 
 		/// <summary>
 		/// Win32 sentinel telling ChangeServiceConfig to leave a numeric setting unchanged.
@@ -171,7 +171,7 @@ namespace Sage.DataMgmtCommon.Service
 			IntPtr service_manager = ServiceWrapper.OpenSCManager(
 				null,
 				null,
-				(uint)ServiceWrapper.SC_MANAGER_ALL_ACCESS);
+				(uint)ServiceWrapper.SC_MANAGER_CONNECT);
 			if (service_manager == IntPtr.Zero)
 			{
 				throw new ExternalException("Error OpenSCManager\n");
@@ -185,16 +185,20 @@ namespace Sage.DataMgmtCommon.Service
 			}
 
 			uint pcbBytesNeeded = 0;
-			// A fixed 4096-byte buffer; the boolean result and pcbBytesNeeded are not checked
-			// afterwards.
+			// A fixed 4096-byte buffer; a failed query, such as a configuration larger than the
+			// buffer, throws.
 			const int cbBufSize = 1024 * 4;
 			IntPtr intPtrQueryConfig = Marshal.AllocHGlobal(cbBufSize);
 
-			ServiceWrapper.QueryServiceConfig(
+			if (!ServiceWrapper.QueryServiceConfig(
 				hService, 
 				intPtrQueryConfig, 
 				cbBufSize, 
-				out pcbBytesNeeded);
+				out pcbBytesNeeded))
+			{
+				Marshal.FreeHGlobal(intPtrQueryConfig);
+				throw new ExternalException("Error QueryServiceConfig\n");
+			}
 
 			ServiceWrapper.QUERY_SERVICE_CONFIG queryConfig = new ServiceWrapper.QUERY_SERVICE_CONFIG();
 			// The strings are copied into managed memory here, before the buffer is freed on the
