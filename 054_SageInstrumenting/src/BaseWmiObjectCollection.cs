@@ -97,9 +97,8 @@ namespace Sage.Instrumenting
         /// <exception cref="System.Runtime" cref="System.InteropServices.COMException">Thrown when WMI cannot find the specified machine name, or due to security issues.</exception>
         public void Fetch()
         {
-            // Passes false, so failures are recorded in the error list and the call returns
-            // normally.
-            fillCollection(false);
+            // Passes true, so failures are recorded in the error list and rethrown to the caller.
+            fillCollection(true);
         }
 
         /// <summary>

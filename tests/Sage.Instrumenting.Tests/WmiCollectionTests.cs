@@ -5,7 +5,7 @@ namespace Sage.Instrumenting.Tests
 {
     /// <summary>
     /// Mono's System.Management does not implement WMI queries, so here the fetch jobs run up to
-    /// the query, which fails; SafeFetch must swallow that.
+    /// the query, which fails; Fetch must throw that, SafeFetch must swallow it.
     /// </summary>
     [TestFixture]
     public class WmiCollectionTests
@@ -23,6 +23,23 @@ namespace Sage.Instrumenting.Tests
             Assert.AreEqual("C:", disks.SelectedDriveLetter);
             Assert.DoesNotThrow(disks.SafeFetch);
             Assert.IsNull(disks["C:\\Temp"]);
+        }
+
+        [Test]
+        public void FetchThrowsAFailedQueryAndKeepsItsError()
+        {
+            // Its property names are known, so the fetch gets as far as the query itself.
+            Win32_ServiceCollection services = new NamedServiceCollection();
+            Assert.That(services.Fetch, Throws.Exception);
+            Assert.IsNotEmpty(services.GetErrors());
+        }
+
+        private class NamedServiceCollection : Win32_ServiceCollection
+        {
+            public NamedServiceCollection()
+            {
+                m_supportedPropNames.Add("Name");
+            }
         }
 
         [Test]
