@@ -203,6 +203,8 @@ namespace Sage.ExcelIntegrator
 						break;
 					}
 				}
+				// No equal style yet: add a copy, as AddStyle does
+				if (styleID < 0) styleID = mStyles.Add(new ExcelStyle(target));
 
                 //Return the position id plus 1
 				return (styleID + 1);

@@ -125,6 +125,27 @@ namespace Sage.ExcelIntegrator.Tests
         }
 
         [Test]
+        public void GetStyleIdAddsAStyleNotYetInTheList()
+        {
+            IExcelExporter exporter = CreatedExporter();
+            exporter.AddStyle(new ExcelStyle());
+            ExcelStyle italic = new ExcelStyle();
+            italic.Italic = true;
+            int styleId = exporter.GetStyleID(italic);
+            Assert.That(styleId, Is.EqualTo(2));
+            Assert.That(exporter.StyleCount, Is.EqualTo(2));
+            Assert.That(exporter.GetStyleID(italic), Is.EqualTo(2));
+            exporter.AddRow();
+            exporter.AddCell(Cell("Note", CellDataType.String, styleId));
+            exporter.Close();
+
+            XmlNamespaceManager ns;
+            XmlDocument doc = Written(out ns);
+            Assert.That(doc.SelectSingleNode("//ss:Cell/@ss:StyleID", ns).Value, Is.EqualTo("s2"));
+            Assert.That(doc.SelectSingleNode("//ss:Styles/ss:Style[@ss:ID='s2']/ss:Font/@ss:Italic", ns).Value, Is.EqualTo("1"));
+        }
+
+        [Test]
         public void WithoutExcelCreateFailsAndEveryLaterCallFails()
         {
             IExcelExporter exporter = new ExcelExporter();
