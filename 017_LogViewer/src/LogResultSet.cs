@@ -104,6 +104,8 @@ namespace LogViewer
         Int32 lastIndexPosition = 0;
 
         Object buildIndexLock = new object();
+        // Guards threadIndex, typeIndex and ThreadColors, which the index thread extends while other threads read them.
+        Object indexLock = new object();
         Dictionary<string, List<Int32>> threadIndex = new Dictionary<string, List<Int32>>();
         Dictionary<string, List<Int32>> typeIndex = new Dictionary<string, List<Int32>>();
 
@@ -274,31 +276,34 @@ namespace LogViewer
 
                                 var entry = Log.ReadEntry(i, false, stream);
 
-                                List<Int32> indexes;
-
-                                if (!threadIndex.TryGetValue(entry.ThreadDisplayName, out indexes))
+                                lock (indexLock)
                                 {
-                                    // Capacity is set to the full record count, so the list never
-                                    // has to grow during a pass.
-                                    indexes = new List<Int32>(recordCount);
-                                    threadIndex.Add(entry.ThreadDisplayName, indexes);
-                                    // The first time a thread name appears, it takes the next
-                                    // colour from the stack. Once the stack is empty, every new
-                                    // thread gets White.
-                                    ThreadColors.Add(entry.ThreadDisplayName, PopThreadColor());
+                                    List<Int32> indexes;
+
+                                    if (!threadIndex.TryGetValue(entry.ThreadDisplayName, out indexes))
+                                    {
+                                        // Capacity is set to the full record count, so the list never
+                                        // has to grow during a pass.
+                                        indexes = new List<Int32>(recordCount);
+                                        threadIndex.Add(entry.ThreadDisplayName, indexes);
+                                        // The first time a thread name appears, it takes the next
+                                        // colour from the stack. Once the stack is empty, every new
+                                        // thread gets White.
+                                        ThreadColors.Add(entry.ThreadDisplayName, PopThreadColor());
+                                    }
+
+                                    // Indexes hold Id - 1. For example, Id 1 is stored as 0, the same
+                                    // index an unfiltered ascending list uses for that entry.
+                                    indexes.Add((Int32)entry.Id - 1);
+
+                                    if (!typeIndex.TryGetValue(entry.Type, out indexes))
+                                    {
+                                        indexes = new List<Int32>(recordCount);
+                                        typeIndex.Add(entry.Type, indexes);
+                                    }
+
+                                    indexes.Add((Int32)entry.Id - 1);
                                 }
-
-                                // Indexes hold Id - 1. For example, Id 1 is stored as 0, the same
-                                // index an unfiltered ascending list uses for that entry.
-                                indexes.Add((Int32)entry.Id - 1);
-
-                                if (!typeIndex.TryGetValue(entry.Type, out indexes))
-                                {
-                                    indexes = new List<Int32>(recordCount);
-                                    typeIndex.Add(entry.Type, indexes);
-                                }
-
-                                indexes.Add((Int32)entry.Id - 1);
                             }
                         }
 
@@ -350,6 +355,11 @@ namespace LogViewer
                 }
                 else
                 {
+                    if (itemIndex >= filteredResults.Count)
+                    {
+                        itemIndex = filteredResults.Count - 1;
+                    }
+
                     // This mirrors the index within the filtered list the same way: with 10
                     // results, item 0 maps to the last one.
                     return filteredResults[filteredResults.Count - itemIndex - 1];
@@ -428,11 +438,18 @@ namespace LogViewer
         }
         public List<string> GetAllThreads()
         {
-            return threadIndex.Keys.ToList();
+            lock (indexLock)
+            {
+                return threadIndex.Keys.ToList();
+            }
         }
         public List<string> GetAllTypes()
         {
-            List<string> retVal = typeIndex.Keys.ToList();
+            List<string> retVal;
+            lock (indexLock)
+            {
+                retVal = typeIndex.Keys.ToList();
+            }
 
             return retVal;
         }
@@ -458,11 +475,14 @@ namespace LogViewer
             // A SortedSet drops duplicates and keeps record numbers in ascending order, which the
             // index mapping relies on.
             SortedSet<Int32> retVal = new SortedSet<Int32>();
-            foreach (string thread in FilteredThreads)
+            lock (indexLock)
             {
-                // Every selected thread must already be a key in threadIndex, or the indexer
-                // throws.
-                retVal.UnionWith(threadIndex[thread]);
+                foreach (string thread in FilteredThreads)
+                {
+                    // Every selected thread must already be a key in threadIndex, or the indexer
+                    // throws.
+                    retVal.UnionWith(threadIndex[thread]);
+                }
             }
 
             return retVal.ToList();
@@ -470,9 +490,12 @@ namespace LogViewer
         private List<Int32> FilterByType()
         {
             SortedSet<Int32> retVal = new SortedSet<Int32>();
-            foreach (string type in FilteredTypes)
+            lock (indexLock)
             {
-                retVal.UnionWith(typeIndex[type]);
+                foreach (string type in FilteredTypes)
+                {
+                    retVal.UnionWith(typeIndex[type]);
+                }
             }
 
             return retVal.ToList();
@@ -523,9 +546,12 @@ namespace LogViewer
             }
 
             Color retval;
-            if (!ThreadColors.TryGetValue(entry.ThreadDisplayName, out retval))
+            lock (indexLock)
             {
-                retval = Color.White;
+                if (!ThreadColors.TryGetValue(entry.ThreadDisplayName, out retval))
+                {
+                    retval = Color.White;
+                }
             }
 
             return retval;

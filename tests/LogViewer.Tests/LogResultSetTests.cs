@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -118,6 +119,9 @@ namespace LogViewer.Tests
                 Assert.That(resultSet.GetFilteredResultSize(), Is.EqualTo(2));
                 Assert.That(resultSet.Read(0, SortOrder.Ascending).Data, Is.EqualTo("posting batch 2"));
                 Assert.That(resultSet.Read(0, SortOrder.Descending).Data, Is.EqualTo("batch 2 out of balance"));
+                // An item past the filtered entries, as a list not yet shrunk asks for, shows the last one in either order.
+                Assert.That(resultSet.Read(2, SortOrder.Ascending).Data, Is.EqualTo("batch 2 out of balance"));
+                Assert.That(resultSet.Read(2, SortOrder.Descending).Data, Is.EqualTo("posting batch 2"));
                 // The returned value is the position among the filtered entries.
                 Assert.That(resultSet.FindNextEntryWithSearchText(0, "out of balance"), Is.EqualTo(1));
                 Assert.That(resultSet.FindNextEntryWithSearchText(0, "batch 3"), Is.EqualTo(-1));
@@ -133,6 +137,49 @@ namespace LogViewer.Tests
                 resultSet.GetFilteredResults();
                 Assert.That(resultSet.GetFilteredResultSize(), Is.EqualTo(2));
                 Assert.That(resultSet.Read(1, SortOrder.Ascending).Data, Is.EqualTo("batch 3 out of balance"));
+            }
+
+            form.Dispose();
+        }
+
+        [Test]
+        public void FiltersWhileTheIndexesAreExtended()
+        {
+            var copy = Path.Combine(folder, "grow.slg");
+            File.Copy(logFile, copy, true);
+            LogViewer_Form form;
+            using (var resultSet = Open(copy, out form))
+            {
+                resultSet.FilteredThreads.Add(resultSet.Read(2, SortOrder.Ascending).ThreadDisplayName);
+                resultSet.GetFilteredResults();
+
+                // 5000 more entries of the worker thread (ids 6 to 5005) are appended, then indexed in the
+                // background while this thread keeps filtering.
+                var blockSize = resultSet.HeaderInformation.RecordBlockSize;
+                var block = new byte[blockSize];
+                using (var stream = new FileStream(copy, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+                {
+                    stream.Seek(3L * blockSize, SeekOrigin.Begin);
+                    stream.Read(block, 0, blockSize);
+                    var text = Encoding.Unicode.GetString(block).TrimEnd('\0');
+                    var rest = text.Substring(text.IndexOf('\x1F'));
+                    stream.Seek(0, SeekOrigin.End);
+                    for (var id = 6; id <= 5005; id++)
+                    {
+                        block = new byte[blockSize];
+                        Encoding.Unicode.GetBytes(Convert.ToString(id, 16) + rest, 0, Convert.ToString(id, 16).Length + rest.Length, block, 0);
+                        stream.Write(block, 0, blockSize);
+                    }
+                }
+
+                resultSet.Refresh();
+                var deadline = DateTime.Now.AddSeconds(20);
+                while (resultSet.GetFilteredResultSize() < 5002 && DateTime.Now < deadline)
+                {
+                    resultSet.GetFilteredResults();
+                }
+
+                Assert.That(resultSet.GetFilteredResultSize(), Is.EqualTo(5002));
             }
 
             form.Dispose();
