@@ -632,10 +632,9 @@ namespace Sage.Business.ELNETIA
 			// Assume the file exists, as many times files are specified that will determine for a fact will not or do not exist (data files all over the place).
 			bool fileExists = true;
 
-			// A null name passes this check, and Substring then throws inside the try, where the
-			// catch logs it and the file is treated as existing. With no '.', index is -1 and the
-			// whole name is used as the extension.
-			if (string.Empty != optionalFileName)
+			// A null or empty name skips the check, and the file is treated as existing. With no
+			// '.', index is -1 and the whole name is used as the extension.
+			if (!string.IsNullOrEmpty(optionalFileName))
 			{
 				// Get the extension to pass to our support service to figure out where the data file lives.
 				int index = optionalFileName.LastIndexOf('.');
