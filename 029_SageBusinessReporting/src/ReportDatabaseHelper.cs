@@ -185,8 +185,8 @@ namespace Sage.Business.Reporting
 
 
         /// <summary>
-        /// Applies a Modify or Move to the stored row, then closes the gap its old position left in
-        /// the original group.
+        /// Closes the gap the stored row's old position leaves in the original group, then applies
+        /// a Modify or Move to the stored row.
         /// </summary>
         private static void UpdateRowInTable(DataSet set, DataRow row, IEntityService service, ReportDatabaseHelper.UpdateType type)
         {
@@ -214,6 +214,14 @@ namespace Sage.Business.Reporting
             int originalGroupOrder = ReportMenuDB.GetGroupOrder(changingRowInDb);
             string newGroupPath = ReportMenuDB.GetGroupPath(row);
 
+            // The old group is closed up before the new slot opens and the copy, while the moved
+            // row still holds its old order, so only the rows after it shift down.
+            if (type == UpdateType.Move ||
+                originalGroupPath != newGroupPath)
+            {
+                // re-adjust orginal group order
+                AdjustGroupOrder(reportTable, originalGroupPath, originalGroupOrder+1, -1);
+            }
 
             // determine the group order based on user action
             switch (type)
@@ -242,15 +250,6 @@ namespace Sage.Business.Reporting
             
             // set all the informaiton for the new data row by copying the passed in datarow
             CopyDataRow(row, changingRowInDb);
-
-            // The old group is closed up after the copy. With a Move inside one group, this also
-            // shifts rows above the old position, including possibly the moved row itself.
-            if (type == UpdateType.Move ||
-                originalGroupPath != newGroupPath)
-            {
-                // re-adjust orginal group order
-                AdjustGroupOrder(reportTable, originalGroupPath, originalGroupOrder+1, -1);
-            }
         }
 
         /// <summary>

@@ -82,5 +82,26 @@ namespace Sage.Business.Reporting.Tests
 			Assert.That(Titles("AP"), Is.EqualTo(new[] { "Aging", "Vendors" }));
 			Assert.Throws<ArgumentException>(() => activity.GetActivityById((string)stored["ActivityId"]));
 		}
+
+		[Test]
+		public void AReportMovedLaterInItsGroupTakesTheRequestedPlace()
+		{
+			foreach (string name in new[] { "First", "Second", "Third", "Fourth" })
+			{
+				DataRow added = new SQLReportInfoProvider().GetReportElementsInDataTable("JC").NewRow();
+				added["Application"] = "JC";
+				added["Name"] = name;
+				added["GroupPath"] = "Reports";
+				added["FilePath"] = name + ".rpt";
+				ReportDatabaseHelper.AddDeleteReportMenuRow(added, ReportDatabaseHelper.UpdateType.Add);
+			}
+			DataRow moved = new SQLReportInfoProvider().GetReportElementsInDataTable("JC").Select("Name = 'First'").Single();
+			moved["GroupOrder"] = 2;
+
+			ReportDatabaseHelper.UpdateReportMenuRow(moved, ReportDatabaseHelper.UpdateType.Move);
+
+			string[] order = new SQLReportInfoProvider().GetReportElementsInDataTable("JC").Select("", "GroupOrder").Select(r => (string)r["Name"]).ToArray();
+			Assert.That(order, Is.EqualTo(new[] { "Second", "Third", "First", "Fourth" }));
+		}
 	}
 }
