@@ -54,23 +54,27 @@ namespace Sage.Data.Sql
                 // Index rows are fetched from the database once per connection string and table
                 // name and reused afterwards. Later schema changes are not seen until the process
                 // restarts.
-                if (!uniqueIndexCache.ContainsKey(strCacheKey))
+                // The shared cache is checked and filled under a lock on it.
+                lock (uniqueIndexCache)
                 {
-                    //build the query to query unique indexes
-                    IDbCommand command = connection.CreateCommand();
-                    // Single quotes are doubled because the table name is placed inside a quoted
-                    // string literal. For example, O'Brien becomes 'O''Brien'.
-                    ApplyCommandInfo(command, string.Format("EXEC [GetUniqueIndexes] '{0}'", dataTable.TableName.Replace("'", "''")));
-                    SqlDataAdapter adapter = GetDataAdapter(command, false) as SqlDataAdapter;
-                    uniqueIndexes = new DataTable();
-                    adapter.Fill(uniqueIndexes);
+                    if (!uniqueIndexCache.ContainsKey(strCacheKey))
+                    {
+                        //build the query to query unique indexes
+                        IDbCommand command = connection.CreateCommand();
+                        // Single quotes are doubled because the table name is placed inside a quoted
+                        // string literal. For example, O'Brien becomes 'O''Brien'.
+                        ApplyCommandInfo(command, string.Format("EXEC [GetUniqueIndexes] '{0}'", dataTable.TableName.Replace("'", "''")));
+                        SqlDataAdapter adapter = GetDataAdapter(command, false) as SqlDataAdapter;
+                        uniqueIndexes = new DataTable();
+                        adapter.Fill(uniqueIndexes);
 
-                    //Cache the queried results for performance
-                    uniqueIndexCache.Add(strCacheKey, uniqueIndexes);
-                }
-                else
-                {
-                    uniqueIndexes = uniqueIndexCache[strCacheKey];
+                        //Cache the queried results for performance
+                        uniqueIndexCache.Add(strCacheKey, uniqueIndexes);
+                    }
+                    else
+                    {
+                        uniqueIndexes = uniqueIndexCache[strCacheKey];
+                    }
                 }
 
                 //Create UniqueConstraint and add to the datatable
@@ -344,7 +348,8 @@ namespace Sage.Data.Sql
 
                         foreach (DataRow row in dataTable.Rows)
                             foreach (int ordinal in utcOrdinals)
-                                row.ItemArray[ordinal] = new DateTime(((DateTime)row.ItemArray[ordinal]).Ticks, DateTimeKind.Utc);
+                                if (!row.IsNull(ordinal))
+                                    row.ItemArray[ordinal] = new DateTime(((DateTime)row.ItemArray[ordinal]).Ticks, DateTimeKind.Utc);
                     }
                 }
                 finally

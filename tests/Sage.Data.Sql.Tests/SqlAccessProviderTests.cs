@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Reflection;
 using NUnit.Framework;
 using Sage.Data.Sql;
 
@@ -41,6 +44,30 @@ namespace Sage.Data.Sql.Tests
 				Assert.That(write.CommandType, Is.EqualTo(CommandType.StoredProcedure));
 				Assert.That(write.Connection, Is.SameAs(select.Connection));
 			}
+		}
+
+		[Test]
+		public void AUtcColumnHoldingNullIsPassedOver()
+		{
+			// No SQL Server here: the UTC column list stands as if loaded, and the lookup gets an unopened pooled connection.
+			Provider provider = new Provider { ConnectionString = "Data Source=localhost,1;Initial Catalog=Utc" };
+			SqlConnection connection = new SqlConnection(provider.ConnectionString);
+			provider.ReleaseConnection(connection);
+			typeof(SqlAccessProvider).GetField("utcTableAndColumnsLoaded", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(provider, true);
+			SortedDictionary<string, List<string>> utcColumns = (SortedDictionary<string, List<string>>)typeof(SqlAccessProvider).GetField("utcTableAndColumns", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			lock (utcColumns)
+				utcColumns[connection.ConnectionString + Environment.NewLine + "Job"] = new List<string> { "Stamp" };
+			DataTable table = new DataTable("Job");
+			table.Columns.Add("Stamp", typeof(DateTime));
+			table.Rows.Add(new DateTime(2020, 1, 2, 3, 4, 5));
+			table.Rows.Add(DBNull.Value);
+			table.AcceptChanges();
+
+			provider.ApplyUTCDateTimeProperty(table);
+
+			Assert.That(table.Rows[0]["Stamp"], Is.EqualTo(new DateTime(2020, 1, 2, 3, 4, 5)));
+			Assert.That(table.Rows[1].IsNull("Stamp"), Is.True);
+			Assert.That(table.GetChanges(), Is.Null);
 		}
 	}
 }
