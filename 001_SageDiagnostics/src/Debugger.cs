@@ -25,7 +25,7 @@ namespace Sage.Diagnostics
     // ReSharper disable once UnusedMember.Global
     public static void BreakOnLambda(bool requireDebuggerAttachment = true)
     {
-      IsBreakRequired(requireDebuggerAttachment, "BreakOnAction");
+      Break(requireDebuggerAttachment, "BreakOnAction");
     }
 
     [DebuggerStepThrough]

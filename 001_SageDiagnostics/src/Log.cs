@@ -63,7 +63,7 @@ namespace Sage.Diagnostics
           }
 
           _sw = new StreamWriter(_logFileName, false, Encoding.Unicode);
-          _sw.WriteLine("",
+          _sw.WriteLine("{0}\x1F{1}\x1F{2}\x1F{3}\x1F{4}\x1F{5}\x1F{6}\x1F{7}\x1F{8}\x1F{9}\x1E",
                         System.Windows.Forms.Application.ProductName,
                         Environment.GetCommandLineArgs()[0],
                         System.Diagnostics.Process.GetCurrentProcess().MainModule.FileVersionInfo.ProductVersion,
@@ -156,12 +156,15 @@ namespace Sage.Diagnostics
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public static void Close()
     {
-      if (_sw != null)
+      lock (_locker)
       {
-        _sw.Flush();
-        _sw.Close();
-        _sw.Dispose();
-        _sw = null;
+        if (_sw != null)
+        {
+          _sw.Flush();
+          _sw.Close();
+          _sw.Dispose();
+          _sw = null;
+        }
       }
     }
 
