@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using AdminUI.Models;
 using AdminUI.Services;
 using AdminUI.ViewModels;
@@ -142,6 +144,26 @@ namespace SystemAdministrator.Tests
 
 			Environment.SetEnvironmentVariable("EXIT", "5");
 			StringAssert.Contains("5", Assert.Throws<InvalidOperationException>(() => page.StartLoggingServiceCommand.Execute(null)).Message);
+		}
+
+		[Test]
+		public void CancellingTheUpgradeOfTheConfigurationDatabase_LeavesTheDatabaseAlone()
+		{
+			// The SQL Server instance: a listener that only notes whether anything connects to it.
+			var sqlServer = new TcpListener(IPAddress.Loopback, 0);
+			sqlServer.Start();
+			try
+			{
+				var upgrade = new UpgradeConfigurationDatabaseViewModel(new Sage.SQL.Server("127.0.0.1," + ((IPEndPoint)sqlServer.LocalEndpoint).Port));
+
+				upgrade.OnCancel();
+
+				Assert.IsFalse(sqlServer.Pending(), "the cancel sent the server nothing, so no database was dropped");
+			}
+			finally
+			{
+				sqlServer.Stop();
+			}
 		}
 	}
 }

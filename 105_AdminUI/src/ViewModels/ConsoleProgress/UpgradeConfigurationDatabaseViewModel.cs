@@ -31,17 +31,9 @@ namespace AdminUI.ViewModels.ConsoleProgress
 
         public override void OnCancel()
         {
+            // The database being upgraded is the existing one with its data, so a cancel only
+            // reports; the upgrade itself runs to its end.
             Console.WriteLine(Properties.Resources.CancelUpgradeConfigurationDatabaseMessage);
-            // On cancel the configuration database is dropped by its fixed name; an SQL error is
-            // only printed so cancelling itself never throws.
-            try
-            {
-                _server.DropDatabase("SageELNETIAGlobalConfiguration");
-            }
-            catch (SQLException e)
-            {
-                Console.WriteLine(e.Message);
-            }
         }
     }
 }
