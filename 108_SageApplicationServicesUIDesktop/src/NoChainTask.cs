@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Sage.UI.AppShell;
 
@@ -48,7 +49,7 @@ namespace Sage.ApplicationServices.UI.Desktop
 
 		private string CreateNoChainCommandLine()
 		{
-			string commandLine= string.Format("NOCHAIN \"{0}\" \"{1}\"", CurrentOperator.Id, CurrentOperator.Password);
+			string commandLine= string.Format("NOCHAIN \"{0}\" \"{1}\"", EscapeQuoted(CurrentOperator.Id), EscapeQuoted(CurrentOperator.Password));
 			//append any other args that were passed are added after the NOCHAIN args
 			if (Arguments!=null && Arguments.Length > 0)
 			{
@@ -56,6 +57,15 @@ namespace Sage.ApplicationServices.UI.Desktop
 			}
 
 			return commandLine.Trim();
+		}
+		/// <summary>
+		/// Escapes a value put between quotes so that the started program reads it back as one argument:
+		/// a quote becomes \", and backslashes before a quote or at the end are doubled. Null stays empty.
+		/// </summary>
+		private static string EscapeQuoted(string value)
+		{
+			value= Regex.Replace(value ?? string.Empty, @"(\\*)""", @"$1$1\""");
+			return Regex.Replace(value, @"(\\+)\z", "$1$1");
 		}
     }
 }

@@ -1,8 +1,12 @@
+using System;
+using System.CodeDom.Compiler;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using NUnit.Framework;
 using Sage.Desktop;
 using Sage.Messaging;
@@ -14,10 +18,20 @@ namespace Sage.UI.AppShell.Tests
 	public class DesktopTaskTests
 	{
 		private DesktopForm _desktop;
+		private string _estimating;
 
 		[OneTimeSetUp]
 		public void StartDesktop()
 		{
+			// The estimating program that the sample's no-chain task runs (tspath://estimating/pewinext.exe): it writes
+			// the arguments it was given. It is there before the desktop loads the catalog, as a task whose program is
+			// missing then stays disabled.
+			_estimating = Path.Combine(Path.GetTempPath(), "DesktopTaskTests" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(_estimating);
+			CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { OutputAssembly = Path.Combine(_estimating, "pewinext.exe"), GenerateExecutable = true },
+				"class P { static void Main(string[] a) { System.IO.File.WriteAllText(@\"" + Path.Combine(_estimating, "pewinext.log") + "\", string.Join(\"|\", a)); } }");
+			Assert.That(compiled.Errors.HasErrors, Is.False, "compiling pewinext.exe");
+			Environment.SetEnvironmentVariable("SAGE_ESTIMATING_FOLDER", _estimating);
 			_desktop = new DesktopForm();
 			_desktop.Show();
 			Application.DoEvents();
@@ -27,6 +41,7 @@ namespace Sage.UI.AppShell.Tests
 		public void CloseDesktop()
 		{
 			_desktop.Close();
+			Directory.Delete(_estimating, true);
 		}
 
 		private object Element(string name)
@@ -69,6 +84,27 @@ namespace Sage.UI.AppShell.Tests
 			closer.Dispose();
 
 			Assert.That(shown, Is.EqualTo("Open a SQL report on print hub"));
+		}
+
+		[Test]
+		public void ANoChainTaskHandsTheOperatorsPasswordOverWhole()
+		{
+			string marker = Path.Combine(_estimating, "pewinext.log");
+			_desktop.GlobalDataStore.AddData(_desktop.ID + "UserID", "ESTIMATOR");
+			_desktop.GlobalDataStore.AddData(_desktop.ID + "Password", "my\"pass");
+			try
+			{
+				((ITask)Element("Estimate (no chain)")).Execute();
+				for (int i = 0; i < 100 && !(File.Exists(marker) && new FileInfo(marker).Length > 0); i++)
+					Thread.Sleep(100);
+			}
+			finally
+			{
+				_desktop.GlobalDataStore.RemoveData(_desktop.ID + "UserID");
+				_desktop.GlobalDataStore.RemoveData(_desktop.ID + "Password");
+			}
+
+			Assert.That(File.ReadAllText(marker), Is.EqualTo("NOCHAIN|ESTIMATOR|my\"pass"));
 		}
 
 		[Test]
