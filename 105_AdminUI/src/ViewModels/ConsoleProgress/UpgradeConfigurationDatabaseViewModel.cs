@@ -1,7 +1,6 @@
 using System;
 using Sage.BISQL;
 using Sage.SQL;
-using Sage.SQL.Exceptions;
 
 namespace AdminUI.ViewModels.ConsoleProgress
 {
