@@ -484,10 +484,10 @@ namespace Sage.Business.AOF
 				for(int i = 1; i < tokens.Count; i++)
 				{
 					env.SetValue("nextToken", tokens[i]);
-					val += tokens[i - 1].Emit(env);
+					val = AppendToken(val, tokens[i - 1].Emit(env));
 				}
 				env.SetValue("nextToken", null);
-				val += tokens[tokens.Count - 1].Emit(env);			
+				val = AppendToken(val, tokens[tokens.Count - 1].Emit(env));			
 			}
 
 			// Handlers for a column take ColumnChanged or ColumnChanging, with a test on the
@@ -516,6 +516,17 @@ namespace Sage.Business.AOF
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The tokenizer drops the white space between tokens, so a space is put back where two
+		/// emitted words would otherwise run together, as in "new DateTime" or inside a quoted "paid in full".
+		/// </summary>
+		private static string AppendToken(string val, string text)
+		{
+			if (System.Text.RegularExpressions.Regex.IsMatch(val, @"\w\z") && System.Text.RegularExpressions.Regex.IsMatch(text, @"\A\w"))
+				val += " ";
+			return val + text;
+		}
 
 		#region Properties
 		public IToken dataToken

@@ -149,6 +149,17 @@ namespace Sage.Business.AOF.Tests
 		}
 
 		[Test]
+		public void FormulaAgent_KeepsTheSpaceBetweenWords()
+		{
+			DataTable table = Lines();
+			table.Columns.Add("Note", typeof(string));
+			new FormulaAgent().Activate(Session(table, "CommandList", new[] { "On entity.Qty changed, ct.Note=\"paid in full\"" }));
+
+			table.Rows[0]["Qty"] = 3m;
+			Assert.AreEqual("paid in full", table.Rows[0]["Note"]);
+		}
+
+		[Test]
 		public void FormulaAgent_RowChanged_CallsService()
 		{
 			DataTable table = Lines();
