@@ -254,8 +254,8 @@ namespace Sage.Presentation.Reporting {
         /// Delete node
         /// </summary>
         /// <param name="node">node to delete</param>
-        private void DeleteNode(TreeNode node) {
-            TreeNode parent = node.Parent;
+        private void DeleteNode(TreeNodeAdv node) {
+            TreeNodeAdv parent = node.Parent;
             if(parent == null) {
                 this.reportTree.Nodes.Remove(node);
             }

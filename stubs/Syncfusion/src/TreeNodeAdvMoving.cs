@@ -1,5 +1,5 @@
-// Stand-in for Syncfusion's Windows Forms controls: TreeNodeAdv.Move, TreeViewAdv.GetNodeAtPoint and removing a node
-// given as a Windows Forms TreeNode from a TreeNodeAdvCollection, over the Windows Forms tree (added as a new file,
+// Stand-in for Syncfusion's Windows Forms controls: TreeNodeAdv.Move and TreeViewAdv.GetNodeAtPoint,
+// over the Windows Forms tree (added as a new file,
 // beside the stand-in's classes, for 073's report tree).
 using System.Drawing;
 using System.Windows.Forms;
@@ -27,11 +27,6 @@ namespace Syncfusion.Windows.Forms.Tools
 		public static TreeNodeAdv GetNodeAtPoint(this TreeViewAdv tree, Point point)
 		{
 			return tree.GetNodeAt(point) as TreeNodeAdv;
-		}
-
-		public static void Remove(this TreeNodeAdvCollection nodes, TreeNode node)
-		{
-			nodes.Remove((TreeNodeAdv)node);
 		}
 	}
 }
